@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using MyDownloader.Core;
+using MyDownloader.Core.Extensions;
+
+public interface ApplicationState : IDisposable
+{
+    IExtension GetExtensionByType(Type type);
+
+    void Start(string[] args);
+}
+
+public interface IAppWindow
+{
+    void HandleMessage(MyDownloader.App.SingleInstancing.MessageEventArgs e);
+
+    void HandleMessage(EventArgs e);
+}
+
+public interface IDataDropHandler
+{
+    void HandleDrop(IDataObject data);
+}
+
+public interface IUIExtension
+{
+    Control[] Controls();
+
+    void Controls(Control[] controls);
+}
+
+public interface IRefreshable
+{
+    void Refresh();
+}
+
+/// <summary>
+/// The two Resource overloads act as a setter taking the task and a getter returning its location.
+/// </summary>
+public interface LocationProvider
+{
+    void Resource(DownloadTask task);
+
+    ResourceLocation Resource();
+}
+
+public interface IStreamSource
+{
+    void Initialize(DownloadTask task);
+
+    /// <summary>
+    /// Opens a stream over the given byte range. client is passed by ref, so the implementation can
+    /// supply or replace the connection.
+    /// </summary>
+    Stream CreateStream(ResourceLocation location, long initialPosition, long endPosition, ref TcpClient client, DownloadTask task);
+
+    /// <summary>
+    /// stream is an out parameter, so besides the file info the implementation also hands back a
+    /// stream.
+    /// </summary>
+    RemoteFileInfo GetFileInfo(ResourceLocation location, out Stream stream, DownloadTask task);
+}
+
+public interface ISegmentPlanner
+{
+    CalculatedSegment[] GetSegments(int segmentCount, RemoteFileInfo fileInfo);
+}
+
+public interface IStringTransformer
+{
+    string Transform(string value);
+}

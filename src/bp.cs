@@ -1,0 +1,251 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Runtime.CompilerServices;
+
+/// <summary>
+/// Text SubItem class
+/// </summary>
+public sealed class TextSubItem : CustomSubItem
+{
+    // additional data
+    public object Annotation = null;
+
+    // constructor
+    public TextSubItem()
+    {
+    }
+
+    // constructor
+    public TextSubItem(string text)
+    {
+        Text = text;
+    }
+
+    public override int DrawContent(
+        DrawListViewSubItemEventArgs e,
+        int x,
+        TaggedColumnHeader column)
+    {
+        return x;
+    }
+}
+
+/// <summary>
+/// Exposes the stored settings and reports their changes
+/// </summary>
+internal sealed class SettingsViewModel : IObservableSettings, IPropertyChangeNotifier
+{
+    private PropertyChangedEventHandler propertyChanged;
+
+    public int Count
+    {
+        get
+        {
+            return SettingsStore.GetInstance().GetCount();
+        }
+
+        set
+        {
+            SettingsStore.GetInstance().SetCount(value);
+            // Each setter writes to the store first and then raises the change, so listeners read
+            // the new value.
+            RaisePropertyChanged(StringResources.LookupString(1477066380));
+        }
+    }
+
+    public bool IsEnabled
+    {
+        get
+        {
+            // IsEnabled is backed by the store's visible flag, and IsVisible by its active flag.
+            return SettingsStore.GetInstance().GetVisible();
+        }
+
+        set
+        {
+            SettingsStore.GetInstance().SetVisible(value);
+            RaisePropertyChanged(StringResources.LookupString(1477066394));
+        }
+    }
+
+    public string Title
+    {
+        get
+        {
+            return SettingsStore.GetInstance().GetDescription();
+        }
+
+        set
+        {
+            SettingsStore.GetInstance().SetDescription(value);
+            RaisePropertyChanged(StringResources.LookupString(1477066425));
+        }
+    }
+
+    public double Scale
+    {
+        get
+        {
+            return SettingsStore.GetInstance().GetRatio();
+        }
+
+        set
+        {
+            SettingsStore.GetInstance().SetRatio(value);
+            RaisePropertyChanged(StringResources.LookupString(1477066059));
+        }
+    }
+
+    public bool IsVisible
+    {
+        get
+        {
+            return SettingsStore.GetInstance().GetActive();
+        }
+
+        set
+        {
+            SettingsStore.GetInstance().SetActive(value);
+            RaisePropertyChanged(StringResources.LookupString(1477066079));
+        }
+    }
+
+    /// <summary>
+    /// Add and remove lock on this instance, so subscribing from several threads at once does not
+    /// lose handlers.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    public void AddPropertyChangedListener(PropertyChangedEventHandler handler)
+    {
+        propertyChanged += handler;
+    }
+
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    public void RemovePropertyChangedListener(PropertyChangedEventHandler handler)
+    {
+        propertyChanged -= handler;
+    }
+
+    //OnPropertyChanged
+    protected void RaisePropertyChanged(string propertyName)
+    {
+        if (propertyChanged != null)
+        {
+            // Calling the handler
+            propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+
+    private void OnStorePropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+        // Changes made directly in the store are passed on to this object's listeners under the
+        // same name.
+        RaisePropertyChanged(e.PropertyName);
+    }
+
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    public SettingsViewModel()
+    {
+        SettingsStore.GetInstance().AddPropertyChangedHandler(new PropertyChangedEventHandler(this.OnStorePropertyChanged));
+    }
+}
+
+/// <summary>
+/// Weekly schedule, kept per day of the week and hour.
+/// </summary>
+[System.Reflection.DefaultMember("Item")]
+public sealed class WeeklySchedule
+{
+    /// <summary>
+    /// 7 days by 24 hours, indexed by DayOfWeek (Sunday 0 to Saturday 6) and hour 0 to 23. Every
+    /// slot starts at the enum's default value.
+    /// </summary>
+    MyDownloader.Extension.AutoDownloads.EnableMode[,] modes =
+        new MyDownloader.Extension.AutoDownloads.EnableMode[(int)DayOfWeek.Saturday + 1, 23 + 1];
+
+    //default constructor,
+    public WeeklySchedule()
+    {
+    }
+
+    //Constructor to create the object from the created string
+    public WeeklySchedule(string text)
+    {
+        if (text == null)
+        {
+            return;
+        }
+        // Null, empty or blank text leaves every slot at its default.
+        text = text.Trim();
+        if (text.Length == 0)
+        {
+            return;
+        }
+
+        string[] schedules = text.Split('|');
+        foreach (var schedule in schedules)
+        {
+            //coma separator to get the value of each schedule entry.
+            string[] is_weekday_time_mode = schedule.Split(',');
+            // Each entry is day,hour,mode as integers; for example "1,9,2" sets Monday, hour 9, to
+            // mode 2. Entries without exactly three parts are skipped. Non-numeric parts throw
+            // FormatException, and a day or hour out of range throws from SetMode. A later entry
+            // for the same slot overwrites an earlier one.
+            if (is_weekday_time_mode.Length == 3) // DayOfWeek, Time, EnableMode
+            {
+                int dw = int.Parse(is_weekday_time_mode[0]);
+                int ti = int.Parse(is_weekday_time_mode[1]);
+                MyDownloader.Extension.AutoDownloads.EnableMode md =
+                    (MyDownloader.Extension.AutoDownloads.EnableMode)int.Parse(is_weekday_time_mode[2]);
+                SetMode((DayOfWeek)dw, ti, md);
+            }
+        }
+    }
+
+    // Return schedule mode
+    // Output the corresponding dw,ti mode
+    public MyDownloader.Extension.AutoDownloads.EnableMode GetMode(DayOfWeek day, int hour)
+    {
+        // day must be 0 to 6 and hour 0 to 23; other values throw IndexOutOfRangeException.
+        return modes[(int)day, hour];
+    }
+
+    //Set the schedule mode
+    //Set the schedule mode at the corresponding dw,ti
+    public void SetMode(DayOfWeek day, int hour, MyDownloader.Extension.AutoDownloads.EnableMode mode)
+    {
+        modes[(int)day, hour] = mode;
+    }
+
+    /// <summary>
+    /// String conversion function
+    /// </summary>
+    /// <returns>String containing the current schedule information</returns>
+    public override string ToString()
+    {
+        string result = String.Empty;
+        for (int day = (int)DayOfWeek.Sunday; day <= (int)DayOfWeek.Saturday; day++)
+        {
+            for (int hour = 0; hour < 24; hour++)
+            {
+                // Only slots other than Disabled are written, day by day and then hour by hour;
+                // the separators come from StringResources.
+                if (GetMode((DayOfWeek)day, hour) != MyDownloader.Extension.
+                    AutoDownloads.EnableMode.Disabled)
+                {
+                    if (result.Length > 0)
+                    {
+                        result += StringResources.LookupString(1477055689); //Separator
+                    }
+
+                    result += day + StringResources.LookupString(1477081939) + hour + StringResources.LookupString(1477081939) +
+                     (int)GetMode((DayOfWeek)day, hour); // Mode
+                }
+            }
+        }
+        return result;
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Windows.Forms;
+using MyDownloader.Extension.Video;
+
+public sealed class DownloadWindowLauncher : IUIExtension
+{
+    #region IUIExtension Members
+
+    /// <summary>
+    /// Returns null: this extension contributes no settings controls.
+    /// </summary>
+    public Control[] Controls()
+    {
+        return null;
+    }
+
+    public void Controls(Control[] controls)
+    {
+    }
+
+    /// <summary>
+    /// A modal form is disposed once closed. A modeless form manages its own lifetime and is raised
+    /// with TopMost after receiving focus.
+    /// </summary>
+    public void ShowDownloadWindow(string url, bool modal)
+    {
+        if (modal == true)
+        {
+            DownloadForm form = new DownloadForm();
+
+            try
+            {
+                if (!string.IsNullOrEmpty(url))
+                    form.SetDownloadLocation(MyDownloader.Core.ResourceLocation.FromURL(url, null));
+
+                form.ShowDialog();
+            }
+            finally
+            {
+                ((IDisposable)form).Dispose();
+            }
+        }
+        else
+        {
+            DownloadForm form = new DownloadForm();
+
+            if (!string.IsNullOrEmpty(url))
+                form.SetDownloadLocation(MyDownloader.Core.ResourceLocation.FromURL(url, null));
+
+            form.ShowInTaskbar = true;
+            form.MinimizeBox = true;
+
+            form.Show();
+
+            form.Focus();
+            form.TopMost = true;
+
+        }
+    }
+
+    #endregion
+}
+
+public sealed class VideoExtension : MyDownloader.Core.Extensions.IExtension
+{
+    public VideoExtension()
+    {
+    }
+
+    #region . IExtension Members .
+
+    public string Name
+    {
+        get
+        {
+            return StringResources.LookupString(1477074293);
+        }
+    }
+
+    public IUIExtension UIExtension
+    {
+        get
+        {
+            // A new SettingsPage is returned on every access.
+            return new SettingsPage();
+        }
+    }
+
+    #endregion
+}
