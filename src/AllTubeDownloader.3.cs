@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using MyDownloader.Core;
+using ResourceLocation = MyDownloader.Core.ResourceLocation;
 #pragma warning disable 1591              
 
 public sealed class OptionsPanel : UserControl
@@ -73,19 +74,19 @@ public sealed class RoundRobinLocationPicker : LocationProvider
     {
     }
 
-    public void SetLocationSource(DownloadTask task)
+    public void Resource(DownloadTask task)
     {
         // Resetting the index makes a new task start from its first alternate location.
         currentIndex = 0;
         downloadTask = task;
     }
 
-    public ResourceLocation NextLocation()
+    public ResourceLocation Resource()
     {
         // With no alternate locations, every call returns the main location from clo.
         if (downloadTask.clp() == null || downloadTask.clp().Count == 0)
         {
-            return downloadTask.clo();
+            return downloadTask.GetResourceLocation();
         }
         ResourceLocation result;
         List<ResourceLocation> locations = downloadTask.clp();
@@ -99,7 +100,7 @@ public sealed class RoundRobinLocationPicker : LocationProvider
             if (currentIndex >= downloadTask.clp().Count)
             {
                 currentIndex = 0;
-                result = downloadTask.clo();
+                result = downloadTask.GetResourceLocation();
             }
             else
             {

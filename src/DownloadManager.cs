@@ -158,9 +158,9 @@ public sealed partial class DownloadManager
         {
             for (i = 0; i < GetReadOnlyItems().Count; i++)
             {
-                if (GetReadOnlyItems()[i].cly() == MyDownloader.Core.DownloaderState.Working)
+                if (GetReadOnlyItems()[i].GetState() == MyDownloader.Core.DownloaderState.Working)
                 {
-                    total += GetReadOnlyItems()[i].bdv();
+                    total += GetReadOnlyItems()[i].GetRate();
                 }
             }
         }
@@ -186,7 +186,7 @@ public sealed partial class DownloadManager
         RaiseListChanged(true);
         // Both Ended and EndedWithError count as completed. listChanged fires before
         // itemCompleted, and OnItemCompleted then raises listChanged again.
-        if (((DownloadTask)sender).cly() == MyDownloader.Core.DownloaderState.Ended || ((DownloadTask)sender).cly() == MyDownloader.Core.DownloaderState.EndedWithError)
+        if (((DownloadTask)sender).GetState() == MyDownloader.Core.DownloaderState.Ended || ((DownloadTask)sender).GetState() == MyDownloader.Core.DownloaderState.EndedWithError)
         {
             OnItemCompleted((DownloadTask)sender);
         }
@@ -222,7 +222,7 @@ public sealed partial class DownloadManager
     /// </summary>
     public void Remove(DownloadTask task)
     {
-        if (task.cly() != MyDownloader.Core.DownloaderState.NeedToPrepare || task.cly() != MyDownloader.Core.DownloaderState.Ended || task.cly() != MyDownloader.Core.DownloaderState.Paused)
+        if (task.GetState() != MyDownloader.Core.DownloaderState.NeedToPrepare || task.GetState() != MyDownloader.Core.DownloaderState.Ended || task.GetState() != MyDownloader.Core.DownloaderState.Paused)
         {
             task.bdu(false);
         }
@@ -263,7 +263,7 @@ public sealed partial class DownloadManager
             // visited. Removing index 3 of 5 leaves indices 0 to 2 unchanged.
             for (i = downloads.Count - 1; i >= 0; i--)
             {
-                if (downloads[i].cly() == MyDownloader.Core.DownloaderState.Ended)
+                if (downloads[i].GetState() == MyDownloader.Core.DownloaderState.Ended)
                 {
                     task = downloads[i];
                     downloads.RemoveAt(i);
@@ -308,12 +308,12 @@ public sealed partial class DownloadManager
                 try
                 {
                     // Get filename without extensions (if present) or host name
-                    uri = new Uri(GetReadOnlyItems()[i].bcl.URL);
+                    uri = new Uri(GetReadOnlyItems()[i].ResourceInfo.URL);
                     // The host is only a fallback. For example, if clt() returns "C:\d\clip.mp4",
                     // the text becomes "clip"; if the name part is empty, the URL's host is used.
                     name = uri.Host;
 
-                    fileName = System.IO.Path.GetFileNameWithoutExtension(GetReadOnlyItems()[i].clt());
+                    fileName = System.IO.Path.GetFileNameWithoutExtension(GetReadOnlyItems()[i].GetLocalFile());
                     if (fileName.Length > 0)
                     {
                         name = fileName;
@@ -344,7 +344,7 @@ public sealed partial class DownloadManager
     public DownloadTask AddDownload(MyDownloader.Core.ResourceLocation location, MyDownloader.Core.ResourceLocation[] mirrors, string localFile, int segments, bool raiseFlag, bool unusedFlag, string tag, System.Type providerType, string extra, bool optionX, bool optionW, List<string> options, string title)
     {
         DownloadTask task = new DownloadTask(location, mirrors, localFile, segments);
-        task.bcg = tag;
+        task.Extension = tag;
         task.bcf = providerType;
         task.bch = title;
         task.bcb = extra;
@@ -368,7 +368,7 @@ public sealed partial class DownloadManager
     {
         // Returns null, without adding anything, when the video extension is not registered,
         // location is null, or no handler matches the URL.
-        MyDownloader.Extension.Video.VideoDownloadExtension videoExtension = (MyDownloader.Extension.Video.VideoDownloadExtension)SessionHolder.GetInstance().GetState().__nafe58ff67a6ee4fef460c68d(typeof(MyDownloader.Extension.Video.VideoDownloadExtension));
+        MyDownloader.Extension.Video.VideoDownloadExtension videoExtension = (MyDownloader.Extension.Video.VideoDownloadExtension)SessionHolder.GetInstance().GetState().GetExtensionByType(typeof(MyDownloader.Extension.Video.VideoDownloadExtension));
 
         ResourceHandler handler = null;
         if (videoExtension != null)
@@ -385,13 +385,13 @@ public sealed partial class DownloadManager
         // The provider type on the location is rewritten before the task is built from it.
         location.ProtocolProviderType = handler.GetTargetType().AssemblyQualifiedName;
         DownloadTask task = new DownloadTask(location, mirrors, localFile, sources, remoteInfo, segments, createdAt);
-        task.bcg = tag;
+        task.Extension = tag;
         task.bca = flagA;
         task.bce = streaming;
         // firstState is passed to bdt and state to bdu, in that order, before the task joins the
         // list.
         task.bdt(firstState);
-        task.bdu(state);
+        task.SetConvertState(state);
         task.bcf = handler.GetTargetType();
         task.bbx = optionX;
         task.bbw = optionW;
@@ -412,7 +412,7 @@ public sealed partial class DownloadManager
         // attached.
         if (state == MyDownloader.Core.DownloaderState.Converting)
         {
-            task.bdt(true, false);
+            task.Start(true, false);
         }
         return task;
     }
@@ -422,7 +422,7 @@ public sealed partial class DownloadManager
     /// </summary>
     public void AddItem(DownloadTask task, bool raiseFlag, bool unusedFlag, bool hasOptions)
     {
-        task.bdx(new EventHandler(OnDownloaderStateChanged));
+        task.AddStateChangedHandler(new EventHandler(OnDownloaderStateChanged));
         task.bbu = hasOptions;
 
         bool duplicate = false;
@@ -431,18 +431,18 @@ public sealed partial class DownloadManager
         // dropped without any event.
         foreach (DownloadTask existing in downloads)
         {
-            if (existing.bby != null)
+            if (existing.ListItem != null)
             {
-                CustomListItem item = existing.bby;
+                CustomListItem item = existing.ListItem;
                 // Assumes at least seven sub-items and that index 6 is a TextSubItem. Otherwise
                 // the indexer or the cast throws.
                 TextSubItem urlItem = (TextSubItem)(item.SubItems[6]);
                 DownloadTask added = task;
-                if (urlItem.Text == added.bcl.URL)
+                if (urlItem.Text == added.ResourceInfo.URL)
                 {
-                    if (added.bcg != null && existing.bcg != null && added.bcg.Length > 0 && existing.bcg.Length > 0)
+                    if (added.Extension != null && existing.Extension != null && added.Extension.Length > 0 && existing.Extension.Length > 0)
                     {
-                        if (added.bcg == existing.bcg)
+                        if (added.Extension == existing.Extension)
                         {
                             duplicate = true;
                             break;

@@ -233,7 +233,7 @@ public static partial class DownloadQueue
 
 
                 // Stops when the application is shutting down or the task asks to abort.
-                if (!StreamResolver.GetIsRunning() || di.CheckAbort())
+                if (!StreamResolver.GetIsRunning() || di.IsCancelled())
                 {
                     aborted = true;
                     break;
@@ -530,7 +530,7 @@ public static partial class DownloadQueue
             if (SettingsStore.GetInstance().GetDirty())
             {
 
-                string filePath = task.FullLocalFileName;
+                string filePath = task.GetLocalFile();
 
 
 

@@ -72,3 +72,23 @@ public interface IStringTransformer
 {
     string Transform(string value);
 }
+
+public interface IObservableSettings
+{
+    int Count { get; set; }
+
+    bool IsEnabled { get; set; }
+
+    string Title { get; set; }
+
+    double Scale { get; set; }
+
+    bool IsVisible { get; set; }
+}
+
+public interface IPropertyChangeNotifier
+{
+    void AddPropertyChangedListener(System.ComponentModel.PropertyChangedEventHandler handler);
+
+    void RemovePropertyChangedListener(System.ComponentModel.PropertyChangedEventHandler handler);
+}

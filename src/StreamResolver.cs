@@ -194,42 +194,42 @@ public static partial class StreamResolver
     /// </summary>
     public static void SeedKnownSites()
     {
-        DownloadQueue.SiteRule rule;
-        rule = new DownloadQueue.SiteRule();
+        DownloadQueue.HostEntry rule;
+        rule = new DownloadQueue.HostEntry();
 
-        rule.Referer = StringResources.LookupString(1477079176);
-        rule.UrlPattern = StringResources.LookupString(1477079230);
-        DownloadQueue.SiteRules.Add(rule);
+        rule.Title = StringResources.LookupString(1477079176);
+        rule.Host = StringResources.LookupString(1477079230);
+        DownloadQueue.HostEntries.Add(rule);
 
-        rule.Referer = string.Empty;
-        rule.Headers = StringResources.LookupString(1477082944);
-        rule.UrlPattern = StringResources.LookupString(1477083000);
-        DownloadQueue.SiteRules.Add(rule);
+        rule.Title = string.Empty;
+        rule.Agent = StringResources.LookupString(1477082944);
+        rule.Host = StringResources.LookupString(1477083000);
+        DownloadQueue.HostEntries.Add(rule);
 
-        rule.Referer = string.Empty;
-        rule.UrlPattern = StringResources.LookupString(1477082888);
-        rule.Options = StringResources.LookupString(1477082906);
-        DownloadQueue.SiteRules.Add(rule);
+        rule.Title = string.Empty;
+        rule.Host = StringResources.LookupString(1477082888);
+        rule.Tag = StringResources.LookupString(1477082906);
+        DownloadQueue.HostEntries.Add(rule);
 
-        rule.UrlPattern = StringResources.LookupString(1477082900);
-        DownloadQueue.SiteRules.Add(rule);
+        rule.Host = StringResources.LookupString(1477082900);
+        DownloadQueue.HostEntries.Add(rule);
 
-        rule.UrlPattern = StringResources.LookupString(1477082939);
-        rule.Options = string.Empty;
-        rule.Headers = string.Empty;
-        rule.Referer = StringResources.LookupString(1477083084);
-        rule.Suffix = StringResources.LookupString(1477082823);
-        DownloadQueue.SiteRules.Add(rule);
+        rule.Host = StringResources.LookupString(1477082939);
+        rule.Tag = string.Empty;
+        rule.Agent = string.Empty;
+        rule.Title = StringResources.LookupString(1477083084);
+        rule.Extension = StringResources.LookupString(1477082823);
+        DownloadQueue.HostEntries.Add(rule);
 
-        rule.Options = StringResources.LookupString(1477082906);
-        rule.Headers = string.Empty;
-        rule.Referer = string.Empty;
-        rule.Suffix = string.Empty;
-        rule.UrlPattern = StringResources.LookupString(1477082854);
-        DownloadQueue.SiteRules.Add(rule);
+        rule.Tag = StringResources.LookupString(1477082906);
+        rule.Agent = string.Empty;
+        rule.Title = string.Empty;
+        rule.Extension = string.Empty;
+        rule.Host = StringResources.LookupString(1477082854);
+        DownloadQueue.HostEntries.Add(rule);
 
-        rule.UrlPattern = StringResources.LookupString(1477082763);
-        DownloadQueue.SiteRules.Add(rule);
+        rule.Host = StringResources.LookupString(1477082763);
+        DownloadQueue.HostEntries.Add(rule);
     }
 
     /// <summary>
@@ -253,7 +253,7 @@ public static partial class StreamResolver
         }
         // The known site rules are seeded once per process, under the same lock that guards the
         // rule list.
-        lock (DownloadQueue.SiteRulesLock)
+        lock (DownloadQueue.ListLock)
         {
             if (Initialized == false)
             {
@@ -269,7 +269,7 @@ public static partial class StreamResolver
             ResourceHandler vh = v.GetHandlerByURL(url);
             if (vh != null)
             {
-                Type type = vh.GetHandlerType();
+                Type type = vh.GetTargetType();
                 ProtocolPlugin instancia = (ProtocolPlugin)Activator.CreateInstance(type);
                 string res = string.Empty;
                 res = DownloadHelpers.GetPageContent(url, cookies, false);
@@ -403,7 +403,7 @@ public static partial class StreamResolver
                         // The site settings are looked up for the same target the helper will
                         // receive, either proxyUrl or url. A non-empty fifth value is appended to
                         // that target before the arguments are built.
-                        DownloadQueue.GetSiteSettings(((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url), out ccc1, out ccc2, ccc3, out ccc4, out ccc5);
+                        DownloadQueue.LookupHostInfo(((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url), out ccc1, out ccc2, ccc3, out ccc4, out ccc5);
                         if (ccc5.Length > 0)
                         {
                             if (proxyUrl.Length > 0 && useProxy == true)
@@ -840,7 +840,7 @@ public static partial class StreamResolver
                 string postdata = string.Empty;
                 string suffix = string.Empty;
                 // The second site setting is passed to the page load as its header text.
-                DownloadQueue.GetSiteSettings(url, out pageUrl, out referer, method, out postdata, out suffix);
+                DownloadQueue.LookupHostInfo(url, out pageUrl, out referer, method, out postdata, out suffix);
                 if (TryLoadPage(url, ref cookies, pageUrl) == true)
                 {
                     if (TryGetUrl(20, ref req) == true)

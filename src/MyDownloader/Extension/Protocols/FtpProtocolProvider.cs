@@ -5,6 +5,7 @@ using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Sockets;
 using MyDownloader.Core;
+using MyDownloader.Core.ProtocolProviders;
 
 namespace MyDownloader.Extension.Protocols
 {

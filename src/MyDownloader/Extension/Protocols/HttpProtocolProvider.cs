@@ -6,6 +6,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using MyDownloader.Core;
+using MyDownloader.Core.ProtocolProviders;
 using HeaderSet = StreamResolver.DownloadHelpers.HeaderSet;
 
 namespace MyDownloader.Extension.Protocols
@@ -105,7 +106,7 @@ namespace MyDownloader.Extension.Protocols
             else
             {
                 HttpWebRequest request = null;
-                if (rl.AdditionalResourceInfo.URL != null && rl.AdditionalResourceInfo.URL.Length > 0)
+                if (rl.AdditionalResourceInfo != null && rl.AdditionalResourceInfo.URL != null && rl.AdditionalResourceInfo.URL.Length > 0)
                 {
                     request = (HttpWebRequest)WebRequest.Create(rl.AdditionalResourceInfo.URL);
                 }
@@ -122,11 +123,11 @@ namespace MyDownloader.Extension.Protocols
                 {
                     if (endPosition == 0)
                     {
-                        request.AddRange((int)initialPosition);
+                        request.AddRange(initialPosition);
                     }
                     else
                     {
-                        request.AddRange((int)initialPosition, (int)endPosition);
+                        request.AddRange(initialPosition, endPosition);
                     }
                 }
 
@@ -185,7 +186,7 @@ namespace MyDownloader.Extension.Protocols
                 else
                 {
                     HttpWebRequest request = null;
-                    if (rl.AdditionalResourceInfo.URL != null && rl.AdditionalResourceInfo.URL.Length > 0)
+                    if (rl.AdditionalResourceInfo != null && rl.AdditionalResourceInfo.URL != null && rl.AdditionalResourceInfo.URL.Length > 0)
                     {
                         request = (HttpWebRequest)WebRequest.Create(rl.AdditionalResourceInfo.URL);
                     }
