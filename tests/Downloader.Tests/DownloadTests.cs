@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Threading;
+using MyDownloader.Core;
+using Xunit;
+
+namespace Downloader.Tests
+{
+    public class DownloadTests
+    {
+        private static DownloadTask AddAndRun(string url, string localFile, ManualResetEvent completed)
+        {
+            DownloadManager manager = DownloadManager.GetInstance();
+            EventHandler<DownloadEventArgs> onCompleted = (s, e) => completed.Set();
+            manager.AddCountIncreasedHandler(onCompleted);
+            DownloadTask task = manager.AddDownload(ResourceLocation.FromURL(url, null), null, localFile, 1, false, false, string.Empty, null, string.Empty, false, false, null, string.Empty);
+            task.Start(false, true);
+            Assert.True(completed.WaitOne(20000));
+            manager.RemoveCountIncreasedHandler(onCompleted);
+            return task;
+        }
+
+        [Fact]
+        public void ManagerDownloadsAFileOverHttp()
+        {
+            using (TestServer server = new TestServer(100000))
+            {
+                string file = Path.GetTempFileName();
+                DownloadTask task = AddAndRun(server.Url, file, new ManualResetEvent(false));
+
+                Assert.Equal(DownloaderState.Ended, task.GetState());
+                Assert.Equal(server.Body.Length, task.GetFileSize());
+                Assert.Equal(100d, task.GetProgress());
+                Assert.Equal(server.Body, File.ReadAllBytes(file));
+                Assert.Contains(task, DownloadManager.GetInstance().GetReadOnlyItems());
+            }
+        }
+
+        [Fact]
+        public void UnreachableServerEndsWithError()
+        {
+            using (TestServer server = new TestServer(10))
+            {
+                string url = server.Url;
+                server.Dispose();
+                DownloadTask task = AddAndRun(url, Path.GetTempFileName(), new ManualResetEvent(false));
+
+                Assert.Equal(DownloaderState.EndedWithError, task.GetState());
+                Assert.NotNull(task.GetLastError());
+            }
+        }
+    }
+}
