@@ -1,0 +1,68 @@
+using MyDownloader.Core;
+
+namespace MyDownloader.Extension.Video.Impl
+{
+    public class Free18VideoDownloader : ProtocolPlugin
+    {
+        public const string SiteName = "Free18";
+        /// <summary>
+        /// Matches "video/" or "videos/" and an id directly after the host.
+        /// </summary>
+        public const string UrlPattern = @"(?:[^/]*[Ff][Rr][Ee][Ee]18\.[a-zA-Z]+/)([Vv][Ii][Dd][Ee][Oo][Ss]?/[\w-]+)";
+
+        public Free18VideoDownloader()
+        {
+        }
+
+        public override string GetSiteName()
+        {
+            return SiteName;
+        }
+
+        public override bool OldType()
+        {
+            return true;
+        }
+
+        public override ResourceLocation ResolveVideoURL2(string url, string pageData, string cookies)
+        {
+            ResourceLocation resource = new ResourceLocation();
+            if (pageData.Length > 0)
+            {
+                // The address is the single-quoted video_url entry of the player settings. It is
+                // used as found.
+                url = PageParser.match(pageData, @"video_url: '(.*?)'");
+                if (url == null || url.Length <= 0)
+                {
+                    return null;
+                }
+
+                resource.URL = url;
+                return resource;
+            }
+
+            return null;
+        }
+
+        public override ResourceLocation ResolveVideoURL(string url, string pageData, out string videoTitle, string cookies)
+        {
+            videoTitle = string.Empty;
+
+            ResourceLocation resource = new ResourceLocation();
+            if (pageData.Length > 0)
+            {
+                url = PageParser.match(pageData, @"video_url: '(.*?)'");
+                videoTitle = PageParser.GetVideoTitle(url, pageData);
+                if (url == null || url.Length <= 0)
+                {
+                    return null;
+                }
+
+                resource.URL = url;
+                return null;
+            }
+
+            return null;
+        }
+    }
+}

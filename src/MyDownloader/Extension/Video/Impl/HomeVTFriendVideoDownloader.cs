@@ -1,0 +1,71 @@
+using MyDownloader.Core;
+using System.Web;
+
+namespace MyDownloader.Extension.Video.Impl
+{
+    public class HomeVTFriendVideoDownloader : ProtocolPlugin
+    {
+        public const string SiteName = "HomeVTFriend";
+        /// <summary>
+        /// Matches "video/" or "videos/" and an id directly after the host.
+        /// </summary>
+        public const string UrlPattern = @"(?:[^/]*[Hh][Oo][Mm][Ee][Vv][Tt][Ff][Rr][Ii][Ee][Nn][Dd]\.[a-zA-Z]+/)([Vv][Ii][Dd][Ee][Oo][Ss]?/[\w-]+)";
+
+        public HomeVTFriendVideoDownloader()
+        {
+        }
+
+        public override string GetSiteName()
+        {
+            return SiteName;
+        }
+
+        public override bool OldType()
+        {
+            return true;
+        }
+
+        public override ResourceLocation ResolveVideoURL2(string url, string pageData, string cookies)
+        {
+            ResourceLocation resource = new ResourceLocation();
+            if (pageData.Length > 0)
+            {
+                // The address is the URL-encoded "video_url" parameter of the player, up to the
+                // next "&".
+                url = PageParser.match(pageData, @"video_url=(.*?)&");
+                if (url == null || url.Length <= 0)
+                {
+                    return null;
+                }
+
+                url = HttpUtility.UrlDecode(url);
+
+                resource.URL = url;
+                return resource;
+            }
+
+            return null;
+        }
+
+        public override ResourceLocation ResolveVideoURL(string url, string pageData, out string videoTitle, string cookies)
+        {
+            videoTitle = string.Empty;
+
+            ResourceLocation resource = new ResourceLocation();
+            if (pageData.Length > 0)
+            {
+                url = PageParser.match(pageData, @"video_url=(.*?)&");
+                videoTitle = PageParser.GetVideoTitle(url, pageData);
+                if (url == null || url.Length <= 0)
+                {
+                    return null;
+                }
+
+                resource.URL = url;
+                return null;
+            }
+
+            return null;
+        }
+    }
+}

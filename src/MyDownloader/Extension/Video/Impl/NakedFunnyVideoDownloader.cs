@@ -1,0 +1,71 @@
+using MyDownloader.Core;
+using System.Web;
+
+namespace MyDownloader.Extension.Video.Impl
+{
+    public class NakedFunnyVideoDownloader : ProtocolPlugin
+    {
+        public const string SiteName = "NakedFunny";
+        /// <summary>
+        /// Matches "video/" or "videos/" and an id directly after the host.
+        /// </summary>
+        public const string UrlPattern = @"(?:[^/]*[Nn][Aa][Kk][Ee][Dd][Ff][Uu][Nn][Nn][Yy]\.[a-zA-Z]+/)([Vv][Ii][Dd][Ee][Oo][Ss]?/[\w-]+)";
+
+        public NakedFunnyVideoDownloader()
+        {
+        }
+
+        public override string GetSiteName()
+        {
+            return SiteName;
+        }
+
+        public override bool OldType()
+        {
+            return true;
+        }
+
+        public override ResourceLocation ResolveVideoURL2(string url, string pageData, string cookies)
+        {
+            ResourceLocation resource = new ResourceLocation();
+            if (pageData.Length > 0)
+            {
+                // The address is the URL-encoded "file" value of the player's flashvars, up to the
+                // next "&".
+                url = PageParser.match(pageData, @"file=(.*?)&");
+                if (url == null || url.Length <= 0)
+                {
+                    return null;
+                }
+
+                url = HttpUtility.UrlDecode(url);
+
+                resource.URL = url;
+                return resource;
+            }
+
+            return null;
+        }
+
+        public override ResourceLocation ResolveVideoURL(string url, string pageData, out string videoTitle, string cookies)
+        {
+            videoTitle = string.Empty;
+
+            ResourceLocation resource = new ResourceLocation();
+            if (pageData.Length > 0)
+            {
+                url = PageParser.match(pageData, @"file=(.*?)&");
+                videoTitle = PageParser.GetVideoTitle(url, pageData);
+                if (url == null || url.Length <= 0)
+                {
+                    return null;
+                }
+
+                resource.URL = url;
+                return null;
+            }
+
+            return null;
+        }
+    }
+}
