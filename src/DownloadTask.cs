@@ -299,13 +299,12 @@ public class DownloadTask
         {
             if (provider == null)
             {
-                Type type = bcf;
-                if (type == null)
+                if (bcf == null)
                 {
                     ResourceInfo.BindProtocolProviderType();
-                    type = Type.GetType(ResourceInfo.ProtocolProviderType, true);
+                    bcf = Type.GetType(ResourceInfo.ProtocolProviderType, true);
                 }
-                provider = PluginLoader.Create(type, this);
+                provider = PluginLoader.Create(bcf, this);
             }
             if (remoteFileInfo == null)
             {
@@ -372,7 +371,8 @@ public class DownloadTask
     private void Prepare()
     {
         SetState(DownloaderState.Preparing);
-        if (provider is ProtocolPlugin && ResourceInfo.AdditionalResourceInfo == null)
+        bool sitePage = typeof(ProtocolPlugin).IsAssignableFrom(bcf);
+        if (sitePage && ResourceInfo.AdditionalResourceInfo == null)
         {
             ResourceLocation resolved = StreamResolver.ResolveResource(ResourceInfo.URL, Cookies ?? string.Empty, false, this);
             if (resolved != null && resolved.URL != null)
@@ -398,7 +398,7 @@ public class DownloadTask
             string name = bch;
             if (string.IsNullOrEmpty(name))
             {
-                name = provider is ProtocolPlugin ? ((ProtocolPlugin)provider).BuildFileName(ResourceInfo) : Path.GetFileName(new Uri(ResourceInfo.URL).LocalPath);
+                name = sitePage ? ((ProtocolPlugin)Activator.CreateInstance(bcf)).BuildFileName(ResourceInfo) : Path.GetFileName(new Uri(ResourceInfo.URL).LocalPath);
             }
             if (!string.IsNullOrEmpty(Extension) && !Path.HasExtension(name))
             {

@@ -10,6 +10,16 @@ public interface ApplicationState : IDisposable
     IExtension GetExtensionByType(Type type);
 
     void Start(string[] args);
+
+    /// <summary>
+    /// The tray icon of the main window.
+    /// </summary>
+    NotifyIcon __nafe58ff67a6ee4fef460c68d();
+
+    /// <summary>
+    /// The main window, whose title captions the program's messages.
+    /// </summary>
+    Form TitleBar();
 }
 
 public interface IAppWindow
