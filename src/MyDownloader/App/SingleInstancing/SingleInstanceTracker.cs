@@ -55,11 +55,19 @@ namespace MyDownloader.App.SingleInstancing
 
         private void Listen()
         {
-            try
+            while (true)
             {
-                while (true)
+                TcpClient client;
+                try
                 {
-                    using (TcpClient client = listener.AcceptTcpClient())
+                    client = listener.AcceptTcpClient();
+                }
+                catch (SocketException)
+                {
+                    return;
+                }
+                try
+                {
                     using (StreamReader reader = new StreamReader(client.GetStream()))
                     {
                         string text = reader.ReadToEnd();
@@ -67,9 +75,14 @@ namespace MyDownloader.App.SingleInstancing
                         factory().HandleMessage(new MessageEventArgs(args));
                     }
                 }
-            }
-            catch (Exception)
-            {
+                catch (Exception ex)
+                {
+                    Console.Error.WriteLine(ex.Message);
+                }
+                finally
+                {
+                    client.Close();
+                }
             }
         }
 
