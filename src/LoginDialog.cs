@@ -31,7 +31,7 @@ public sealed class LoginDialog : Form
     /// </summary>
     private void report_Click(object sender, EventArgs e)
     {
-        StreamResolver.DownloadHelpers.SendRequest(string.Concat(new string[]
+        StreamResolver.DownloadHelpers.GetPageContent(string.Concat(new string[]
         {
             "http://zallevel.com/report.php?message=",
             HttpUtility.UrlEncode(this.ContactName),

@@ -499,7 +499,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     {
         try
         {
-            string text = StreamResolver.DownloadHelpers.btk(StringResources.LookupString(1477055844), string.Empty, true);
+            string text = StreamResolver.DownloadHelpers.GetPageContent(StringResources.LookupString(1477055844), string.Empty, true);
             if (text != null && text.Length > 0)
             {
                 System.DateTime result = System.DateTime.Parse(text);
@@ -1748,7 +1748,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         failed = false;
         try
         {
-            string text = StreamResolver.DownloadHelpers.btk(StringResources.LookupString(1477055306) + System.Web.HttpUtility.UrlEncode(user) + StringResources.LookupString(1477053077) + System.Web.HttpUtility.UrlEncode(password), string.Empty, true);
+            string text = StreamResolver.DownloadHelpers.GetPageContent(StringResources.LookupString(1477055306) + System.Web.HttpUtility.UrlEncode(user) + StringResources.LookupString(1477053077) + System.Web.HttpUtility.UrlEncode(password), string.Empty, true);
             if (text == null || text.Length <= 0 || (text != StringResources.LookupString(1477064213) && text != StringResources.LookupString(1477064239) && text != StringResources.LookupString(1477055349)))
             {
                 failed = true;
@@ -1778,7 +1778,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         string text = fg.azk(ff.Alphanumeric);
         try
         {
-            System.IO.File.WriteAllText(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + StringResources.LookupString(1477064248), MarkerA.lm(text, true));
+            System.IO.File.WriteAllText(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + StringResources.LookupString(1477064248), MarkerA.Encrypt(text, true));
         }
         catch (System.Exception)
         {
@@ -1786,7 +1786,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
         System.DateTime creationTime = System.IO.File.GetCreationTime(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + StringResources.LookupString(1477064248));
         string value = creationTime.ToString();
-        value = MarkerA.lm(value, true);
+        value = MarkerA.Encrypt(value, true);
         SettingsStore.GetInstance().SetLocale(value);
         return text;
     }
@@ -1794,7 +1794,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     private bool RegisterLogin(string user, string password)
     {
         bool flag = false;
-        string text = StreamResolver.DownloadHelpers.btk(StringResources.LookupString(1477055428) + System.Web.HttpUtility.UrlEncode(user), string.Empty, true);
+        string text = StreamResolver.DownloadHelpers.GetPageContent(StringResources.LookupString(1477055428) + System.Web.HttpUtility.UrlEncode(user), string.Empty, true);
         if (text != StringResources.LookupString(1477064213) && text != StringResources.LookupString(1477064239))
         {
             flag = true;
@@ -1822,7 +1822,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         if (flag)
         {
             string text2 = CreateInstallKey();
-            StreamResolver.DownloadHelpers.btk(StringResources.LookupString(1477055362) + System.Web.HttpUtility.UrlEncode(user) + StringResources.LookupString(1477055051) + System.Web.HttpUtility.UrlEncode(text2) + StringResources.LookupString(1477053077) + System.Web.HttpUtility.UrlEncode(password), string.Empty, true);
+            StreamResolver.DownloadHelpers.GetPageContent(StringResources.LookupString(1477055362) + System.Web.HttpUtility.UrlEncode(user) + StringResources.LookupString(1477055051) + System.Web.HttpUtility.UrlEncode(text2) + StringResources.LookupString(1477053077) + System.Web.HttpUtility.UrlEncode(password), string.Empty, true);
         }
 
         return flag;
@@ -1845,7 +1845,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                         text = System.Web.HttpUtility.UrlEncode(text);
                         user = System.Web.HttpUtility.UrlEncode(user);
                         string requestUrl = StringResources.LookupString(1477055060) + user + StringResources.LookupString(1477055007) + text;
-                        StreamResolver.DownloadHelpers.btk(requestUrl, string.Empty, true);
+                        StreamResolver.DownloadHelpers.GetPageContent(requestUrl, string.Empty, true);
                     }
                 }
             }
@@ -3161,7 +3161,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
             {
                 try
                 {
-                    StreamResolver.DownloadHelpers.btk(StringResources.LookupString(1477061081) + StreamResolver.ProxyBaseUrl + StringResources.LookupString(1477074974) + System.Web.HttpUtility.UrlEncode(item.Url), string.Empty, false);
+                    StreamResolver.DownloadHelpers.GetPageContent(StringResources.LookupString(1477061081) + StreamResolver.ProxyBaseUrl + StringResources.LookupString(1477074974) + System.Web.HttpUtility.UrlEncode(item.Url), string.Empty, false);
                 }
                 catch
                 {
@@ -3172,7 +3172,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
             {
                 if (!item2.IsHidden)
                 {
-                    string text = StreamResolver.DownloadHelpers.btk(item2.Url, string.Empty, false).ToLower();
+                    string text = StreamResolver.DownloadHelpers.GetPageContent(item2.Url, string.Empty, false).ToLower();
                     System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(text, StringResources.LookupString(1477075003), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
                     System.Text.RegularExpressions.Match match2 = System.Text.RegularExpressions.Regex.Match(text, StringResources.LookupString(1477075137), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
                     if (!match.Success && !match2.Success)

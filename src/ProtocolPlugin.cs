@@ -106,11 +106,11 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
             currentLocation.AdditionalResourceInfo.HEADERS.Length > 0)
         {
             string rawHeaders = string.Empty;
-            if (StreamResolver.DownloadHelpers.btk(currentLocation.AdditionalResourceInfo.URL, currentLocation.AdditionalResourceInfo.HEADERS, ref rawHeaders, ref location, task))
+            if (StreamResolver.DownloadHelpers.GetResourceHeaders(currentLocation.AdditionalResourceInfo.URL, currentLocation.AdditionalResourceInfo.HEADERS, ref rawHeaders, ref location, task))
             {
                 StreamResolver.DownloadHelpers.HeaderSet headerSet = new StreamResolver.DownloadHelpers.HeaderSet(rawHeaders);
 
-                if (headerSet.cpf())
+                if (headerSet.Valid())
                 {
                     string value = string.Empty;
 
@@ -118,7 +118,7 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
 
                     // AcceptRanges is true only when the header is present and exactly equals the
                     // expected value. A missing header counts as false.
-                    if (headerSet.btr(StringResources.LookupString(1477068063), ref value))
+                    if (headerSet.GetHeaderValue(StringResources.LookupString(1477068063), ref value))
                     {
                         if (value == StringResources.LookupString(1477068067))
                         {
@@ -134,7 +134,7 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
                         info.AcceptRanges = false;
                     }
 
-                    if (headerSet.btr(StringResources.LookupString(1477068095), ref value))
+                    if (headerSet.GetHeaderValue(StringResources.LookupString(1477068095), ref value))
                     {
                         // Int64.Parse throws on a non-numeric value. Without this header the
                         // method falls through to the exception at the end.
@@ -210,7 +210,7 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
     private string DownloadPage(ResourceLocation location)
     {
         string page = string.Empty;
-        page = StreamResolver.DownloadHelpers.btk(location.URL, string.Empty, false);
+        page = StreamResolver.DownloadHelpers.GetPageContent(location.URL, string.Empty, false);
         return page;
     }
 

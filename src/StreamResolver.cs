@@ -1051,15 +1051,121 @@ public static partial class StreamResolver
 
         public static object HelperLock = new Object();
         public static List<HeaderPair> HeaderCache = new List<HeaderPair>();
+        /// <summary>
+        /// A parsed HTTP message head. Label holds the first line (a request line or a status
+        /// line), Items the "Name: Value" lines that follow it, and Key the text of the whole head.
+        /// </summary>
         public sealed class HeaderSet
         {
+            public const string Range = "Range";
+            public const string RangeFormat = "bytes=";
+            public const string Accept_Ranges = "Accept-Ranges";
+            public const string Accept_Ranges_Yes = "bytes";
+            public const string Content_Length = "Content-Length";
+            public const string Content_Type = "Content-Type";
+            public const string Last_Modified = "Last-Modified";
+
             public string Label;
             public string Key;
             public List<HeaderSet.HeaderItem> Items = new List<HeaderSet.HeaderItem>();
 
+            /// <summary>
+            /// Key keeps the text as given. Lines may end in "\r\n" or "\n". Leading empty lines
+            /// are skipped, the first line becomes Label, and parsing stops at the next empty line.
+            /// Lines without a colon are ignored, and names and values are trimmed.
+            /// </summary>
             public HeaderSet(string key)
             {
                 Key = key;
+                foreach (string rawLine in key.Split('\n'))
+                {
+                    string line = rawLine.TrimEnd('\r');
+                    if (Label == null)
+                    {
+                        if (line.Length > 0)
+                        {
+                            Label = line;
+                        }
+                        continue;
+                    }
+                    if (line.Length == 0)
+                    {
+                        break;
+                    }
+                    int colon = line.IndexOf(':');
+                    if (colon > 0)
+                    {
+                        HeaderItem item;
+                        item.Name = line.Substring(0, colon).Trim();
+                        item.Value = line.Substring(colon + 1).Trim();
+                        Items.Add(item);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// True when the first line is an HTTP request line or status line, that is, when it
+            /// contains "HTTP/".
+            /// </summary>
+            public bool Valid()
+            {
+                return Label != null && Label.IndexOf("HTTP/", StringComparison.Ordinal) >= 0;
+            }
+
+            /// <summary>
+            /// The name is compared without regard to case, and the first match wins. value is left
+            /// unchanged when the header is missing.
+            /// </summary>
+            public bool GetHeaderValue(string name, ref string value)
+            {
+                foreach (HeaderItem item in Items)
+                {
+                    if (string.Equals(item.Name, name, StringComparison.OrdinalIgnoreCase))
+                    {
+                        value = item.Value;
+                        return true;
+                    }
+                }
+                return false;
+            }
+
+            /// <summary>
+            /// Replaces the value of the first header with the same name (ignoring case) or appends
+            /// a new one, then rebuilds Key as Label and one "Name: Value" line per item, each
+            /// ending in "\r\n", followed by the empty line that closes the head.
+            /// </summary>
+            public void Add(string name, string value)
+            {
+                HeaderItem item;
+                item.Name = name;
+                item.Value = value;
+                int index = Items.FindIndex(h => string.Equals(h.Name, name, StringComparison.OrdinalIgnoreCase));
+                if (index >= 0)
+                {
+                    Items[index] = item;
+                }
+                else
+                {
+                    Items.Add(item);
+                }
+
+                StringBuilder text = new StringBuilder();
+                text.Append(Label).Append("\r\n");
+                foreach (HeaderItem header in Items)
+                {
+                    text.Append(header.Name).Append(": ").Append(header.Value).Append("\r\n");
+                }
+                text.Append("\r\n");
+                Key = text.ToString();
+            }
+
+            /// <summary>
+            /// Returns the lower-case scheme of url, for example "http" or "https". A url that is
+            /// not absolute throws UriFormatException.
+            /// </summary>
+            public static string GetProtocol(string url)
+            {
+                return new Uri(url).Scheme;
             }
 
             public struct HeaderItem

@@ -44,7 +44,7 @@ namespace MyDownloader.Extension.Video.Impl
                 {
                     return null;
                 }
-                string page = StreamResolver.DownloadHelpers.DownloadPage(url, cookies, true);
+                string page = StreamResolver.DownloadHelpers.GetPageContent(url, cookies, true);
                 if (page == null || page.Length <= 0)
                 {
                     return null;
@@ -75,7 +75,7 @@ namespace MyDownloader.Extension.Video.Impl
                 }
                 if (url != null && url.Length > 0)
                 {
-                    string page = StreamResolver.DownloadHelpers.DownloadPage(url, cookies, true);
+                    string page = StreamResolver.DownloadHelpers.GetPageContent(url, cookies, true);
                     // If the player page comes back empty, url still holds the iframe address and
                     // passes the check below.
                     if (page != null && page.Length > 0)
