@@ -15,10 +15,14 @@ namespace Downloader.Tests
         public readonly string Url;
         public string LastRange;
 
-        public TestServer(int size)
+        public TestServer(int size) : this(new byte[size])
         {
-            Body = new byte[size];
             new Random(size).NextBytes(Body);
+        }
+
+        public TestServer(byte[] body)
+        {
+            Body = body;
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;

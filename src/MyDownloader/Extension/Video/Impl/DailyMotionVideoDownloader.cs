@@ -58,7 +58,7 @@ namespace MyDownloader.Extension.Video.Impl
                     {
                         return null;
                     }
-                    url = link.Replace("\\/", string.Empty);
+                    url = link.Replace("\\/", "/");
                     rl.URL = url;
                     return rl;
                 }
