@@ -838,7 +838,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                 {
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonFour.SetGrayed(false);
+                        MainWindow.pictureButtonFour.SetChecked(false);
 
                         hasEnded = false;
 
@@ -853,13 +853,13 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                                 break;
                         }
 
-                        MainWindow.pictureButtonFive.SetGrayed(!hasEnded);
+                        MainWindow.pictureButtonFive.SetChecked(!hasEnded);
                     }
                 }
                 else if (MainWindow != null)
                 {
-                    MainWindow.pictureButtonFour.SetGrayed(true);
-                    MainWindow.pictureButtonFive.SetGrayed(true);
+                    MainWindow.pictureButtonFour.SetChecked(true);
+                    MainWindow.pictureButtonFive.SetChecked(true);
                 }
 
                 if (downloadsList.SelectedItems.Count > 0)
@@ -878,10 +878,10 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonTwo.SetGrayed(!canAct);
-                        MainWindow.pictureButtonThree.SetGrayed(false);
-                        MainWindow.pictureButtonSix.SetGrayed(false);
-                        MainWindow.pictureButtonSeven.SetGrayed(false);
+                        MainWindow.pictureButtonTwo.SetChecked(!canAct);
+                        MainWindow.pictureButtonThree.SetChecked(false);
+                        MainWindow.pictureButtonSix.SetChecked(false);
+                        MainWindow.pictureButtonSeven.SetChecked(false);
                     }
 
                     foreach (CustomListItem item in downloadsList.SelectedItems)
@@ -896,7 +896,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                     startMenuItem.Enabled = canAct;
 
                     if (MainWindow != null)
-                        MainWindow.pictureButtonOne.SetGrayed(!canAct);
+                        MainWindow.pictureButtonOne.SetChecked(!canAct);
 
                     isSelected = downloadsList.SelectedItems.Count == 1;
 
@@ -911,11 +911,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonOne.SetGrayed(true);
-                        MainWindow.pictureButtonTwo.SetGrayed(true);
-                        MainWindow.pictureButtonThree.SetGrayed(true);
-                        MainWindow.pictureButtonSix.SetGrayed(true);
-                        MainWindow.pictureButtonSeven.SetGrayed(true);
+                        MainWindow.pictureButtonOne.SetChecked(true);
+                        MainWindow.pictureButtonTwo.SetChecked(true);
+                        MainWindow.pictureButtonThree.SetChecked(true);
+                        MainWindow.pictureButtonSix.SetChecked(true);
+                        MainWindow.pictureButtonSeven.SetChecked(true);
                     }
 
                     isSelected = downloadsList.SelectedItems.Count == 1;
