@@ -58,7 +58,7 @@ public sealed class ClipboardWatcher : IDisposable
                     {
                         IDataObject da = Clipboard.GetDataObject();
 
-                        receiver.ClipboardChanged(da);
+                        receiver.HandleDrop(da);
                     }
                     catch
                     {

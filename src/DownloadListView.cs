@@ -478,7 +478,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         }
     }
 
-    public void OnDataDropped(IDataObject data)
+    public void HandleDrop(IDataObject data)
     {
         CheckClipboardUrl();
     }
@@ -1497,7 +1497,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                         {
                             DownloadTask pendingDownload = (DownloadTask)itemDownloads[pending];
 
-                            MainWindow.ForwardDownloadLine(string.Concat(new string[]
+                            MainWindow.AddPendingReport(string.Concat(new string[]
                             {
                                 pendingDownload.ResourceInfo.URL,
                                 StringResources.LookupString(1477050753),

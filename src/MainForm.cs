@@ -358,22 +358,22 @@ public sealed partial class MainForm : FormBase, IAppWindow
         RestoreWindowBounds(SettingsStore.GetInstance().GetSuffix(), this);
         foreach (string item in formatComboBox.Items)
         {
-            downloadList.adm.Add(item);
+            downloadList.fileExtensions.Add(item);
         }
 
-        for (int i = 0; i < DownloadManager.bfc().cml()!.Count; i++)
+        for (int i = 0; i < DownloadManager.GetInstance().GetReadOnlyItems()!.Count; i++)
         {
-            downloadList.afu(DownloadManager.bfc().cml()![i]);
+            downloadList.AddDownloadRow(DownloadManager.GetInstance().GetReadOnlyItems()![i]);
         }
 
-        downloadList.afu(new System.EventHandler(OnListSelectionChanged));
-        downloadList.agf();
-        speedLimit = (MyDownloader.Extension.SpeedLimit.SpeedLimitExtension)MyDownloader.App.App.cct().__nafe58ff67a6ee4fef460c68d(typeof(MyDownloader.Extension.SpeedLimit.SpeedLimitExtension));
+        downloadList.AddDownloadsChangedHandler(new System.EventHandler(OnListSelectionChanged));
+        downloadList.UpdateMenuState();
+        speedLimit = (MyDownloader.Extension.SpeedLimit.SpeedLimitExtension)MyDownloader.App.App.GetInstance().GetExtensionByType(typeof(MyDownloader.Extension.SpeedLimit.SpeedLimitExtension));
     }
 
     private void OnListSelectionChanged(object? sender, System.EventArgs e)
     {
-        int num = downloadList.cji();
+        int num = downloadList.GetSelectedCount();
         bool flag = num > 0;
         bool enabled = num == 1;
         deleteMenuItem.Enabled = flag;
@@ -395,16 +395,16 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
         if (flag)
         {
-            text = string.Format(StringResources.LookupString(1477056254), speedLimit.CurrentMaxRate / 1024.0, DownloadManager.bfc().cmm() / 1024.0);
+            text = string.Format(StringResources.LookupString(1477056254), speedLimit.CurrentMaxRate / 1024.0, DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
         }
         else
         {
-            text = string.Format(StringResources.LookupString(1477056146), DownloadManager.bfc().cmm() / 1024.0);
+            text = string.Format(StringResources.LookupString(1477056146), DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
         }
 
         speedLabel.Text = text;
         trayIcon!.Text = Text + StringResources.LookupString(1477056166) + statusLabel.Text + StringResources.LookupString(1477056190) + text;
-        downloadList.agh();
+        downloadList.UpdateAllRows();
     }
 
     public bool TryReadIntSetting(out int value)
@@ -643,13 +643,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
         System.Threading.Thread thread = new System.Threading.Thread(WorkerThreads.cfe);
         thread.Start();
         MyDownloader.Core.RemoteFileInfo.LoadingForm.HideDel();
-        downloadList.aed = this;
+        downloadList.MainWindow = this;
         Focus();
         connectionsUpDown.Value = System.Convert.ToDecimal(int.Parse(SettingsStore.GetInstance().GetPrefix()));
         threadCount = System.Convert.ToInt32(connectionsUpDown.Value);
         portsUpDown.Value = System.Convert.ToDecimal(int.Parse(SettingsStore.GetInstance().GetTemplate()));
         portCount = System.Convert.ToInt32(portsUpDown.Value);
-        monitorCheckBox.Checked = downloadList.cjk();
+        monitorCheckBox.Checked = downloadList.IsWindowHookEnabled();
         System.Threading.TimerCallback timerCallback = OnRefreshTimer;
         System.TimeSpan timeSpan = System.TimeSpan.FromMilliseconds(500.0);
         RefreshTimer = new System.Threading.Timer(timerCallback, null, new System.TimeSpan(-1L), timeSpan);
@@ -673,11 +673,11 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadThreadsUpDown.Value = int.Parse(SettingsStore.GetInstance().GetMode());
         batchProxyCheckBox.Checked = bool.Parse(SettingsStore.GetInstance().GetLayout());
         proxyCheckBox.Checked = bool.Parse(SettingsStore.GetInstance().GetTheme());
-        downloadList.afu(proxyCheckBox.Checked);
+        downloadList.SetAutoDownloadsActive(proxyCheckBox.Checked);
         SetUseProxy(bool.Parse(SettingsStore.GetInstance().GetTheme()));
         formatComboBox.SelectedValueChanged += OnFormatValueChanged;
         urlTextBox.TextChanged += OnUrlTextLengthChanged;
-        videoExtension = (MyDownloader.Extension.Video.VideoDownloadExtension)SessionHolder.GetInstance().GetState().__nafe58ff67a6ee4fef460c68d(typeof(MyDownloader.Extension.Video.VideoDownloadExtension));
+        videoExtension = (MyDownloader.Extension.Video.VideoDownloadExtension)SessionHolder.GetInstance().GetState().GetExtensionByType(typeof(MyDownloader.Extension.Video.VideoDownloadExtension));
         mainTabStrip.AlwaysShowClose = false;
         mainTabStrip.AlwaysShowMenuGlyph = false;
         singleTabItem.CanClose = false;
@@ -760,32 +760,32 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnNewDownloadClick(object? sender, System.EventArgs e)
     {
-        downloadList.afu((string)null, true);
+        downloadList.OpenLinkWindow((string)null, true);
     }
 
     private void OnStartListClick(object? sender, System.EventArgs e)
     {
-        downloadList.afz();
+        downloadList.RunCachedAction();
     }
 
     private void OnStopListClick(object? sender, System.EventArgs e)
     {
-        downloadList.afv(false);
+        downloadList.ApplyToggleToSelected(false);
     }
 
     private void OnExtraMenuClick(object? sender, System.EventArgs e)
     {
-        downloadList.aga();
+        downloadList.ResetDownloadsView();
     }
 
     private void OnDeleteClick(object? sender, System.EventArgs e)
     {
-        downloadList.agb();
+        downloadList.RemoveSelectedDownloads();
     }
 
     private void OnEditSecondClick(object? sender, System.EventArgs e)
     {
-        downloadList.agd();
+        downloadList.RebuildDownloadList();
     }
 
     private void OnAboutClick(object? sender, System.EventArgs e)
@@ -800,7 +800,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         dialog.ShowDialog();
     }
 
-    public void __n5ce02b14d21a8c1e4fba8579(MyDownloader.App.SingleInstancing.MessageEventArgs message)
+    public void HandleMessage(MyDownloader.App.SingleInstancing.MessageEventArgs message)
     {
         System.Windows.Forms.MethodInvoker invoker = null;
         SingleInstanceArgs args = new SingleInstanceArgs();
@@ -820,14 +820,14 @@ public sealed partial class MainForm : FormBase, IAppWindow
         }
     }
 
-    public void __n5ce02b14d21a8c1e4fba8579(System.EventArgs e)
+    public void HandleMessage(System.EventArgs e)
     {
         Focus();
     }
 
     private void RefreshListView()
     {
-        downloadList.age();
+        downloadList.ApplyLayoutSettings();
     }
 
     private static bool IsCloseRequested()
@@ -867,7 +867,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnAddUrlsClick(object? sender, System.EventArgs e)
     {
-        downloadList.afw();
+        downloadList.ImportFromDialog();
     }
 
     private void OnViewOptionClick(object? sender, System.EventArgs e)
@@ -1106,22 +1106,22 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnNewBatchClick(object? sender, System.EventArgs e)
     {
-        downloadList.afy();
+        downloadList.ShowVideoDialog();
     }
 
     private void OnFileStopClick(object? sender, System.EventArgs e)
     {
-        downloadList.afv();
+        downloadList.AddUrlFromDialog();
     }
 
     private void OnSixthActionClick(object? sender, System.EventArgs e)
     {
-        downloadList.agk();
+        downloadList.MoveSelectedUp();
     }
 
     private void OnSeventhActionClick(object? sender, System.EventArgs e)
     {
-        downloadList.agj();
+        downloadList.MoveSelectedDown();
     }
 
     private void OnSpeedLimitSettingsClick(object? sender, System.EventArgs e)
@@ -1141,19 +1141,19 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnSelectAllClick(object? sender, System.EventArgs e)
     {
-        downloadList.agc();
+        downloadList.SelectAllItems();
     }
 
     private void OnMonitorMenuClick(object? sender, System.EventArgs e)
     {
         monitorCheckBox.Checked = monitorMenuItem.Checked;
-        downloadList.afx(monitorMenuItem.Checked);
+        downloadList.SetWindowHookEnabled(monitorMenuItem.Checked);
     }
 
     private void OnTrayMenuOpening(object? sender, System.ComponentModel.CancelEventArgs e)
     {
-        monitorMenuItem.Checked = downloadList.cjk();
-        monitorCheckBox.Checked = downloadList.cjk();
+        monitorMenuItem.Checked = downloadList.IsWindowHookEnabled();
+        monitorCheckBox.Checked = downloadList.IsWindowHookEnabled();
     }
 
     private void OnDownloadListLoad(object? sender, System.EventArgs e)
@@ -1542,7 +1542,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     private void OnMonitorCheckBoxClick(object? sender, System.EventArgs e)
     {
         monitorMenuItem.Checked = monitorCheckBox.Checked;
-        downloadList.afx(monitorMenuItem.Checked);
+        downloadList.SetWindowHookEnabled(monitorMenuItem.Checked);
     }
 
     private void OnProxyCheckedChanged(object? sender, System.EventArgs e)
@@ -1560,7 +1560,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnProxyClick(object? sender, System.EventArgs e)
     {
-        downloadList.afu(proxyCheckBox.Checked);
+        downloadList.SetAutoDownloadsActive(proxyCheckBox.Checked);
         SettingsStore.GetInstance().SetTheme(proxyCheckBox.Checked.ToString());
         SetUseProxy(proxyCheckBox.Checked);
         SettingsStore.GetInstance().Refresh();
@@ -1607,37 +1607,37 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnPictureButtonSixClick(object? sender, System.EventArgs e)
     {
-        downloadList.agk();
+        downloadList.MoveSelectedUp();
     }
 
     private void OnPictureButtonSevenClick(object? sender, System.EventArgs e)
     {
-        downloadList.agj();
+        downloadList.MoveSelectedDown();
     }
 
     private void OnPictureButtonThreeClick(object? sender, System.EventArgs e)
     {
-        downloadList.agb();
+        downloadList.RemoveSelectedDownloads();
     }
 
     private void OnPictureButtonFiveClick(object? sender, System.EventArgs e)
     {
-        downloadList.agd();
+        downloadList.RebuildDownloadList();
     }
 
     private void OnPictureButtonFourClick(object? sender, System.EventArgs e)
     {
-        downloadList.agc();
+        downloadList.SelectAllItems();
     }
 
     private void OnPictureButtonTwoClick(object? sender, System.EventArgs e)
     {
-        downloadList.afv(true);
+        downloadList.ApplyToggleToSelected(true);
     }
 
     private void OnPictureButtonOneClick(object? sender, System.EventArgs e)
     {
-        downloadList.afz();
+        downloadList.RunCachedAction();
     }
 
     public void OnHandleCreated(object? sender, System.EventArgs e)
@@ -1809,8 +1809,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
         {
             LoginDialog dialog = new LoginDialog
             {
-                ahz = user,
-                aia = password
+                ContactName = user,
+                ContactEmail = password
             };
             System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog();
             if (dialogResult == System.Windows.Forms.DialogResult.OK)
@@ -2590,7 +2590,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pictureButtonOne.yz(new System.Drawing.Size(61, 54));
         pictureButtonOne.TabIndex = 16;
         pictureButtonOne.Click += OnPictureButtonOneClick;
-        downloadList.afx(false);
+        downloadList.SetWindowHookEnabled(false);
         downloadList.Dock = System.Windows.Forms.DockStyle.Fill;
         downloadList.Location = new System.Drawing.Point(0, 0);
         downloadList.Name = StringResources.LookupString(1477076171);
@@ -3019,7 +3019,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 {
                     SetCloseRequested(true);
                     StreamResolver.StopRunning();
-                    DownloadManager.bfc().bfd(false);
+                    DownloadManager.GetInstance().RefreshDisplayNames(false);
                     Close();
                     return;
                 }
@@ -3032,7 +3032,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 message.Result = new System.IntPtr(0);
                 SetCloseRequested(true);
                 StreamResolver.StopRunning();
-                DownloadManager.bfc().bfd(false);
+                DownloadManager.GetInstance().RefreshDisplayNames(false);
                 Close();
                 Close();
                 break;
@@ -3081,7 +3081,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         return new MyDownloader.Core.ResourceLocation
         {
             URL = currentUrl,
-            ProtocolProviderType = currentHandler.cmy().AssemblyQualifiedName
+            ProtocolProviderType = currentHandler.GetTargetType().AssemblyQualifiedName
         };
     }
 
@@ -3213,8 +3213,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
     {
         try
         {
-            ThreadedForm form = new ThreadedForm();
-            form.bak = (string?)state;
+            SlidePopupForm form = new SlidePopupForm();
+            form.messageText = (string?)state;
             System.Windows.Forms.Application.Run(form);
             lock (SharedLocks.ue)
             {
@@ -3312,7 +3312,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                         return;
                     }
 
-                    System.Type type = currentHandler.cmy();
+                    System.Type type = currentHandler.GetTargetType();
                     handlerType = type;
                     _ = (ProtocolPlugin)System.Activator.CreateInstance(handlerType);
                     if (interactive)
@@ -3361,7 +3361,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
             return;
         }
 
-        currentHandler.cmy();
+        currentHandler.GetTargetType();
         DownloadRequestHandler handler = StartDownloadCore;
         object[] args = new object[9] { urlTextBox.Text, string.Empty, string.Empty, true, false, false, false, false, false };
         BeginInvoke(handler, args);
@@ -3369,8 +3369,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void AddDownload(bool startImmediately, bool queued, string format, bool withList, string? fileName)
     {
-        DownloadTask task = DownloadManager.bfc().bfc(BuildResourceLocation(), (MyDownloader.Core.ResourceLocation[])null, GetSavePath(), GetThreadCount(), false, startImmediately ? queued : GetUseProxy(), (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower(), handlerType, string.Empty, startImmediately, queued, withList ? new System.Collections.Generic.List<string>() : null, fileName);
-        DownloadQueue.bih(task, (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower());
+        DownloadTask task = DownloadManager.GetInstance().AddDownload(BuildResourceLocation(), (MyDownloader.Core.ResourceLocation[])null, GetSavePath(), GetThreadCount(), false, startImmediately ? queued : GetUseProxy(), (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower(), handlerType, string.Empty, startImmediately, queued, withList ? new System.Collections.Generic.List<string>() : null, fileName);
+        DownloadQueue.SetFormat(task, (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower());
     }
 
     private sealed partial class SingleInstanceArgs

@@ -140,7 +140,7 @@ public sealed class UrlImportForm : Form
         this.sourceList.Name = "LinkGrabber";
         this.sourceList.Size = new Size(449, 89);
         this.sourceList.TabIndex = 1;
-        this.sourceList.SetText(StringResources.LookupString(1477056348));
+        this.sourceList.SetTitle(StringResources.LookupString(1477056348));
         this.folderPicker.SetCaption(StringResources.LookupString(1477051211));
         this.folderPicker.Location = new Point(5, 94);
         this.folderPicker.Name = "ProxySelector";

@@ -185,7 +185,7 @@ public sealed class UrlRangeDialog : Form
 
     public void RefreshQueue()
     {            
-        captchaControl.ClearCaptcha();
+        captchaControl.LimpiarCombo();
     }
 
     /// <summary>

@@ -1,3 +1,5 @@
+namespace Configurations;
+
 /// <summary>
 ///   Classe di risorsa fortemente tipizzata per la ricerca di stringhe localizzate e così via.
 /// </summary>
@@ -7,7 +9,7 @@
 // con l'opzione /str oppure ricompilare il progetto VS.
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-internal sealed class Resources2
+internal sealed class Resources
 {
 
     private static global::System.Resources.ResourceManager resourceMan;
@@ -15,7 +17,7 @@ internal sealed class Resources2
     private static global::System.Globalization.CultureInfo resourceCulture;
 
     [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-    internal Resources2()
+    internal Resources()
     {
     }
 
@@ -29,7 +31,7 @@ internal sealed class Resources2
         if ((object.ReferenceEquals(resourceMan, null)))
         {
             global::System.Resources.ResourceManager temp
-                        = new global::System.Resources.ResourceManager(StringResources.LookupString(1477080959), typeof(Resources2).Assembly);
+                        = new global::System.Resources.ResourceManager(StringResources.LookupString(1477080959), typeof(Resources).Assembly);
             resourceMan = temp;
         }
         return resourceMan;
@@ -48,5 +50,38 @@ internal sealed class Resources2
     internal static void SetResourceCulture(global::System.Globalization.CultureInfo value)
     {
         resourceCulture = value;
+    }
+
+    /// <summary>
+    ///   Title of the server settings page.
+    /// </summary>
+    internal static string TorrentServerConfiguration
+    {
+        get
+        {
+            return GetResourceManager().GetString("TorrentServerConfiguration", resourceCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Name of the extension that holds the server and folder settings pages.
+    /// </summary>
+    internal static string Torrent
+    {
+        get
+        {
+            return GetResourceManager().GetString("Torrent", resourceCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Title of the default folder settings page.
+    /// </summary>
+    internal static string TorrentTemporaryLeanFilePath
+    {
+        get
+        {
+            return GetResourceManager().GetString("TorrentTemporaryLeanFilePath", resourceCulture);
+        }
     }
 }
