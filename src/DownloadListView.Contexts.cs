@@ -22,45 +22,16 @@ public sealed partial class DownloadListView
     private sealed partial class ItemRefreshContext
     {
         /// <summary>
-        /// Runs on a pool thread, once per download with a chosen format. A download still saving
-        /// into a folder gets its file name now, as it would when it starts: the name given with
-        /// the download or the page title from its handler, plus the format as extension when the
-        /// name has none. A download that already names its file gets the format as its extension.
-        /// Nothing is renamed once the download has left NeedToPrepare. The name cell is updated
-        /// in either case; errors are logged.
+        /// Runs on a pool thread, once per download with a chosen format: a download that has not
+        /// started and saves into a folder gets its file name now, then the name cell is updated.
         /// </summary>
         public void RefreshFileName(object row)
         {
             try
             {
-                string localFile = Download.GetLocalFile();
-                string fileName = null;
-
-                if (localFile.EndsWith(Path.DirectorySeparatorChar.ToString()) || Directory.Exists(localFile))
+                if (Download.GetState() == DownloaderState.NeedToPrepare)
                 {
-                    string name = Download.bch;
-                    if (string.IsNullOrEmpty(name) && Download.bcf != null && typeof(ProtocolPlugin).IsAssignableFrom(Download.bcf))
-                    {
-                        name = ((ProtocolPlugin)Activator.CreateInstance(Download.bcf)).BuildFileName(Download.GetResourceLocation());
-                    }
-
-                    if (!string.IsNullOrEmpty(name))
-                    {
-                        if (!Path.HasExtension(name))
-                        {
-                            name += "." + Download.Extension;
-                        }
-                        fileName = Path.Combine(localFile, name);
-                    }
-                }
-                else
-                {
-                    fileName = Path.ChangeExtension(localFile, Download.Extension);
-                }
-
-                if (fileName != null && Download.GetState() == DownloaderState.NeedToPrepare)
-                {
-                    Download.ExtensionLocalFile = fileName;
+                    Download.BuildLocalFile();
                 }
             }
             catch (Exception ex)

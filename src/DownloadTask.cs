@@ -393,19 +393,7 @@ public class DownloadTask
         }
         Raise(infoReceived);
 
-        if (localFile.EndsWith(Path.DirectorySeparatorChar.ToString()) || Directory.Exists(localFile))
-        {
-            string name = bch;
-            if (string.IsNullOrEmpty(name))
-            {
-                name = sitePage ? ((ProtocolPlugin)Activator.CreateInstance(bcf)).BuildFileName(ResourceInfo) : Path.GetFileName(new Uri(ResourceInfo.URL).LocalPath);
-            }
-            if (!string.IsNullOrEmpty(Extension) && !Path.HasExtension(name))
-            {
-                name += "." + Extension;
-            }
-            localFile = Path.Combine(localFile, name);
-        }
+        BuildLocalFile();
 
         CalculatedSegment[] plan;
         if (segmentCount > 1 && remoteFileInfo.AcceptRanges && remoteFileInfo.FileSize > 0)
@@ -422,6 +410,29 @@ public class DownloadTask
             segments.Add(new Segment(segments.Count, calculated.GetStartPosition(), calculated.GetEndPosition()));
         }
         SetState(DownloaderState.Prepared);
+    }
+
+    /// <summary>
+    /// When the local file names a folder, names the file in it: bch when given, else the page
+    /// title for a site page, else the last segment of the address; Extension is added to a name
+    /// without one.
+    /// </summary>
+    public void BuildLocalFile()
+    {
+        if (!localFile.EndsWith(Path.DirectorySeparatorChar.ToString()) && !Directory.Exists(localFile))
+        {
+            return;
+        }
+        string name = bch;
+        if (string.IsNullOrEmpty(name))
+        {
+            name = bcf != null && typeof(ProtocolPlugin).IsAssignableFrom(bcf) ? ((ProtocolPlugin)Activator.CreateInstance(bcf)).BuildFileName(ResourceInfo) : Path.GetFileName(new Uri(ResourceInfo.URL).LocalPath);
+        }
+        if (!string.IsNullOrEmpty(Extension) && !Path.HasExtension(name))
+        {
+            name += "." + Extension;
+        }
+        localFile = Path.Combine(localFile, name);
     }
 
     /// <summary>

@@ -84,18 +84,6 @@ public class LinkWindow : Form
         mainWindow.downloadList.AddDownloads(new ResourceLocation[] { location }, mainWindow.GetThreadCount(), folder, 0);
     }
 
-    private static MainForm FindMainWindow()
-    {
-        foreach (Form form in Application.OpenForms)
-        {
-            if (form is MainForm)
-            {
-                return (MainForm)form;
-            }
-        }
-        return null;
-    }
-
     private void UrlTextBox_TextChanged(object sender, EventArgs e)
     {
         okButton.Enabled = ResourceLocation.IsURL(urlTextBox.Text);
@@ -107,7 +95,7 @@ public class LinkWindow : Form
     /// </summary>
     private void OkButton_Click(object sender, EventArgs e)
     {
-        AddDownload(FindMainWindow(), ResourceLocation.FromURL(urlTextBox.Text.Trim(), null), folderPicker.GetNormalizedPath());
+        AddDownload((MainForm)MyDownloader.App.App.GetInstance().TitleBar(), ResourceLocation.FromURL(urlTextBox.Text.Trim(), null), folderPicker.GetNormalizedPath());
         DialogResult = DialogResult.OK;
         Close();
     }

@@ -39,21 +39,4 @@ public class MessageDispatcher
             requested += handler;
         }
     }
-
-    /// <summary>
-    /// Raises the request on the calling thread. Subscribers marshal to their own thread.
-    /// </summary>
-    public void Raise(eq request)
-    {
-        bk handlers;
-        lock (this)
-        {
-            handlers = requested;
-        }
-
-        if (handlers != null)
-        {
-            handlers(this, request);
-        }
-    }
 }
