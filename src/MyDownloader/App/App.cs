@@ -73,9 +73,9 @@ namespace MyDownloader.App
             SessionHolder.GetInstance().SetState(this);
             MainForm.Dispatcher = new MessageDispatcher();
 
+            tracker = new SingleInstanceTracker(new MessageListenerFactory(GetMainWindow));
             RemoteFileInfo.LoadingForm.ShowDel();
             mainForm = new MainForm();
-            tracker = new SingleInstanceTracker(new MessageListenerFactory(GetMainWindow));
             Application.Run(mainForm);
         }
 
