@@ -49,22 +49,10 @@ namespace MyDownloader.Extension.Video.Impl
 
         public override ResourceLocation ResolveVideoURL(string url, string pageData, out string videoTitle, string cookies)
         {
-            videoTitle = string.Empty;
-
-            ResourceLocation resource = new ResourceLocation();
-            if (pageData.Length > 0)
-            {
-                url = PageParser.match(pageData, @"flvurl=(.*?)&");
-                videoTitle = PageParser.GetVideoTitle(url, pageData);
-                if (url == null || url.Length <= 0)
-                {
-                    return null;
-                }
-
-                resource.URL = url;
-                return null;
-            }
-
+            // As in the other handlers, the address is worked out but not returned; the page
+            // gives the title.
+            ResourceLocation resource = ResolveVideoURL2(url, pageData, cookies);
+            videoTitle = PageParser.GetVideoTitle(resource == null ? null : resource.URL, pageData);
             return null;
         }
     }
