@@ -319,7 +319,8 @@ public class DownloadTask
             }
 
             SetState(DownloaderState.Working);
-            using (FileStream file = new FileStream(localFile, FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite))
+            FileMode mode = GetTransfered() == 0 ? FileMode.Create : FileMode.OpenOrCreate;
+            using (FileStream file = new FileStream(localFile, mode, FileAccess.Write, FileShare.ReadWrite))
             {
                 RoundRobinLocationPicker picker = new RoundRobinLocationPicker();
                 picker.Resource(this);
