@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using MyDownloader.Core;
+using MyDownloader.Extension.AutoDownloads;
 using Xunit;
 
 namespace Downloader.Tests
@@ -33,6 +34,48 @@ namespace Downloader.Tests
                 Assert.Equal(100d, task.GetProgress());
                 Assert.Equal(server.Body, File.ReadAllBytes(file));
                 Assert.Contains(task, DownloadManager.GetInstance().GetReadOnlyItems());
+            }
+        }
+
+        [Fact]
+        public void PausedDownloadResumesWhereItStopped()
+        {
+            using (TestServer server = new TestServer(3000000) { ChunkDelay = 20 })
+            {
+                string file = Path.GetTempFileName();
+                ManualResetEvent completed = new ManualResetEvent(false);
+                DownloadTask task = DownloadManager.GetInstance().AddDownload(ResourceLocation.FromURL(server.Url, null), null, file, 1, false, false, string.Empty, null, string.Empty, false, false, null, string.Empty);
+                task.AddEndedHandler((s, e) => completed.Set());
+                task.Start(false, true);
+                for (int i = 0; i < 200 && task.GetProgress() == 0; i++) Thread.Sleep(20);
+
+                task.bdu(true);
+
+                Assert.Equal(DownloaderState.Paused, task.GetState());
+                Assert.InRange(task.GetProgress(), 1, 99);
+                task.Start(false, true);
+                Assert.True(completed.WaitOne(20000));
+                Assert.Equal(DownloaderState.Ended, task.GetState());
+                Assert.StartsWith("bytes=", server.LastRange);
+                Assert.Equal(server.Body, File.ReadAllBytes(file));
+            }
+        }
+
+        [Fact]
+        public void AutoDownloadsStartsWaitingDownloadsWhileActive()
+        {
+            using (TestServer server = new TestServer(1000))
+            {
+                AutoDownloadsExtension autoDownloads = new AutoDownloadsExtension();
+                ManualResetEvent completed = new ManualResetEvent(false);
+                DownloadTask task = DownloadManager.GetInstance().AddDownload(ResourceLocation.FromURL(server.Url, null), null, Path.GetTempFileName(), 1, false, false, string.Empty, null, string.Empty, false, false, null, string.Empty);
+                task.AddEndedHandler((s, e) => completed.Set());
+
+                Assert.False(completed.WaitOne(1500));
+                autoDownloads.Active = true;
+                Assert.True(completed.WaitOne(5000));
+                autoDownloads.Active = false;
+                Assert.Equal(DownloaderState.Ended, task.GetState());
             }
         }
 

@@ -14,6 +14,7 @@ namespace Downloader.Tests
         public readonly byte[] Body;
         public readonly string Url;
         public string LastRange;
+        public int ChunkDelay;
 
         public TestServer(int size) : this(new byte[size])
         {
@@ -57,7 +58,11 @@ namespace Downloader.Tests
                 response.ContentLength64 = end - start + 1;
                 try
                 {
-                    if (context.Request.HttpMethod != "HEAD") response.OutputStream.Write(Body, (int)start, (int)(end - start + 1));
+                    for (long at = start; context.Request.HttpMethod != "HEAD" && at <= end; at += 65536)
+                    {
+                        response.OutputStream.Write(Body, (int)at, (int)Math.Min(65536, end - at + 1));
+                        Thread.Sleep(ChunkDelay);
+                    }
                     response.Close();
                 }
                 catch (Exception) { }
