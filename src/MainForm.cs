@@ -3321,6 +3321,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
                     }
 
                     AddDownload(startImmediately, queued, format, withList, fileName);
+                    SettingsStore.GetInstance().SetPriority(SettingsStore.GetInstance().GetPriority() + 1);
+                    SettingsStore.GetInstance().Refresh();
                     if (interactive)
                     {
                         urlTextBox.Text = string.Empty;
