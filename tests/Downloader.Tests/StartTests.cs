@@ -14,6 +14,7 @@ namespace Downloader.Tests
         private sealed class Window : IAppWindow
         {
             public readonly ManualResetEvent Received = new ManualResetEvent(false);
+            public readonly ManualResetEvent Brought = new ManualResetEvent(false);
             public string[] Args;
 
             public void HandleMessage(MessageEventArgs e)
@@ -24,6 +25,7 @@ namespace Downloader.Tests
 
             public void HandleMessage(EventArgs e)
             {
+                Brought.Set();
             }
         }
 
@@ -39,6 +41,19 @@ namespace Downloader.Tests
 
             Assert.Equal(new[] { "-u", "http://a/b.flv" }, window.Args);
             Assert.False(SingleInstanceTracker.Forward(new[] { "-u" }));
+        }
+
+        [Fact]
+        public void SecondStartWithoutArgumentsBringsTheWindowForward()
+        {
+            Window window = new Window();
+            using (new SingleInstanceTracker(() => window))
+            {
+                Assert.True(SingleInstanceTracker.Forward(new string[0]));
+                Assert.True(window.Brought.WaitOne(5000));
+            }
+
+            Assert.Null(window.Args);
         }
 
         [Fact]

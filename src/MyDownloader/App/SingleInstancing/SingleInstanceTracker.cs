@@ -9,7 +9,8 @@ namespace MyDownloader.App.SingleInstancing
     /// <summary>
     /// Keeps the program to one instance per user. The running instance listens on a loopback port
     /// written to a file in the temporary folder; a second start sends its command line there, one
-    /// argument a line, and the running window receives it through HandleMessage.
+    /// argument a line, and the running window receives it through HandleMessage, or is brought
+    /// forward when there are none.
     /// </summary>
     public sealed class SingleInstanceTracker : IDisposable
     {
@@ -71,8 +72,14 @@ namespace MyDownloader.App.SingleInstancing
                     using (StreamReader reader = new StreamReader(client.GetStream()))
                     {
                         string text = reader.ReadToEnd();
-                        string[] args = text.Length == 0 ? new string[0] : text.Split('\n');
-                        factory().HandleMessage(new MessageEventArgs(args));
+                        if (text.Length == 0)
+                        {
+                            factory().HandleMessage(EventArgs.Empty);
+                        }
+                        else
+                        {
+                            factory().HandleMessage(new MessageEventArgs(text.Split('\n')));
+                        }
                     }
                 }
                 catch (Exception ex)
