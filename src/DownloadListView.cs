@@ -1745,6 +1745,10 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
     private void OnSegmentStarted(object sender, DownloadStatusEventArgs e)
     {
+        CustomListItem item = downloadItems[e.GetDownload()] as CustomListItem;
+        if (item != null)
+            UpdateItemState(item, 1);
+
         AppendMessage(e.GetDownload(), string.Format(StringResources.LookupString(1477054246), e.GetSegment().GetNumber(), e.GetDownload().GetResourceLocation().URL), MessageKind.Information);
     }
 
