@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using MyDownloader.Core;
@@ -331,6 +332,8 @@ public class DownloadTask
                     {
                         Segment current = segment;
                         ResourceLocation location = picker.Resource();
+                        ServicePoint point = ServicePointManager.FindServicePoint(new Uri((location.AdditionalResourceInfo ?? location).URL));
+                        point.ConnectionLimit = Math.Max(point.ConnectionLimit, segments.Count);
                         Thread thread = new Thread(delegate () { RunSegment(current, location, file); });
                         thread.IsBackground = true;
                         threads.Add(thread);
