@@ -7,12 +7,16 @@ using MyDownloader.Core;
 /// </summary>
 public class Segment
 {
+    private const double RateSeconds = 2d;
+
     private int index;
     private long startPosition;
     private long endPosition;
     private long transfered;
     private long transferedAtBegin;
     private DateTime begin;
+    private long transferedAtMark;
+    private DateTime mark;
     private DownloaderState state = DownloaderState.NeedToPrepare;
     private Exception lastError;
     private string currentUrl;
@@ -27,7 +31,17 @@ public class Segment
     public long Transfered
     {
         get { return transfered; }
-        set { transfered = value; }
+        set
+        {
+            transfered = value;
+            if ((DateTime.Now - mark).TotalSeconds >= RateSeconds)
+            {
+                begin = mark;
+                transferedAtBegin = transferedAtMark;
+                mark = DateTime.Now;
+                transferedAtMark = value;
+            }
+        }
     }
 
     public int GetIndex() { return index; }
@@ -46,7 +60,7 @@ public class Segment
     }
 
     /// <summary>
-    /// Bytes per second since the segment last began; 0 when it is not working.
+    /// Bytes per second over the last RateSeconds to twice that; 0 when it is not working.
     /// </summary>
     public double GetRate()
     {
@@ -69,8 +83,8 @@ public class Segment
     {
         currentUrl = url;
         lastError = null;
-        begin = DateTime.Now;
-        transferedAtBegin = transfered;
+        begin = mark = DateTime.Now;
+        transferedAtBegin = transferedAtMark = transfered;
         state = DownloaderState.Working;
     }
 
