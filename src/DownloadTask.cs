@@ -419,7 +419,7 @@ public class DownloadTask
     /// <summary>
     /// When the local file names a folder, names the file in it: bch when given, else the page
     /// title for a site page, else the last segment of the address; Extension is added to a name
-    /// without one.
+    /// that does not already end with it.
     /// </summary>
     public void BuildLocalFile()
     {
@@ -432,7 +432,7 @@ public class DownloadTask
         {
             name = bcf != null && typeof(ProtocolPlugin).IsAssignableFrom(bcf) ? ((ProtocolPlugin)Activator.CreateInstance(bcf)).BuildFileName(ResourceInfo) : Path.GetFileName(new Uri(ResourceInfo.URL).LocalPath);
         }
-        if (!string.IsNullOrEmpty(Extension) && !Path.HasExtension(name))
+        if (!string.IsNullOrEmpty(Extension) && !name.EndsWith("." + Extension, StringComparison.OrdinalIgnoreCase))
         {
             name += "." + Extension;
         }

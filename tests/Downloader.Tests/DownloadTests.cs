@@ -9,12 +9,12 @@ namespace Downloader.Tests
 {
     public class DownloadTests
     {
-        private static DownloadTask AddAndRun(string url, string localFile, ManualResetEvent completed)
+        private static DownloadTask AddAndRun(string url, string localFile, ManualResetEvent completed, string extension = "", string title = "")
         {
             DownloadManager manager = DownloadManager.GetInstance();
             EventHandler<DownloadEventArgs> onCompleted = (s, e) => completed.Set();
             manager.AddCountIncreasedHandler(onCompleted);
-            DownloadTask task = manager.AddDownload(ResourceLocation.FromURL(url, null), null, localFile, 1, false, false, string.Empty, null, string.Empty, false, false, null, string.Empty);
+            DownloadTask task = manager.AddDownload(ResourceLocation.FromURL(url, null), null, localFile, 1, false, false, extension, null, string.Empty, false, false, null, title);
             task.Start(false, true);
             Assert.True(completed.WaitOne(20000));
             manager.RemoveCountIncreasedHandler(onCompleted);
@@ -34,6 +34,20 @@ namespace Downloader.Tests
                 Assert.Equal(100d, task.GetProgress());
                 Assert.Equal(server.Body, File.ReadAllBytes(file));
                 Assert.Contains(task, DownloadManager.GetInstance().GetReadOnlyItems());
+            }
+        }
+
+        [Fact]
+        public void TitleWithADotGetsTheFormatExtension()
+        {
+            using (TestServer server = new TestServer(1000))
+            {
+                string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(folder);
+                DownloadTask task = AddAndRun(server.Url, folder, new ManualResetEvent(false), "mp4", "Vol. 2 live");
+
+                Assert.Equal(folder + "Vol. 2 live.mp4", task.GetLocalFile());
+                Assert.Equal(server.Body, File.ReadAllBytes(task.GetLocalFile()));
             }
         }
 
