@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using MyDownloader.Core;
@@ -64,17 +63,11 @@ public sealed partial class DownloadListView
     private sealed partial class MessageContext
     {
         /// <summary>
-        /// Appends the message as one line of the log, errors in red.
+        /// Appends the message as one line of the log.
         /// </summary>
         public void Run()
         {
-            RichTextBox log = Owner.logTextBox;
-
-            log.SelectionStart = log.TextLength;
-            log.SelectionLength = 0;
-            log.SelectionColor = Kind == MessageKind.Error ? Color.Red : log.ForeColor;
-            log.AppendText(Message + Environment.NewLine);
-            log.SelectionColor = log.ForeColor;
+            Owner.logTextBox.AppendText(Message + Environment.NewLine);
         }
     }
 

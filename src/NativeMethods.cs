@@ -197,8 +197,8 @@ public sealed class PaintArgs : EventArgs
 }
 
 /// <summary>
-/// A mouse press on the window frame, with the hit-test code of the part pressed. An override that
-/// handles the press marks it handled, so LayeredForm skips the default handling.
+/// A mouse press on the window frame, with the hit-test code of the part pressed. LayeredForm skips
+/// the default handling of a press that is handled.
 /// </summary>
 public sealed class MouseHitArgs : MouseEventArgs
 {
@@ -217,10 +217,5 @@ public sealed class MouseHitArgs : MouseEventArgs
     public bool cil()
     {
         return handled;
-    }
-
-    public void SetHandled(bool value)
-    {
-        handled = value;
     }
 }

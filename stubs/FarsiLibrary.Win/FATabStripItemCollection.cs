@@ -5,12 +5,11 @@ namespace FarsiLibrary.Win
 {
     /// <summary>
     /// The items of one FATabStrip, in header order. Every change is passed on to the strip, which
-    /// adds or removes the item as a child control.
+    /// adds or replaces the item as a child control.
     /// </summary>
     public class FATabStripItemCollection : CollectionBase
     {
         private readonly FATabStrip owner;
-        private FATabStripItem[] clearing;
 
         internal FATabStripItemCollection(FATabStrip owner)
         {
@@ -43,28 +42,8 @@ namespace FarsiLibrary.Win
         /// </summary>
         protected override void OnSetComplete(int index, object oldValue, object newValue)
         {
-            owner.DetachItem((FATabStripItem)oldValue, true);
+            owner.DetachItem((FATabStripItem)oldValue);
             owner.AttachItem((FATabStripItem)newValue);
-        }
-
-        protected override void OnRemoveComplete(int index, object value)
-        {
-            owner.DetachItem((FATabStripItem)value, false);
-        }
-
-        protected override void OnClear()
-        {
-            clearing = new FATabStripItem[Count];
-            InnerList.CopyTo(clearing);
-        }
-
-        protected override void OnClearComplete()
-        {
-            foreach (FATabStripItem item in clearing)
-            {
-                owner.DetachItem(item, false);
-            }
-            clearing = null;
         }
     }
 }
