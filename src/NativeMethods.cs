@@ -203,7 +203,6 @@ public sealed class PaintArgs : EventArgs
 public sealed class MouseHitArgs : MouseEventArgs
 {
     private readonly int hitTest;
-    private bool handled;
 
     public MouseHitArgs(MouseButtons button, int clicks, int x, int y, int delta, int hitTest)
         : base(button, clicks, x, y, delta)
@@ -212,10 +211,10 @@ public sealed class MouseHitArgs : MouseEventArgs
     }
 
     /// <summary>
-    /// Whether the press has been handled.
+    /// Whether the press has been handled. Nothing marks a press handled, so it is always false.
     /// </summary>
     public bool cil()
     {
-        return handled;
+        return false;
     }
 }
