@@ -1824,7 +1824,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         downloadsList.Items.Insert(index - 1, current);
         downloadsList.Items.Insert(index, previous);
 
-        DownloadManager.GetInstance().MoveItem(index, true);
+        DownloadManager.GetInstance().MoveItem(index, false);
     }
 
     public void MoveSelectedDown()

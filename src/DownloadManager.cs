@@ -222,7 +222,7 @@ public sealed partial class DownloadManager
     /// </summary>
     public void Remove(DownloadTask task)
     {
-        if (task.GetState() != MyDownloader.Core.DownloaderState.NeedToPrepare || task.GetState() != MyDownloader.Core.DownloaderState.Ended || task.GetState() != MyDownloader.Core.DownloaderState.Paused)
+        if (task.GetState() != MyDownloader.Core.DownloaderState.NeedToPrepare && task.GetState() != MyDownloader.Core.DownloaderState.Ended && task.GetState() != MyDownloader.Core.DownloaderState.Paused)
         {
             task.bdu(false);
         }
@@ -552,7 +552,7 @@ public sealed partial class DownloadManager
     {
         if (down)
         {
-            SwapWithPrevious(index);
+            SwapWithPrevious(index + 1);
             return;
         }
         SwapWithPrevious(index);

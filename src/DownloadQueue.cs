@@ -106,8 +106,10 @@ public static partial class DownloadQueue
     /// <summary>
     /// Moves source into a fresh temp directory and has the encoder write to the original path, so
     /// the converted file replaces the source by name. result becomes 1 once the encoder starts and
-    /// stays 1 if it exits on its own. An abort moves the input back and sets 0. An exception in
-    /// the abort path sets -10. An exception before start leaves the caller's value unchanged.
+    /// stays 1 if it exits on its own without an error. An abort or a failed encoder moves the
+    /// input back and sets 0. An exception in the abort path sets -10 and leaves the input in the
+    /// temp directory. An exception before start moves the source back and leaves the caller's
+    /// value unchanged.
     /// </summary>
     public static void RunConversion(string source, MyDownloader.Extension.Video.VideoFormat format, DownloadTask di, bool remux, ref int result)
     {
@@ -151,7 +153,7 @@ public static partial class DownloadQueue
         string input, output;
 
         ProcessStartInfo startInfo;
-        Process process;
+        Process process = null;
 
         try
         {
@@ -240,8 +242,9 @@ public static partial class DownloadQueue
                 }
             }
 
-            // On a normal exit result stays 1, so the finally block deletes the temp input.
-            if (!aborted)
+            // On a clean exit result stays 1, so the finally block deletes the temp input. An
+            // encoder that fails on its own takes the abort path, which moves the input back.
+            if (!aborted && process.ExitCode == 0)
                 return;
 
             try
@@ -281,10 +284,13 @@ public static partial class DownloadQueue
                 try
                 {
                     File.Move(input, output);
+                    result = 0;
                 }
-                catch { }
-
-                result = 0;
+                catch (Exception exc)
+                {
+                    result = -10;
+                    StreamResolver.WriteLog(exc.ToString());
+                }
 
             }
             catch (Exception exc)
@@ -296,6 +302,10 @@ public static partial class DownloadQueue
         catch (Exception exc)
         {
             StreamResolver.WriteLog(exc.ToString());
+
+            // An encoder that could not be started leaves the source in the temp directory.
+            if (result != 1 && File.Exists(tempInput) && !File.Exists(source))
+                File.Move(tempInput, source);
         }
         finally
         {
@@ -305,9 +315,9 @@ public static partial class DownloadQueue
 
             try
             {
-                // After an abort result is 0 and the input has already been moved back, so there
-                // is nothing to delete.
-                if (result != 0)
+                // Only a finished conversion deletes the input. After an abort it has been moved
+                // back, or it stays in the temp directory when that failed.
+                if (result == 1)
                 {
                     File.Delete(tempInput);
                 }
@@ -318,19 +328,23 @@ public static partial class DownloadQueue
             }
 
             // Removes the one-character suffix added at creation. The recursive delete then clears
-            // anything left in the directory.
+            // anything left in the directory, unless the input could not be moved back.
             if (InputDir.Length > 0)
                 InputDir = InputDir.Substring(0, InputDir.Length - 1);
 
             try
             {
 
-                Directory.Delete(InputDir, true);
+                if (!File.Exists(tempInput))
+                    Directory.Delete(InputDir, true);
             }
             catch (Exception exc)
             {
                 StreamResolver.WriteLog(exc.ToString());
             }
+
+            if (process != null)
+                process.Dispose();
         }
     }
 
@@ -496,11 +510,12 @@ public static partial class DownloadQueue
                     break;
             }
 
-            string output = process.StandardOutput.ReadToEnd();
-            output += process.StandardError.ReadToEnd();
-
             if (!process.HasExited)
                 process.Kill();
+
+            string output = process.StandardOutput.ReadToEnd();
+            output += process.StandardError.ReadToEnd();
+            process.Dispose();
 
             string Pattern = StringResources.LookupString(1477072562);
 
@@ -586,10 +601,11 @@ public static partial class DownloadQueue
                         break;
                 }
 
-                string output = process.StandardOutput.ReadToEnd();
-
                 if (!process.HasExited)
                     process.Kill();
+
+                string output = process.StandardOutput.ReadToEnd();
+                process.Dispose();
 
 
 

@@ -71,14 +71,15 @@ public static class PluginLoader
     public static IStreamSource Create(Type type, DownloadTask di)
     {         
         IStreamSource plugInInstance = CreateInstance(type);
+        EventHandler<CreatingEventArgs> handler = creating;
 
         // Handlers may swap the instance through SetInstance. The caller gets whatever the last
         // handler left. Create by Type passes a null type name.
-        if (creating != null)
+        if (handler != null)
         {
             CreatingEventArgs e = new CreatingEventArgs(plugInInstance, null);
 
-            creating.Invoke(null, e);
+            handler.Invoke(null, e);
 
             plugInInstance = e.GetInstance();
         }
@@ -99,12 +100,13 @@ public static class PluginLoader
         Type plugInType = GetTypeForName(type);
 
         IStreamSource plugInInstance = CreateInstance(plugInType);
+        EventHandler<CreatingEventArgs> handler = creating;
 
-        if (creating != null)
+        if (handler != null)
         {
             CreatingEventArgs e = new CreatingEventArgs(plugInInstance, type);
 
-            creating.Invoke(null, e);
+            handler.Invoke(null, e);
 
             plugInInstance = e.GetInstance();
         }

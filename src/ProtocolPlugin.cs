@@ -139,7 +139,10 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
                         // Int64.Parse throws on a non-numeric value. Without this header the
                         // method falls through to the exception at the end.
                         info.FileSize = Int64.Parse(value);
-                        sessionLog += location.URL + StringResources.LookupString(1477067561) + info.FileSize + StringResources.LookupString(1477056166);
+                        lock (syncRoot)
+                        {
+                            sessionLog += location.URL + StringResources.LookupString(1477067561) + info.FileSize + StringResources.LookupString(1477056166);
+                        }
                         return info;
                     }
                 }

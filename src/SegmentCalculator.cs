@@ -37,7 +37,7 @@ public sealed class SegmentCalculator : ISegmentPlanner
             }
             else
             {
-                CalculatedSegmentList.Add(new CalculatedSegment(_start, _start + (int)segmentSize));
+                CalculatedSegmentList.Add(new CalculatedSegment(_start, _start + segmentSize));
             }
 
 

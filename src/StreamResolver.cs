@@ -328,7 +328,7 @@ public static partial class StreamResolver
                 }
             }
 
-            bool useProxy = true;
+            bool useProxy = proxyUrl.Length > 0;
 
             // The first pass targets proxyUrl when one was built. If the helper's output has no
             // match, useProxy is cleared and the loop runs once more against the plain url. A
@@ -385,6 +385,7 @@ public static partial class StreamResolver
                     ActivityScope scope;
                     scope = new ActivityScope(ActivityKind.ProcessLaunch);
                     Process p = null;
+                    string target = ((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url);
                     try
                     {
                         p = new Process();
@@ -492,6 +493,9 @@ public static partial class StreamResolver
                             {
                                 err.Dispose();
                             }
+                            // The output is read while the helper runs, so a full pipe cannot
+                            // stall it.
+                            System.Threading.Tasks.Task<string> reading = p.StandardOutput.ReadToEndAsync();
                             DateTime started = DateTime.Now;
                             bool exited = false;
                             // Polls every 100 ms and leaves early when the application stops
@@ -539,16 +543,18 @@ public static partial class StreamResolver
                                     }
                                 }
                             }
-                            // Standard output is read only after the helper has exited on its own.
+                            // Standard output is used only after the helper has exited on its own.
                             if (exited == true)
                             {
-                                output = p.StandardOutput.ReadToEnd();
+                                output = reading.Result;
                             }
                         }
                     }
                     finally
                     {
                         ((IDisposable)scope).Dispose();
+                        if (p != null)
+                            p.Dispose();
                     }
 
                     // Only the first match is used. Its named groups supply the stream address and
@@ -567,17 +573,17 @@ public static partial class StreamResolver
                         }
                         res.HEADERS = matches[0].Groups[StringResources.LookupString(1477079785)].Value;
 
-                        // The entry is keyed by the target actually sent to the helper, so a proxy
-                        // result is cached under proxyUrl.
+                        // The entry is keyed by the target sent to the helper, before any suffix,
+                        // so a proxy result is cached under proxyUrl.
                         CachedResource entry;
                         entry.Cookies = cookies;
-                        entry.Url = ((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url);
+                        entry.Url = target;
                         entry.Location = res;
                         lock (CacheLock)
                         {
                             try
                             {
-                                string key = ((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url);
+                                string key = target;
                                 // Any old entry for the key is removed before the add, which keeps
                                 // one entry per key.
                                 ResourceCache.RemoveAll(t => t.Url == key);

@@ -94,6 +94,22 @@ namespace Downloader.Tests
         }
 
         [Fact]
+        public void MovingADownloadDownPutsItAfterTheNextOne()
+        {
+            DownloadManager manager = DownloadManager.GetInstance();
+            DownloadTask first = manager.AddDownload(ResourceLocation.FromURL("http://localhost/a", null), null, Path.GetTempFileName(), 1, false, false, string.Empty, null, string.Empty, false, false, null, string.Empty);
+            DownloadTask second = manager.AddDownload(ResourceLocation.FromURL("http://localhost/b", null), null, Path.GetTempFileName(), 1, false, false, string.Empty, null, string.Empty, false, false, null, string.Empty);
+            int at = manager.GetReadOnlyItems().IndexOf(first);
+
+            manager.MoveItem(at, true);
+            Assert.Equal(new[] { second, first }, new[] { manager.GetReadOnlyItems()[at], manager.GetReadOnlyItems()[at + 1] });
+            manager.MoveItem(at + 1, false);
+            Assert.Equal(new[] { first, second }, new[] { manager.GetReadOnlyItems()[at], manager.GetReadOnlyItems()[at + 1] });
+            manager.Remove(first);
+            manager.Remove(second);
+        }
+
+        [Fact]
         public void UnreachableServerEndsWithError()
         {
             using (TestServer server = new TestServer(10))

@@ -60,6 +60,8 @@ namespace Downloader.Tests
                 Assert.Equal(5000, info.FileSize);
                 Assert.Equal(new ArraySegment<byte>(server.Body, 4000, 1000), ReadRange(provider, location, 4000, 4999));
                 Assert.Equal("bytes=4000-4999", server.LastRange);
+                Assert.Throws<System.Net.WebException>(() => ReadRange(provider, location, 3000000000, 3000000099));
+                Assert.Equal("bytes=3000000000-3000000099", server.LastRange);
             }
         }
     }

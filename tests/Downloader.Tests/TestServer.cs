@@ -49,6 +49,7 @@ namespace Downloader.Tests
                     string[] parts = range.Substring("bytes=".Length).Split('-');
                     start = long.Parse(parts[0]);
                     if (parts[1].Length > 0) end = long.Parse(parts[1]);
+                    if (start >= Body.Length) { response.StatusCode = 416; response.Close(); continue; }
                     response.StatusCode = 206;
                     response.Headers["Content-Range"] = "bytes " + start + "-" + end + "/" + Body.Length;
                 }
