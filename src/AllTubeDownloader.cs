@@ -419,7 +419,7 @@ public class LayeredForm : Form
 	{
 		// LParam packs screen coordinates; the Point(int) constructor splits them into low and
 		// high words before they are made form-relative.
-		Point screenPt = new Point(m.LParam.ToInt32());
+		Point screenPt = new Point((int)m.LParam.ToInt64());
 		Point point = ConvertToClient(screenPt);
 		m.Result = new IntPtr(HitTest(point));
 	}
@@ -430,7 +430,7 @@ public class LayeredForm : Form
 
 	private void HandleNcMouseMove(ref Message m)
 	{
-		Point point = ConvertToClient(new Point(m.LParam.ToInt32()));
+		Point point = ConvertToClient(new Point((int)m.LParam.ToInt64()));
 		OnNonClientMouseMove(new MouseEventArgs(MouseButtons.None, 0, point.X, point.Y, 0));
 		m.Result = IntPtr.Zero;
 	}
@@ -452,7 +452,7 @@ public class LayeredForm : Form
 	{
 		try
 		{
-			Point point = ConvertToClient(new Point(m.LParam.ToInt32()));
+			Point point = ConvertToClient(new Point((int)m.LParam.ToInt64()));
 			MouseHitArgs args = new MouseHitArgs(MouseButtons.Left, 1, point.X, point.Y, 0, m.WParam.ToInt32());
 			OnNonClientMouseDown(args);
 			// The default handler runs only when the override leaves the args unhandled, so it can
@@ -515,7 +515,10 @@ public class LayeredForm : Form
 
 	protected virtual void OnCustomPaint(PaintArgs arg)
 	{
-		arg.cio().FillRectangle((Brush)new SolidBrush(Color.DarkViolet), 0, 0, arg.xp().Width, arg.xp().Height);
+		using (Brush brush = new SolidBrush(Color.DarkViolet))
+		{
+			arg.cio().FillRectangle(brush, 0, 0, arg.xp().Width, arg.xp().Height);
+		}
 	}
 
 	private void PaintNonClient(IntPtr hwnd, IntPtr hrgn)
@@ -567,9 +570,9 @@ public class LayeredForm : Form
 				// drawing off screen.
 				IntPtr memoryDc = NativeMethods.wx(windowDc);
 				IntPtr bitmap = NativeMethods.cii(windowDc, rectangle.Width, rectangle.Height);
+				IntPtr oldBitmap = NativeMethods.wx(memoryDc, bitmap);
 				try
 				{
-					NativeMethods.wx(memoryDc, bitmap);
 					NativeMethods.ww(memoryDc, 0, 0, rectangle.Width, rectangle.Height, windowDc, 0, 0, (NativeMethods.cx)SrcCopy);
 					using (Graphics bufferGraphics = Graphics.FromHdc(memoryDc))
 					{
@@ -579,6 +582,7 @@ public class LayeredForm : Form
 				}
 				finally
 				{
+					NativeMethods.wx(memoryDc, oldBitmap);
 					NativeMethods.cij(bitmap);
 					NativeMethods.cik(memoryDc);
 				}
@@ -586,6 +590,10 @@ public class LayeredForm : Form
 			finally
 			{
 				NativeMethods.cih(base.Handle, windowDc);
+				if (clip != null)
+				{
+					clip.Dispose();
+				}
 			}
 		}
 		catch

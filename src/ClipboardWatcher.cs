@@ -42,15 +42,12 @@ public sealed class ClipboardWatcher : IDisposable
 
     public bool WndProc(ref Message msgPassed)
     {
-        // While disabled, no message is handled here, and false tells the caller it was not
-        // consumed.
-        if (enabled == false)
-            return false;
-
+        // While disabled, a clipboard change is only passed on, and chain changes are still
+        // handled, so the chain stays unbroken for the other viewers.
         switch (msgPassed.Msg)
         {
             case WM_DRAWCLIPBOARD:
-                if (receiver != null)
+                if (receiver != null && enabled)
                 {
                     // Clipboard access can throw while another process holds it. Errors are
                     // swallowed so the message is still forwarded.
@@ -88,6 +85,7 @@ public sealed class ClipboardWatcher : IDisposable
     public void Dispose()
     {
         ChangeClipboardChain(viewerHandle, nextViewer); // remove viewer from chain
+        SettingsStore.GetInstance().RemovePropertyChangedHandler(OnSettingsChanged);
         viewerHandle = IntPtr.Zero;
         nextViewer = IntPtr.Zero;             // just to be safe
         receiver = null;                  // And we're done...

@@ -872,6 +872,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                         canAct = (download.GetState() == DownloaderState.Working || download.GetState() == DownloaderState.WaitingForReconnect) &&
                                  !(download.GetConvertState() == DownloaderState.Converting);
+
+                        if (canAct)
+                            break;
                     }
 
                     pauseMenuItem.Enabled = canAct;
@@ -891,6 +894,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                         canAct = (download.GetState() == DownloaderState.Prepared || download.GetState() == DownloaderState.NeedToPrepare || download.GetState() == DownloaderState.Paused) &&
                                  download.GetProgress() != 100d &&
                                  !(download.GetConvertState() == DownloaderState.Converting);
+
+                        if (canAct)
+                            break;
                     }
 
                     startMenuItem.Enabled = canAct;
@@ -1271,7 +1277,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         ControlSubItem formatItem = new ControlSubItem();
 
         ComboCell formatBox = new ComboCell();
-        formatBox.Enabled = false;
+        formatBox.Enabled = true;
         formatBox.Font = new Font(StringResources.LookupString(1477050667), 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
         formatBox.Refresh();
         formatBox.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -1390,6 +1396,8 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                     }
                 }
             }
+
+            graphics.Dispose();
         }
         catch (Exception ex)
         {
@@ -1642,8 +1650,8 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
     /// <summary>
     /// Selection-change handling is detached while the action runs on each selected row, then one
-    /// refresh runs. EndUpdate and the segment refresh are in finally, so they also run after a
-    /// failure.
+    /// refresh runs. The re-attach, EndUpdate and the segment refresh are in finally, so they also
+    /// run after a failure.
     /// </summary>
     private void ForEachSelected(DownloadItemAction action)
     {
@@ -1662,11 +1670,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                     action((DownloadTask)itemDownloads[item], item);
                 }
 
-                downloadsList.ItemSelectionChanged += new ListViewItemSelectionChangedEventHandler(OnItemSelectionChanged);
                 OnItemSelectionChanged(null, null);
             }
             finally
             {
+                downloadsList.ItemSelectionChanged += new ListViewItemSelectionChangedEventHandler(OnItemSelectionChanged);
                 downloadsList.EndUpdate();
                 UpdateSegmentsList();
             }

@@ -68,7 +68,7 @@ public sealed class IconCache
         if (folder)
             ext = "folder";
         else
-            ext = "folder";
+            ext = "closedfolder";
         
         if (!list.Images.ContainsKey(ext))
         {

@@ -999,7 +999,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
         Dispose();
         try
         {
-            foreach (System.Threading.Thread item in SharedLocks.uf)
+            System.Threading.Thread[] threads;
+            lock (SharedLocks.ue)
+            {
+                threads = SharedLocks.uf.ToArray();
+            }
+            foreach (System.Threading.Thread item in threads)
             {
                 try
                 {
@@ -3030,6 +3035,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 break;
             case 22:
                 message.Result = new System.IntPtr(0);
+                if (message.WParam == System.IntPtr.Zero)
+                    break;
                 SetCloseRequested(true);
                 StreamResolver.StopRunning();
                 DownloadManager.GetInstance().RefreshDisplayNames(false);

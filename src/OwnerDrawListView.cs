@@ -937,7 +937,10 @@ public sealed class OwnerDrawListView : ListView
                         x += image.Width + 2;
                     }
                 }
-                e.Graphics.DrawString(e.SubItem.Text, e.SubItem.Font, new SolidBrush(e.SubItem.ForeColor), x, textY);
+                using (Brush brush = new SolidBrush(e.SubItem.ForeColor))
+                {
+                    e.Graphics.DrawString(e.SubItem.Text, e.SubItem.Font, brush, x, textY);
+                }
             }
             else
             {
@@ -955,7 +958,10 @@ public sealed class OwnerDrawListView : ListView
                     // starts.
                     x = subItem.DrawContent(e, x, Columns[e.ColumnIndex] as TaggedColumnHeader);
                     // Drawing 
-                    e.Graphics.DrawString(e.SubItem.Text, e.SubItem.Font, new SolidBrush(e.SubItem.ForeColor), x, textY);
+                    using (Brush brush = new SolidBrush(e.SubItem.ForeColor))
+                    {
+                        e.Graphics.DrawString(e.SubItem.Text, e.SubItem.Font, brush, x, textY);
+                    }
                 }
             }
         }

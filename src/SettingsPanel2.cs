@@ -22,7 +22,7 @@ public sealed class SettingsPanel2 : UserControl
         InitializeComponent();
 
         // NumericUpDown.Value throws unless the stored number lies between Minimum and Maximum.
-        // The seed ratio and port boxes keep the default range 0 to 100.
+        // The seed ratio box keeps the default range 0 to 100.
         mDownloadSeedRatioUpDown.Value = (decimal) SettingsStore.GetInstance().GetOffset();
         mDownloadForceAllowedSpeedUpDown.Value = SettingsStore.GetInstance().GetTimestamp();
         mDownloadMaximumConnectionUpDown.Value = SettingsStore.GetInstance().GetDepth();
@@ -136,6 +136,7 @@ public sealed class SettingsPanel2 : UserControl
         // mDownloadPortUpDown
         //
         this.mDownloadPortUpDown.Location = new System.Drawing.Point(0, 160);
+        this.mDownloadPortUpDown.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
         this.mDownloadPortUpDown.Name = "mDownloadPortUpDown";
         this.mDownloadPortUpDown.Size = new System.Drawing.Size(96, 20);
         this.mDownloadPortUpDown.TabIndex = 8;

@@ -130,10 +130,11 @@ internal sealed class SettingsViewModel : IObservableSettings, IPropertyChangeNo
     //OnPropertyChanged
     protected void RaisePropertyChanged(string propertyName)
     {
-        if (propertyChanged != null)
+        PropertyChangedEventHandler handler = propertyChanged;
+        if (handler != null)
         {
             // Calling the handler
-            propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            handler(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 
