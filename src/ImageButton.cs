@@ -65,16 +65,20 @@ public sealed class ImageButton : Control
         {
             // Image plus sombre
             int Alpha = 250 - 5 * Brightness;
-            Pen p = new Pen(Color.FromArgb(Alpha, 0, 0, 0), Img.Width * 2);
-            g.DrawLine(p, new Point(0, 0), new Point(Img.Width, Img.Height));
+            using (Pen p = new Pen(Color.FromArgb(Alpha, 0, 0, 0), Img.Width * 2))
+            {
+                g.DrawLine(p, new Point(0, 0), new Point(Img.Width, Img.Height));
+            }
         }
 
         if (Brightness > 50)
         {
             // Image plus lumineuse
             int Alpha = 5 * (Brightness - 50);
-            Pen p = new Pen(Color.FromArgb(Alpha, 255, 255, 255), Img.Width * 2);
-            g.DrawLine(p, new Point(0, 0), new Point(Img.Width, Img.Height));
+            using (Pen p = new Pen(Color.FromArgb(Alpha, 255, 255, 255), Img.Width * 2))
+            {
+                g.DrawLine(p, new Point(0, 0), new Point(Img.Width, Img.Height));
+            }
         }
 
         g.Save();
@@ -147,7 +151,7 @@ public sealed class ImageButton : Control
         isHovered = true;
         Invalidate();
         Update();
-        base.OnMouseHover(e);
+        base.OnMouseEnter(e);
     }
 
     protected override void OnMouseLeave(EventArgs e)
@@ -285,9 +289,10 @@ public sealed class ImageButton : Control
             {
                 // The base image is composited directly into _hoverImage, then the combined bitmap
                 // is painted.
-                Graphics Gr = Graphics.FromImage(_hoverImage);
-
-                Gr.DrawImage(M_Image, LeftImageBase + 3, TopImageBase - 2);
+                using (Graphics Gr = Graphics.FromImage(_hoverImage))
+                {
+                    Gr.DrawImage(M_Image, LeftImageBase + 3, TopImageBase - 2);
+                }
                 e.Graphics.DrawImage(_hoverImage, LeftImageBase, TopImageBase);
             }
         }

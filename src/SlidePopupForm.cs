@@ -78,6 +78,12 @@ public sealed partial class SlidePopupForm : Form
         {
             components.Dispose();
         }
+        if (disposing)
+        {
+            slideTimer.Dispose();
+            hoverTimer.Dispose();
+            flashTimer.Dispose();
+        }
         base.Dispose(disposing);
     }
 
@@ -399,6 +405,7 @@ public sealed partial class SlidePopupForm : Form
                 slideTimer.Enabled = false;
                 Visible = false;
                 Close();
+                return;
             }
 
             bool arrived = false;
@@ -611,8 +618,10 @@ public sealed partial class SlidePopupForm : Form
     private void SlidePopupForm_Paint(object sender, PaintEventArgs e)
     {
         Rectangle area = new Rectangle(0, 0, Width - 1, Height - 1);
-        Brush brush = new LinearGradientBrush(area, Color.White, Color.DodgerBlue, LinearGradientMode.Vertical);
-        e.Graphics.FillRectangle(brush, area);
+        using (Brush brush = new LinearGradientBrush(area, Color.White, Color.DodgerBlue, LinearGradientMode.Vertical))
+        {
+            e.Graphics.FillRectangle(brush, area);
+        }
     }
 
     /// <summary>
@@ -668,6 +677,7 @@ public sealed partial class SlidePopupForm : Form
         samples.Add(bitmap.GetPixel(bitmap.Width / 2 - 3, bitmap.Height / 2));
         samples.Add(bitmap.GetPixel(bitmap.Width / 2 - 5, bitmap.Height / 5));
         samples.Add(bitmap.GetPixel(bitmap.Width / 2 - 8, bitmap.Height / 4));
+        bitmap.Dispose();
 
         int darkCount = 0;
         foreach (Color color in samples)
@@ -738,13 +748,15 @@ public sealed partial class SlidePopupForm : Form
         {
             try
             {
-                FileStream stream = new FileStream(imagePath, FileMode.Open, FileAccess.Read);
-                Image image = Image.FromStream(stream);
-                // The resized copy is what gets shown, so the blank check runs on a black-padded
-                // image. Any load failure falls back to the no-image label.
-                image = ResizeImage(image, pictureBox.Width, pictureBox.Height);
+                Image image;
+                using (FileStream stream = new FileStream(imagePath, FileMode.Open, FileAccess.Read))
+                using (Image original = Image.FromStream(stream))
+                {
+                    // The resized copy is what gets shown, so the blank check runs on a
+                    // black-padded image. Any load failure falls back to the no-image label.
+                    image = ResizeImage(original, pictureBox.Width, pictureBox.Height);
+                }
                 pictureBox.Image = image;
-                stream.Close();
                 if (IsBlankImage(image))
                 {
                     showPlaceholder = true;
@@ -907,7 +919,10 @@ public sealed partial class SlidePopupForm : Form
         {
             if (BackgroundImage == null)
             {
-                e.Graphics.DrawRectangle(new Pen(BackColor, 1f), e.ClipRectangle);
+                using (Pen pen = new Pen(BackColor, 1f))
+                {
+                    e.Graphics.DrawRectangle(pen, e.ClipRectangle);
+                }
                 return;
             }
             base.OnPaintBackground(e);
@@ -1046,10 +1061,6 @@ public sealed partial class SlidePopupForm : Form
             Notes = notes;
         }
 
-        /// <summary>
-        /// The hidden argument is accepted but never stored, so IsHidden stays false with this
-        /// constructor.
-        /// </summary>
         public ContentEntry(string title, string caption, string address, bool selected, bool visible, int position, string notes, bool hidden)
         {
             IsSelected = selected;
@@ -1059,6 +1070,7 @@ public sealed partial class SlidePopupForm : Form
             Address = address;
             Position = position;
             Notes = notes;
+            IsHidden = hidden;
         }
 
         public ContentEntry(string title, string caption, string address)

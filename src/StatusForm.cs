@@ -167,8 +167,6 @@ public sealed class StatusForm : Form
 
     private void StatusForm_Load(object sender, EventArgs e)
     {
-        this.HasItemThree = false;
-        this.HasItemOne = false;
         if (this.FirstImage != null)
         {
             this.resizeImage(ref this.FirstImage);
