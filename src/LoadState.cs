@@ -1,23 +1,48 @@
 using System;
 using System.IO;
 
-internal sealed partial class LoadState
+internal sealed class LoadState
 {
-    /// <summary>
-    /// Reads the source file; a missing or unreadable file throws.
-    /// </summary>
-    private void li(string path)
-    {
-        data = File.ReadAllBytes(path);
-    }
+	private byte[] data;
 
-    private void li(bool value)
-    {
-        succeeded = value;
-    }
+	private object content;
 
-    private void li(Exception value)
-    {
-        error = value;
-    }
+	private string source;
+
+	private Exception error;
+
+	private bool succeeded;
+
+	public LoadState(string source)
+	{
+		this.source = source;
+		try
+		{
+			li(source);
+			li(true);
+		}
+		catch (Exception ex)
+		{
+			li(false);
+			li(ex);
+		}
+	}
+
+	/// <summary>
+	/// Reads the source file; a missing or unreadable file throws.
+	/// </summary>
+	private void li(string path)
+	{
+		data = File.ReadAllBytes(path);
+	}
+
+	private void li(bool value)
+	{
+		succeeded = value;
+	}
+
+	private void li(Exception value)
+	{
+		error = value;
+	}
 }

@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Diagnostics;
+using System.Windows.Forms;
+using System.IO;
+using System.Threading;
+using System.Drawing;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.ComponentModel;
+using MyDownloader.Core;
+using ResourceLocation = MyDownloader.Core.ResourceLocation;
+
+public sealed class RoundRobinLocationPicker : LocationProvider
+{
+    private DownloadTask downloadTask;
+    private int currentIndex;
+
+    public RoundRobinLocationPicker()
+    {
+    }
+
+    public void Resource(DownloadTask task)
+    {
+        // Resetting the index makes a new task start from its first alternate location.
+        currentIndex = 0;
+        downloadTask = task;
+    }
+
+    public ResourceLocation Resource()
+    {
+        // With no alternate locations, every call returns the main location from clo.
+        if (downloadTask.clp() == null || downloadTask.clp().Count == 0)
+        {
+            return downloadTask.GetResourceLocation();
+        }
+        ResourceLocation result;
+        List<ResourceLocation> locations = downloadTask.clp();
+        // The lock is held on the list object, so any other code that locks the same list is kept
+        // out while the index moves forward.
+        Monitor.Enter(locations);
+        try
+        {
+            // After the list has been used up once, the main location is returned and the index
+            // wraps around, so the main location is handed out once per cycle.
+            if (currentIndex >= downloadTask.clp().Count)
+            {
+                currentIndex = 0;
+                result = downloadTask.GetResourceLocation();
+            }
+            else
+            {
+                result = downloadTask.clp()[currentIndex++];
+            }
+        }
+        finally
+        {
+            Monitor.Exit(locations);
+        }
+        return result;
+    }
+}
