@@ -81,7 +81,7 @@ public sealed partial class DownloadListView
         /// </summary>
         public void Run(DownloadTask download, CustomListItem item)
         {
-            download.bdu(false);
+            download.Pause(false);
         }
     }
 }

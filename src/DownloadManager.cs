@@ -145,7 +145,7 @@ public sealed partial class DownloadManager
     /// </summary>
     public double GetTotalSpeed()
     {
-        // Sums bdv() over Working tasks only. For example, two Working tasks at 120.5 and 30 plus
+        // Sums GetRate() over Working tasks only. For example, two Working tasks at 120.5 and 30 plus
         // one Paused task give 150.5.
         double total = 0;
         if (System.Diagnostics.Debugger.IsAttached)
@@ -224,7 +224,7 @@ public sealed partial class DownloadManager
     {
         if (task.GetState() != MyDownloader.Core.DownloaderState.NeedToPrepare && task.GetState() != MyDownloader.Core.DownloaderState.Ended && task.GetState() != MyDownloader.Core.DownloaderState.Paused)
         {
-            task.bdu(false);
+            task.Pause(false);
         }
         if (System.Diagnostics.Debugger.IsAttached)
         {
@@ -293,7 +293,7 @@ public sealed partial class DownloadManager
             Console.WriteLine(new StackTrace(new StackFrame(true)).GetFrame(0).GetMethod().Name + StringResources.LookupString(1477050714));
         }
         int i;
-        // For each task, sets a display text from its file name or host, then calls bdu(false) on
+        // For each task, sets a display text from its file name or host, then calls Pause(false) on
         // the task.
         string name = string.Empty;
         Uri uri;
@@ -309,7 +309,7 @@ public sealed partial class DownloadManager
                 {
                     // Get filename without extensions (if present) or host name
                     uri = new Uri(GetReadOnlyItems()[i].ResourceInfo.URL);
-                    // The host is only a fallback. For example, if clt() returns "C:\d\clip.mp4",
+                    // The host is only a fallback. For example, if GetLocalFile() returns "C:\d\clip.mp4",
                     // the text becomes "clip"; if the name part is empty, the URL's host is used.
                     name = uri.Host;
 
@@ -326,7 +326,7 @@ public sealed partial class DownloadManager
                     StreamResolver.WriteLog(ex.ToString());
                 }
                 MyDownloader.Core.RemoteFileInfo.LoadingForm.SetSmallTextDel(name);
-                GetReadOnlyItems()[i].bdu(false);
+                GetReadOnlyItems()[i].Pause(false);
             }
         }
         if (System.Diagnostics.Debugger.IsAttached)
@@ -341,15 +341,15 @@ public sealed partial class DownloadManager
     /// <summary>
     /// Add a new download by specifiyng url and savepath
     /// </summary>
-    public DownloadTask AddDownload(MyDownloader.Core.ResourceLocation location, MyDownloader.Core.ResourceLocation[] mirrors, string localFile, int segments, bool raiseFlag, bool unusedFlag, string tag, System.Type providerType, string extra, bool optionX, bool optionW, List<string> options, string title)
+    public DownloadTask AddDownload(MyDownloader.Core.ResourceLocation location, MyDownloader.Core.ResourceLocation[] mirrors, string localFile, int segments, bool raiseFlag, bool unusedFlag, string tag, System.Type providerType, string extra, bool startImmediately, bool queued, List<string> options, string fileName)
     {
         DownloadTask task = new DownloadTask(location, mirrors, localFile, segments);
         task.Extension = tag;
-        task.bcf = providerType;
-        task.bch = title;
-        task.bcb = extra;
-        task.bbx = optionX;
-        task.bbw = optionW;
+        task.ProviderType = providerType;
+        task.FileName = fileName;
+        task.Extra = extra;
+        task.StartImmediately = startImmediately;
+        task.Queued = queued;
         // hasOptions becomes true for any non-null list, even an empty one. The list contents are
         // not stored on the task.
         bool hasOptions = false;
@@ -364,7 +364,7 @@ public sealed partial class DownloadManager
     /// <summary>
     /// Add a download that was serialized
     /// </summary>
-    public DownloadTask AddVideoDownload(MyDownloader.Core.ResourceLocation location, MyDownloader.Core.ResourceLocation[] mirrors, string localFile, List<MirrorSource> sources, MyDownloader.Core.RemoteFileInfo remoteInfo, int segments, DateTime createdAt, string tag, bool flagA, bool streaming, string unusedText, MyDownloader.Core.DownloaderState firstState, MyDownloader.Core.DownloaderState state, bool optionX, bool optionW, int optionV)
+    public DownloadTask AddVideoDownload(MyDownloader.Core.ResourceLocation location, MyDownloader.Core.ResourceLocation[] mirrors, string localFile, List<MirrorSource> sources, MyDownloader.Core.RemoteFileInfo remoteInfo, int segments, DateTime createdAt, string tag, bool allowStreaming, bool streaming, string unusedText, MyDownloader.Core.DownloaderState firstState, MyDownloader.Core.DownloaderState state, bool startImmediately, bool queued, int optionV)
     {
         // Returns null, without adding anything, when the video extension is not registered,
         // location is null, or no handler matches the URL.
@@ -386,24 +386,24 @@ public sealed partial class DownloadManager
         location.ProtocolProviderType = handler.GetTargetType().AssemblyQualifiedName;
         DownloadTask task = new DownloadTask(location, mirrors, localFile, sources, remoteInfo, segments, createdAt);
         task.Extension = tag;
-        task.bca = flagA;
-        task.bce = streaming;
-        // firstState is passed to bdt and state to bdu, in that order, before the task joins the
-        // list.
-        task.bdt(firstState);
+        task.AllowStreaming = allowStreaming;
+        task.Streaming = streaming;
+        // firstState is passed to RestoreState and state to SetConvertState, in that order, before
+        // the task joins the list.
+        task.RestoreState(firstState);
         task.SetConvertState(state);
-        task.bcf = handler.GetTargetType();
-        task.bbx = optionX;
-        task.bbw = optionW;
-        task.bbv = optionV;
+        task.ProviderType = handler.GetTargetType();
+        task.StartImmediately = startImmediately;
+        task.Queued = queued;
+        task.OptionV = optionV;
 
-        // Streaming is kept only when flagA is set. With flagA false and streaming true, bce ends
-        // up false.
-        if (!task.bca)
+        // Streaming is kept only when AllowStreaming is set. With it false and streaming true,
+        // Streaming ends up false.
+        if (!task.AllowStreaming)
         {
             if (streaming)
             {
-                task.bce = false;
+                task.Streaming = false;
             }
         }
 
@@ -423,11 +423,11 @@ public sealed partial class DownloadManager
     public void AddItem(DownloadTask task, bool raiseFlag, bool unusedFlag, bool hasOptions)
     {
         task.AddStateChangedHandler(new EventHandler(OnDownloaderStateChanged));
-        task.bbu = hasOptions;
+        task.HasOptions = hasOptions;
 
         bool duplicate = false;
         // A task counts as a duplicate only when an existing task has a list item whose sub-item 6
-        // text equals the new URL, and both bcg values are non-empty and equal. A duplicate is
+        // text equals the new URL, and both Extension values are non-empty and equal. A duplicate is
         // dropped without any event.
         foreach (DownloadTask existing in downloads)
         {

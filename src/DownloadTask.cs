@@ -54,19 +54,19 @@ public class DownloadTask
     public int ConversionStatus;
 
     /// <summary>
-    /// Options kept with the download: bbu, the caller asked for a list; bbv, a restored number;
-    /// bbw, queued; bbx, start immediately; bca and bce, the streaming pair; bcb, extra text; bcf,
-    /// the source type; bch, the file name to use when localFile names a folder.
+    /// Options kept with the download: HasOptions, the caller asked for a list; OptionV, a restored
+    /// number; AllowStreaming and Streaming, the streaming pair; Extra, extra text; ProviderType, the
+    /// source type; FileName, the file name to use when localFile names a folder.
     /// </summary>
-    public bool bbu;
-    public int bbv;
-    public bool bbw;
-    public bool bbx;
-    public bool bca;
-    public string bcb;
-    public bool bce;
-    public Type bcf;
-    public string bch;
+    public bool HasOptions;
+    public int OptionV;
+    public bool Queued;
+    public bool StartImmediately;
+    public bool AllowStreaming;
+    public string Extra;
+    public bool Streaming;
+    public Type ProviderType;
+    public string FileName;
 
     public DownloadTask(ResourceLocation rl, ResourceLocation[] mirrors, string localFile, int segmentCount)
     {
@@ -104,7 +104,7 @@ public class DownloadTask
     /// <summary>
     /// Restores the state of a serialized download without raising events.
     /// </summary>
-    public void bdt(DownloaderState restored)
+    public void RestoreState(DownloaderState restored)
     {
         state = restored;
     }
@@ -124,7 +124,7 @@ public class DownloadTask
         return ResourceInfo;
     }
 
-    public List<ResourceLocation> clp()
+    public List<ResourceLocation> GetMirrors()
     {
         return mirrors;
     }
@@ -250,7 +250,7 @@ public class DownloadTask
     /// <summary>
     /// Adds a handler that runs when the transfer has ended, while the state is Converting.
     /// </summary>
-    public void bdt(EventHandler handler)
+    public void AddDownloadFinishedHandler(EventHandler handler)
     {
         downloadFinished += handler;
     }
@@ -279,7 +279,7 @@ public class DownloadTask
     /// Pauses the download; the segments stop at their next read. With wait the call returns once
     /// the work has stopped.
     /// </summary>
-    public void bdu(bool wait)
+    public void Pause(bool wait)
     {
         Thread running = worker;
         if (running == null || !running.IsAlive)
@@ -300,12 +300,12 @@ public class DownloadTask
         {
             if (provider == null)
             {
-                if (bcf == null)
+                if (ProviderType == null)
                 {
                     ResourceInfo.BindProtocolProviderType();
-                    bcf = Type.GetType(ResourceInfo.ProtocolProviderType, true);
+                    ProviderType = Type.GetType(ResourceInfo.ProtocolProviderType, true);
                 }
-                provider = PluginLoader.Create(bcf, this);
+                provider = PluginLoader.Create(ProviderType, this);
             }
             if (remoteFileInfo == null)
             {
@@ -375,7 +375,7 @@ public class DownloadTask
     private void Prepare()
     {
         SetState(DownloaderState.Preparing);
-        bool sitePage = typeof(ProtocolPlugin).IsAssignableFrom(bcf);
+        bool sitePage = typeof(ProtocolPlugin).IsAssignableFrom(ProviderType);
         if (sitePage && ResourceInfo.AdditionalResourceInfo == null)
         {
             ResourceLocation resolved = StreamResolver.ResolveResource(ResourceInfo.URL, Cookies ?? string.Empty, false, this);
@@ -417,7 +417,7 @@ public class DownloadTask
     }
 
     /// <summary>
-    /// When the local file names a folder, names the file in it: bch when given, else the page
+    /// When the local file names a folder, names the file in it: FileName when given, else the page
     /// title for a site page, else the last segment of the address; Extension is added to a name
     /// that does not already end with it.
     /// </summary>
@@ -427,10 +427,10 @@ public class DownloadTask
         {
             return;
         }
-        string name = bch;
+        string name = FileName;
         if (string.IsNullOrEmpty(name))
         {
-            name = bcf != null && typeof(ProtocolPlugin).IsAssignableFrom(bcf) ? ((ProtocolPlugin)Activator.CreateInstance(bcf)).BuildFileName(ResourceInfo) : Path.GetFileName(new Uri(ResourceInfo.URL).LocalPath);
+            name = ProviderType != null && typeof(ProtocolPlugin).IsAssignableFrom(ProviderType) ? ((ProtocolPlugin)Activator.CreateInstance(ProviderType)).BuildFileName(ResourceInfo) : Path.GetFileName(new Uri(ResourceInfo.URL).LocalPath);
         }
         if (!string.IsNullOrEmpty(Extension) && !name.EndsWith("." + Extension, StringComparison.OrdinalIgnoreCase))
         {

@@ -45,7 +45,7 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
         base.Initialize(task);
         // The base class is initialized first, then the handler is attached that hands the task to
         // DownloadQueue.PrepareDownload.
-        task.bdt(new EventHandler(OnDownloadEvent));
+        task.AddDownloadFinishedHandler(new EventHandler(OnDownloadEvent));
     }
 
     /// <summary>

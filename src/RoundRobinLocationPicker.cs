@@ -30,13 +30,13 @@ public sealed class RoundRobinLocationPicker : LocationProvider
 
     public ResourceLocation Resource()
     {
-        // With no alternate locations, every call returns the main location from clo.
-        if (downloadTask.clp() == null || downloadTask.clp().Count == 0)
+        // With no alternate locations, every call returns the main location from GetResourceLocation.
+        if (downloadTask.GetMirrors() == null || downloadTask.GetMirrors().Count == 0)
         {
             return downloadTask.GetResourceLocation();
         }
         ResourceLocation result;
-        List<ResourceLocation> locations = downloadTask.clp();
+        List<ResourceLocation> locations = downloadTask.GetMirrors();
         // The lock is held on the list object, so any other code that locks the same list is kept
         // out while the index moves forward.
         Monitor.Enter(locations);
@@ -44,14 +44,14 @@ public sealed class RoundRobinLocationPicker : LocationProvider
         {
             // After the list has been used up once, the main location is returned and the index
             // wraps around, so the main location is handed out once per cycle.
-            if (currentIndex >= downloadTask.clp().Count)
+            if (currentIndex >= downloadTask.GetMirrors().Count)
             {
                 currentIndex = 0;
                 result = downloadTask.GetResourceLocation();
             }
             else
             {
-                result = downloadTask.clp()[currentIndex++];
+                result = downloadTask.GetMirrors()[currentIndex++];
             }
         }
         finally

@@ -63,7 +63,7 @@ namespace Downloader.Tests
                 task.Start(false, true);
                 for (int i = 0; i < 200 && task.GetProgress() == 0; i++) Thread.Sleep(20);
 
-                task.bdu(true);
+                task.Pause(true);
 
                 Assert.Equal(DownloaderState.Paused, task.GetState());
                 Assert.InRange(task.GetProgress(), 1, 99);
