@@ -153,11 +153,11 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
             WebRequest request = null;
             if (currentLocation.AdditionalResourceInfo != null && currentLocation.AdditionalResourceInfo.URL != null && currentLocation.AdditionalResourceInfo.URL.Length > 0)
             {
-                request = aza(currentLocation.AdditionalResourceInfo);
+                request = CreateRequest(currentLocation.AdditionalResourceInfo);
             }
             else
             {
-                request = aza(currentLocation);
+                request = CreateRequest(currentLocation);
             }
             // The timeout is in milliseconds, so the request gets two seconds.
             request.Timeout = 2000;
@@ -206,7 +206,7 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
     /// <summary>
     /// Abstact methods
     /// </summary>
-    public abstract ResourceLocation ResolveVideoURL(string p0, string p1, out string p2, string p3);
+    public abstract ResourceLocation ResolveVideoURL(string url, string pageData, out string videoTitle, string cookies);
 
     public abstract string GetSiteName();
 
@@ -248,7 +248,7 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
     }
 
 
-    public abstract ResourceLocation ResolveVideoURL2(string p0, string p1, string p2);
+    public abstract ResourceLocation ResolveVideoURL2(string url, string pageData, string cookies);
 
     public abstract bool OldType();
 }

@@ -7,7 +7,7 @@ namespace MyDownloader.Core.ProtocolProviders
         /// <summary>
         /// Creates the web request for a location, with its credentials when it asks for them.
         /// </summary>
-        protected WebRequest aza(ResourceLocation rl)
+        protected WebRequest CreateRequest(ResourceLocation rl)
         {
             WebRequest request = WebRequest.Create(rl.URL);
             if (rl.Authenticate)
