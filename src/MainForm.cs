@@ -639,7 +639,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         {
         }
 
-        Dispatcher.axk(new bk(OnDownloadRequested));
+        Dispatcher.AddDownloadRequestedHandler(new DownloadRequestedEventHandler(OnDownloadRequested));
         System.Threading.Thread thread = new System.Threading.Thread(WorkerThreads.cfe);
         thread.Start();
         MyDownloader.Core.RemoteFileInfo.LoadingForm.HideDel();
@@ -3124,9 +3124,9 @@ public sealed partial class MainForm : FormBase, IAppWindow
         useProxy = value;
     }
 
-    private void OnDownloadRequested(object? sender, eq e)
+    private void OnDownloadRequested(object? sender, DownloadRequestedEventArgs e)
     {
-        QueueDownload(e.avw, e.avx, e.avy, false, false, e.avz);
+        QueueDownload(e.Url, e.FileName, e.Format, false, false, e.Hidden);
     }
 
     public void QueueDownload(string url, string fileName, string format, bool startImmediately, bool queued, bool hidden)

@@ -3,36 +3,37 @@ using System;
 /// <summary>
 /// Handles a download request that came from outside the main window.
 /// </summary>
-public delegate void bk(object sender, eq e);
+public delegate void DownloadRequestedEventHandler(object sender, DownloadRequestedEventArgs e);
 
 /// <summary>
-/// A download request: avw is the page URL, avx the file name, avy the output format and avz
-/// whether the request skips the page check.
+/// A download request: Url is the page URL, FileName the file name, Format the output format and
+/// Hidden whether the request skips the page check.
 /// </summary>
-public class eq : EventArgs
+public class DownloadRequestedEventArgs : EventArgs
 {
-    public string avw;
-    public string avx;
-    public string avy;
-    public bool avz;
+    public string Url;
+    public string FileName;
+    public string Format;
+    public bool Hidden;
 
-    public eq(string url, string fileName, string format, bool hidden)
+    public DownloadRequestedEventArgs(string url, string fileName, string format, bool hidden)
     {
-        avw = url;
-        avx = fileName;
-        avy = format;
-        avz = hidden;
+        Url = url;
+        FileName = fileName;
+        Format = format;
+        Hidden = hidden;
     }
 }
 
 /// <summary>
-/// Passes download requests from outside to the windows that subscribed with axk.
+/// Passes download requests from outside to the windows that subscribed with
+/// AddDownloadRequestedHandler.
 /// </summary>
 public class MessageDispatcher
 {
-    private bk requested;
+    private DownloadRequestedEventHandler requested;
 
-    public void axk(bk handler)
+    public void AddDownloadRequestedHandler(DownloadRequestedEventHandler handler)
     {
         lock (this)
         {
