@@ -640,7 +640,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         }
 
         Dispatcher.AddDownloadRequestedHandler(new DownloadRequestedEventHandler(OnDownloadRequested));
-        System.Threading.Thread thread = new System.Threading.Thread(WorkerThreads.cfe);
+        System.Threading.Thread thread = new System.Threading.Thread(WorkerThreads.RunBackgroundWork);
         thread.Start();
         MyDownloader.Core.RemoteFileInfo.LoadingForm.HideDel();
         downloadList.MainWindow = this;
@@ -1091,7 +1091,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 reopenPending = false;
                 if (SettingsStore.GetInstance().GetEditable())
                 {
-                    if (WorkerThreads.me())
+                    if (WorkerThreads.IsRestartReady())
                     {
                         ExitApplication();
                         RelaunchProcess();

@@ -6,7 +6,7 @@ public static class WorkerThreads
     /// <summary>
     /// Thread body started at load. There is no background work to run, so it returns at once.
     /// </summary>
-    public static void cfe()
+    public static void RunBackgroundWork()
     {
     }
 
@@ -14,7 +14,7 @@ public static class WorkerThreads
     /// Whether the program is ready to be restarted from the tray. No new build is ever prepared,
     /// so this is always false and the tray click never restarts the program this way.
     /// </summary>
-    public static bool me()
+    public static bool IsRestartReady()
     {
         return false;
     }
