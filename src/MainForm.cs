@@ -805,7 +805,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         System.Windows.Forms.MethodInvoker invoker = null;
         SingleInstanceArgs args = new SingleInstanceArgs();
         args.Owner = this;
-        args.Args = (string[])message.ccz();
+        args.Args = (string[])message.GetMessage();
         if (args.Args.Length == 2)
         {
             if (args.Args[0] == StringResources.LookupString(1477055506) || args.Args[0] == StringResources.LookupString(1477063345))
