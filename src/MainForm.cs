@@ -1000,9 +1000,9 @@ public sealed partial class MainForm : FormBase, IAppWindow
         try
         {
             System.Threading.Thread[] threads;
-            lock (SharedLocks.ue)
+            lock (SharedLocks.SyncRoot)
             {
-                threads = SharedLocks.uf.ToArray();
+                threads = SharedLocks.NoticeThreads.ToArray();
             }
             foreach (System.Threading.Thread item in threads)
             {
@@ -3138,7 +3138,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     public void AddPendingReport(string? url)
     {
-        lock (SharedLocks.ue)
+        lock (SharedLocks.SyncRoot)
         {
             PendingDownload item = default(PendingDownload);
             item.Url = url;
@@ -3151,14 +3151,14 @@ public sealed partial class MainForm : FormBase, IAppWindow
         try
         {
             System.Collections.Generic.List<PendingDownload>? list = null;
-            lock (SharedLocks.ue)
+            lock (SharedLocks.SyncRoot)
             {
                 list = pendingAdds.GetRange(0, pendingAdds.Count);
                 pendingAdds.Clear();
             }
 
             System.Collections.Generic.List<PendingDownload>? list2 = null;
-            lock (SharedLocks.ue)
+            lock (SharedLocks.SyncRoot)
             {
                 list2 = pendingAddsSafe.GetRange(0, pendingAddsSafe.Count);
                 pendingAddsSafe.Clear();
@@ -3223,13 +3223,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
             SlidePopupForm form = new SlidePopupForm();
             form.messageText = (string?)state;
             System.Windows.Forms.Application.Run(form);
-            lock (SharedLocks.ue)
+            lock (SharedLocks.SyncRoot)
             {
-                foreach (System.Threading.Thread item in SharedLocks.uf)
+                foreach (System.Threading.Thread item in SharedLocks.NoticeThreads)
                 {
                     if (item.ManagedThreadId == System.Threading.Thread.CurrentThread.ManagedThreadId)
                     {
-                        SharedLocks.uf.Remove(item);
+                        SharedLocks.NoticeThreads.Remove(item);
                         break;
                     }
                 }
@@ -3249,9 +3249,9 @@ public sealed partial class MainForm : FormBase, IAppWindow
         {
             System.Threading.ParameterizedThreadStart parameterizedThreadStart = RunThreadedForm;
             System.Threading.Thread thread = new System.Threading.Thread(parameterizedThreadStart);
-            lock (SharedLocks.ue)
+            lock (SharedLocks.SyncRoot)
             {
-                SharedLocks.uf.Add(thread);
+                SharedLocks.NoticeThreads.Add(thread);
             }
 
             thread.Start(message);
@@ -3274,7 +3274,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         {
             if (enqueue)
             {
-                lock (SharedLocks.ue)
+                lock (SharedLocks.SyncRoot)
                 {
                     if (urlTextBox.Text != url)
                     {

@@ -2,12 +2,12 @@ using System.Collections.Generic;
 using System.Threading;
 
 /// <summary>
-/// ue guards the main window's pending-download lists and uf. uf holds the threads that show
-/// notices, so closing the main window can end them.
+/// SyncRoot guards the main window's pending-download lists and NoticeThreads. NoticeThreads
+/// holds the threads that show notices, so closing the main window can end them.
 /// </summary>
 public static class SharedLocks
 {
-    public static object ue = new object();
+    public static object SyncRoot = new object();
 
-    public static List<Thread> uf = new List<Thread>();
+    public static List<Thread> NoticeThreads = new List<Thread>();
 }
