@@ -14,12 +14,12 @@ public interface ApplicationState : IDisposable
     /// <summary>
     /// The tray icon of the main window.
     /// </summary>
-    NotifyIcon __nafe58ff67a6ee4fef460c68d();
+    NotifyIcon GetTrayIcon();
 
     /// <summary>
     /// The main window, whose title captions the program's messages.
     /// </summary>
-    Form TitleBar();
+    Form GetMainForm();
 }
 
 public interface IAppWindow

@@ -95,7 +95,7 @@ public class LinkWindow : Form
     /// </summary>
     private void OkButton_Click(object sender, EventArgs e)
     {
-        AddDownload((MainForm)MyDownloader.App.App.GetInstance().TitleBar(), ResourceLocation.FromURL(urlTextBox.Text.Trim(), null), folderPicker.GetNormalizedPath());
+        AddDownload((MainForm)MyDownloader.App.App.GetInstance().GetMainForm(), ResourceLocation.FromURL(urlTextBox.Text.Trim(), null), folderPicker.GetNormalizedPath());
         DialogResult = DialogResult.OK;
         Close();
     }

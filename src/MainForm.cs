@@ -733,9 +733,9 @@ public sealed partial class MainForm : FormBase, IAppWindow
         }
 
         batchDownloadButton.Enabled = false;
-        if (balloonEnabled && SessionHolder.GetInstance() != null && SessionHolder.GetInstance().GetState() != null && SessionHolder.GetInstance().GetState().__nafe58ff67a6ee4fef460c68d() != null && SessionHolder.GetInstance().GetState().__nafe58ff67a6ee4fef460c68d().Visible)
+        if (balloonEnabled && SessionHolder.GetInstance() != null && SessionHolder.GetInstance().GetState() != null && SessionHolder.GetInstance().GetState().GetTrayIcon() != null && SessionHolder.GetInstance().GetState().GetTrayIcon().Visible)
         {
-            SessionHolder.GetInstance().GetState().__nafe58ff67a6ee4fef460c68d().ShowBalloonTip(5000, SessionHolder.GetInstance().GetState().__nafe58ff67a6ee4fef460c68d().Text, balloonText, System.Windows.Forms.ToolTipIcon.Info);
+            SessionHolder.GetInstance().GetState().GetTrayIcon().ShowBalloonTip(5000, SessionHolder.GetInstance().GetState().GetTrayIcon().Text, balloonText, System.Windows.Forms.ToolTipIcon.Info);
         }
 
         try

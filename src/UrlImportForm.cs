@@ -256,7 +256,7 @@ public sealed class UrlImportForm : Form
     {
         if (!System.IO.File.Exists(this.fichero.Text))
         {
-            MessageBox.Show(@"No se pudo abrir el archivo de links. El fichero no existe", SessionHolder.GetInstance().GetState().TitleBar().Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show(@"No se pudo abrir el archivo de links. El fichero no existe", SessionHolder.GetInstance().GetState().GetMainForm().Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             return false;
         }
         return true;

@@ -201,14 +201,14 @@ public sealed class UrlRangeDialog : Form
             url.BindProtocolProviderType();
             if (url.ProtocolProviderType == null)
             {
-                System.Windows.Forms.MessageBox.Show("La localisation de la ressource ne correspond à aucun protocole.", SessionHolder.GetInstance().GetState().TitleBar().Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                System.Windows.Forms.MessageBox.Show("La localisation de la ressource ne correspond à aucun protocole.", SessionHolder.GetInstance().GetState().GetMainForm().Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 DialogResult = System.Windows.Forms.DialogResult.None;
             }
         }
         catch
         {
             DialogResult = System.Windows.Forms.DialogResult.None;
-            System.Windows.Forms.MessageBox.Show("La ressource indiquée est invalide.", SessionHolder.GetInstance().GetState().TitleBar().Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+            System.Windows.Forms.MessageBox.Show("La ressource indiquée est invalide.", SessionHolder.GetInstance().GetState().GetMainForm().Text, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
         }
     }
 

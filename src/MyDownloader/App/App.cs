@@ -44,12 +44,12 @@ namespace MyDownloader.App
             return null;
         }
 
-        public NotifyIcon __nafe58ff67a6ee4fef460c68d()
+        public NotifyIcon GetTrayIcon()
         {
             return mainForm == null ? null : mainForm.trayIcon;
         }
 
-        public Form TitleBar()
+        public Form GetMainForm()
         {
             return mainForm;
         }
