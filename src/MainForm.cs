@@ -1131,17 +1131,17 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnSpeedLimitSettingsClick(object? sender, System.EventArgs e)
     {
-        ((fw)speedLimit.UIExtension!).bbq();
+        ((SpeedLimitUIExtension)speedLimit.UIExtension!).ShowSpeedLimitDialog();
     }
 
     private void OnSpeedLimitToggleClick(object? sender, System.EventArgs e)
     {
-        speedLimit.Parameters.__n5f1361a21258423007a4a1b0(speedLimitEnabledMenuItem.Checked);
+        speedLimit.Parameters.SetEnabled(speedLimitEnabledMenuItem.Checked);
     }
 
     private void OnStatusMenuOpening(object? sender, System.ComponentModel.CancelEventArgs e)
     {
-        speedLimitEnabledMenuItem.Checked = speedLimit.Parameters.__n5f1361a21258423007a4a1b0();
+        speedLimitEnabledMenuItem.Checked = speedLimit.Parameters.GetEnabled();
     }
 
     private void OnSelectAllClick(object? sender, System.EventArgs e)

@@ -29,7 +29,7 @@ namespace MyDownloader.Extension.SpeedLimit
 
         public IUIExtension UIExtension
         {
-            get { return new fw(); }
+            get { return new SpeedLimitUIExtension(); }
         }
 
         public SpeedLimitParameters Parameters
@@ -39,7 +39,7 @@ namespace MyDownloader.Extension.SpeedLimit
 
         public bool CurrentEnabled
         {
-            get { return parameters.__n5f1361a21258423007a4a1b0(); }
+            get { return parameters.GetEnabled(); }
         }
 
         public double CurrentMaxRate
@@ -133,12 +133,12 @@ namespace MyDownloader.Extension.SpeedLimit
     /// </summary>
     public class SpeedLimitParameters
     {
-        public bool __n5f1361a21258423007a4a1b0()
+        public bool GetEnabled()
         {
             return SettingsStore.GetInstance().GetMarked();
         }
 
-        public void __n5f1361a21258423007a4a1b0(bool enabled)
+        public void SetEnabled(bool enabled)
         {
             SettingsStore.GetInstance().SetMarked(enabled);
         }
@@ -148,7 +148,7 @@ namespace MyDownloader.Extension.SpeedLimit
 /// <summary>
 /// The speed limit's settings page, and the dialog that sets the limit from the status menu.
 /// </summary>
-public class fw : IUIExtension
+public class SpeedLimitUIExtension : IUIExtension
 {
     public Control[] Controls()
     {
@@ -160,7 +160,7 @@ public class fw : IUIExtension
         Save((SpeedLimitControl)controls[0]);
     }
 
-    public void bbq()
+    public void ShowSpeedLimitDialog()
     {
         using (SpeedLimitDialog dialog = new SpeedLimitDialog())
         {
