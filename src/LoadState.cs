@@ -18,30 +18,30 @@ internal sealed class LoadState
 		this.source = source;
 		try
 		{
-			li(source);
-			li(true);
+			ReadData(source);
+			SetSucceeded(true);
 		}
 		catch (Exception ex)
 		{
-			li(false);
-			li(ex);
+			SetSucceeded(false);
+			SetError(ex);
 		}
 	}
 
 	/// <summary>
 	/// Reads the source file; a missing or unreadable file throws.
 	/// </summary>
-	private void li(string path)
+	private void ReadData(string path)
 	{
 		data = File.ReadAllBytes(path);
 	}
 
-	private void li(bool value)
+	private void SetSucceeded(bool value)
 	{
 		succeeded = value;
 	}
 
-	private void li(Exception value)
+	private void SetError(Exception value)
 	{
 		error = value;
 	}
