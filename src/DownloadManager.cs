@@ -486,7 +486,7 @@ public sealed partial class DownloadManager
         }
     }
 
-    public void ScanHosts(gp plugin, string url)
+    public void ScanHosts(HostScanPlugin plugin, string url)
     {
         string host = string.Empty;
         try

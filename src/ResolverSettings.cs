@@ -8,6 +8,6 @@ public sealed class ResolverSettings
 /// <summary>
 /// The plugin that DownloadManager.ScanHosts scans a link for.
 /// </summary>
-public sealed class gp
+public sealed class HostScanPlugin
 {
 }
