@@ -395,25 +395,25 @@ public static partial class StreamResolver
                         p.StartInfo.FileName = StringResources.LookupString(1477082773);
                         p.StartInfo.Arguments = string.Empty;
 
-                        string ccc1 = string.Empty;
-                        string ccc2= string.Empty;
-                        string ccc3= string.Empty;
-                        string ccc4= string.Empty;
-                        string ccc5= string.Empty;
+                        string title = string.Empty;
+                        string agent= string.Empty;
+                        string mode= string.Empty;
+                        string tag= string.Empty;
+                        string extension= string.Empty;
 
                         // The site settings are looked up for the same target the helper will
                         // receive, either proxyUrl or url. A non-empty fifth value is appended to
                         // that target before the arguments are built.
-                        DownloadQueue.LookupHostInfo(((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url), out ccc1, out ccc2, ccc3, out ccc4, out ccc5);
-                        if (ccc5.Length > 0)
+                        DownloadQueue.LookupHostInfo(((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url), out title, out agent, mode, out tag, out extension);
+                        if (extension.Length > 0)
                         {
                             if (proxyUrl.Length > 0 && useProxy == true)
                             {
-                                proxyUrl = proxyUrl + ccc5;
+                                proxyUrl = proxyUrl + extension;
                             }
                             else
                             {
-                                url = url + ccc5;
+                                url = url + extension;
                             }
                         }
 
@@ -421,36 +421,36 @@ public static partial class StreamResolver
                         // The fixed offset of 9 must equal the length of the prefix tested here.
                         // Whatever follows, up to the last occurrence of the closing marker, is
                         // used as a regular expression against the target. The value of its named
-                        // group replaces ccc2, and an empty pattern or no match clears it.
-                        if (ccc2.IndexOf(StringResources.LookupString(1477082810)) == 0)
+                        // group replaces agent, and an empty pattern or no match clears it.
+                        if (agent.IndexOf(StringResources.LookupString(1477082810)) == 0)
                         {
                             try
                             {
-                                ccc2 = ccc2.Substring(9, ccc2.Length - 9);
+                                agent = agent.Substring(9, agent.Length - 9);
 
-                                if (ccc2.LastIndexOf(StringResources.LookupString(1477082442)) != -1)
+                                if (agent.LastIndexOf(StringResources.LookupString(1477082442)) != -1)
                                 {
-                                    ccc2 = ccc2.Substring(0, ccc2.LastIndexOf(StringResources.LookupString(1477082442)));
-                                    if (ccc2.Length > 0)
+                                    agent = agent.Substring(0, agent.LastIndexOf(StringResources.LookupString(1477082442)));
+                                    if (agent.Length > 0)
                                     {
-                                        Match mx = Regex.Match(((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url), ccc2, RegexOptions.Singleline);
+                                        Match mx = Regex.Match(((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url), agent, RegexOptions.Singleline);
                                         if (mx.Success == true)
                                         {
-                                            ccc2 = mx.Groups[StringResources.LookupString(1477061625)].Value;
+                                            agent = mx.Groups[StringResources.LookupString(1477061625)].Value;
                                         }
                                         else
                                         {
-                                            ccc2 = string.Empty;
+                                            agent = string.Empty;
                                         }
                                     }
                                     else
                                     {
-                                        ccc2 = string.Empty;
+                                        agent = string.Empty;
                                     }
                                 }
                                 else
                                 {
-                                    ccc2 = string.Empty;
+                                    agent = string.Empty;
                                 }
                             }
                             catch (Exception ex)
@@ -458,7 +458,7 @@ public static partial class StreamResolver
                                 WriteLog(ex.ToString());
                             }
                         }
-                        p.StartInfo.Arguments += StringResources.LookupString(1477060820) + ((proxyUrl.Length > 0 && useProxy == true) ? HttpUtility.UrlEncode(proxyUrl) : HttpUtility.UrlEncode(url)) + StringResources.LookupString(1477082434) + HttpUtility.UrlEncode(cookies) + StringResources.LookupString(1477082434) + HttpUtility.UrlEncode(ccc1) + StringResources.LookupString(1477082434) + HttpUtility.UrlEncode(ccc2) + StringResources.LookupString(1477082434) + timeoutsec.ToString() + StringResources.LookupString(1477082434)  + HttpUtility.UrlEncode(StringResources.LookupString(1477061081) + ProxyBaseUrl + StringResources.LookupString(1477082460)) + StringResources.LookupString(1477060820);
+                        p.StartInfo.Arguments += StringResources.LookupString(1477060820) + ((proxyUrl.Length > 0 && useProxy == true) ? HttpUtility.UrlEncode(proxyUrl) : HttpUtility.UrlEncode(url)) + StringResources.LookupString(1477082434) + HttpUtility.UrlEncode(cookies) + StringResources.LookupString(1477082434) + HttpUtility.UrlEncode(title) + StringResources.LookupString(1477082434) + HttpUtility.UrlEncode(agent) + StringResources.LookupString(1477082434) + timeoutsec.ToString() + StringResources.LookupString(1477082434)  + HttpUtility.UrlEncode(StringResources.LookupString(1477061081) + ProxyBaseUrl + StringResources.LookupString(1477082460)) + StringResources.LookupString(1477060820);
                         
                         string timeoutapp = StringResources.LookupString(1477063986);
                         timeoutapp = StringResources.LookupString(1477061057);
