@@ -69,9 +69,9 @@ public static partial class DownloadQueue
     public static bool TryGracefulExit(Process process, int millisecondsTimeout)
     {
         bool bRetVal = false;
-        DateTime dt = DateTime.Now;
+        DateTime start = DateTime.Now;
 
-        while (!process.HasExited && (DateTime.Now - dt).TotalMilliseconds < millisecondsTimeout)
+        while (!process.HasExited && (DateTime.Now - start).TotalMilliseconds < millisecondsTimeout)
         {
             try
             {

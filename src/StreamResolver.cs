@@ -163,7 +163,7 @@ public static partial class StreamResolver
     /// </summary>
     public static void WaitForSlot()
     {
-        bool b = false;
+        bool slotsFull = false;
         while (true)
         {
             lock (CacheLock)
@@ -173,9 +173,9 @@ public static partial class StreamResolver
                     ActiveRequests++;
                     break;
                 }
-                b = true;
+                slotsFull = true;
             }
-            if (b == true)
+            if (slotsFull == true)
             {
                 Thread.Sleep(500);
             }
@@ -262,14 +262,14 @@ public static partial class StreamResolver
             }
         }
 
-        VideoDownloadExtension v = (VideoDownloadExtension)SessionHolder.GetInstance().GetState().GetExtensionByType(typeof(VideoDownloadExtension));
-        if (v != null)
+        VideoDownloadExtension videoExtension = (VideoDownloadExtension)SessionHolder.GetInstance().GetState().GetExtensionByType(typeof(VideoDownloadExtension));
+        if (videoExtension != null)
         {
             //Look in the videohandler one by one to see if the url is in any video hosting sit
-            ResourceHandler vh = v.GetHandlerByURL(url);
-            if (vh != null)
+            ResourceHandler handler = videoExtension.GetHandlerByURL(url);
+            if (handler != null)
             {
-                Type type = vh.GetTargetType();
+                Type type = handler.GetTargetType();
                 ProtocolPlugin instancia = (ProtocolPlugin)Activator.CreateInstance(type);
                 string res = string.Empty;
                 res = DownloadHelpers.GetPageContent(url, cookies, false);
@@ -433,10 +433,10 @@ public static partial class StreamResolver
                                     agent = agent.Substring(0, agent.LastIndexOf(StringResources.LookupString(1477082442)));
                                     if (agent.Length > 0)
                                     {
-                                        Match mx = Regex.Match(((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url), agent, RegexOptions.Singleline);
-                                        if (mx.Success == true)
+                                        Match match = Regex.Match(((proxyUrl.Length > 0 && useProxy == true) ? proxyUrl : url), agent, RegexOptions.Singleline);
+                                        if (match.Success == true)
                                         {
-                                            agent = mx.Groups[StringResources.LookupString(1477061625)].Value;
+                                            agent = match.Groups[StringResources.LookupString(1477061625)].Value;
                                         }
                                         else
                                         {
@@ -818,13 +818,13 @@ public static partial class StreamResolver
                     if (urlID.Length > 0)
                     {
                         string proxyUrl = StringResources.LookupString(1477061081) + StreamResolver.ProxyBaseUrl + StringResources.LookupString(1477079636) + urlID;
-                        ResourceLocation rll = ResolveLocation(proxyUrl, cookies);
-                        if (rll != null && rll.URL != null && rll.HEADERS != null)
+                        ResourceLocation resolved = ResolveLocation(proxyUrl, cookies);
+                        if (resolved != null && resolved.URL != null && resolved.HEADERS != null)
                         {
-                            if (rll.URL.Length > 0 && rll.HEADERS.Length > 0)
+                            if (resolved.URL.Length > 0 && resolved.HEADERS.Length > 0)
                             {
 
-                                rl = rll;
+                                rl = resolved;
                                 return rl;
                             }
                         }
@@ -853,11 +853,11 @@ public static partial class StreamResolver
                     {
                         // If the captured request text has no match, an empty location is
                         // returned, not null.
-                        MatchCollection mx = Regex.Matches(req, StringResources.LookupString(1477079668), RegexOptions.Singleline);
-                        if (mx.Count >= 1)
+                        MatchCollection matches = Regex.Matches(req, StringResources.LookupString(1477079668), RegexOptions.Singleline);
+                        if (matches.Count >= 1)
                         {
-                            rl.URL = mx[0].Groups[StringResources.LookupString(1477051009)].Value;
-                            rl.HEADERS = mx[0].Groups[StringResources.LookupString(1477079785)].Value;
+                            rl.URL = matches[0].Groups[StringResources.LookupString(1477051009)].Value;
+                            rl.HEADERS = matches[0].Groups[StringResources.LookupString(1477079785)].Value;
                         }
                         else
                         {
@@ -879,9 +879,9 @@ public static partial class StreamResolver
         /// </summary>
         public bool WaitForPageLoad(int timeoutsec)
         {
-            DateTime tz = DateTime.Now;
+            DateTime start = DateTime.Now;
             bool ret = false;
-            while ((DateTime.Now - tz).TotalSeconds < timeoutsec)
+            while ((DateTime.Now - start).TotalSeconds < timeoutsec)
             {
                 Monitor.Enter(SyncRoot);
                 if (PageLoaded == true)
@@ -920,9 +920,9 @@ public static partial class StreamResolver
         /// </summary>
         public bool WaitForLoaded(int timeoutsec)
         {
-            DateTime tz = DateTime.Now;
+            DateTime start = DateTime.Now;
             bool ret = false;
-            while ((DateTime.Now - tz).TotalSeconds < timeoutsec)
+            while ((DateTime.Now - start).TotalSeconds < timeoutsec)
             {
                 EnterCall.Invoke();
                 if (IsLoadedCall.Invoke() == 1)

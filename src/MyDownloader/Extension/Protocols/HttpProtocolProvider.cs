@@ -149,18 +149,18 @@ namespace MyDownloader.Extension.Protocols
                 {
                     stream = null;
                     string out_headers = string.Empty;
-                    bool mr = StreamResolver.DownloadHelpers.GetResourceHeaders(rl.AdditionalResourceInfo.URL, rl.AdditionalResourceInfo.HEADERS, ref out_headers, ref rl, d);
-                    if (mr)
+                    bool headersRead = StreamResolver.DownloadHelpers.GetResourceHeaders(rl.AdditionalResourceInfo.URL, rl.AdditionalResourceInfo.HEADERS, ref out_headers, ref rl, d);
+                    if (headersRead)
                     {
                         HeaderSet rlHeaders = new HeaderSet(out_headers);
                         if (rlHeaders.Valid())
                         {
-                            string _statusLine = string.Empty;
+                            string value = string.Empty;
                             RemoteFileInfo rfi = new RemoteFileInfo();
 
-                            // _statusLine is reused as the output buffer for every header lookup,
+                            // value is reused as the output buffer for every header lookup,
                             // so it holds only the most recently read value.
-                            if (rlHeaders.GetHeaderValue(HeaderSet.Accept_Ranges, ref _statusLine) && _statusLine == HeaderSet.Accept_Ranges_Yes)
+                            if (rlHeaders.GetHeaderValue(HeaderSet.Accept_Ranges, ref value) && value == HeaderSet.Accept_Ranges_Yes)
                             {
                                 rfi.AcceptRanges = true;
                             }
@@ -169,13 +169,13 @@ namespace MyDownloader.Extension.Protocols
                                 rfi.AcceptRanges = false;
                             }
 
-                            if (rlHeaders.GetHeaderValue(HeaderSet.Content_Length, ref _statusLine))
+                            if (rlHeaders.GetHeaderValue(HeaderSet.Content_Length, ref value))
                             {
                                 // A non-numeric length throws here; the catch below turns that
                                 // into a null result.
-                                rfi.FileSize = long.Parse(_statusLine);
+                                rfi.FileSize = long.Parse(value);
 
-                                if (rlHeaders.GetHeaderValue(HeaderSet.Content_Type, ref _statusLine) && rlHeaders.GetHeaderValue(HeaderSet.Last_Modified, ref _statusLine))
+                                if (rlHeaders.GetHeaderValue(HeaderSet.Content_Type, ref value) && rlHeaders.GetHeaderValue(HeaderSet.Last_Modified, ref value))
                                 {
                                     return rfi;
                                 }

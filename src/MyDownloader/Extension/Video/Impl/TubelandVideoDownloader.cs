@@ -44,15 +44,15 @@ namespace MyDownloader.Extension.Video.Impl
 
                 // The file value ends at the next "&", so a value with no "&" after it is not
                 // found.
-                string s1 = PageParser.match(pageData, @"file=(.*?)&");
-                if (s1 == null || s1.Length <= 0)
+                string file = PageParser.match(pageData, @"file=(.*?)&");
+                if (file == null || file.Length <= 0)
                 {
                     return null;
                 }
 
                 // Example: base "a?x=1" and file "b.flv" give "a?x=1&file=b.flv". Both parts are
                 // required here, and either one missing returns null.
-                url = url+"&file="+s1;
+                url = url+"&file="+file;
 
                 resource.URL = url;
                 return resource;
@@ -76,10 +76,10 @@ namespace MyDownloader.Extension.Video.Impl
                 {
                     url = HttpUtility.UrlDecode(url);
 
-                    string s1 = PageParser.match(pageData, @"file=(.*?)&");
-                    if (s1 != null && s1.Length > 0)
+                    string file = PageParser.match(pageData, @"file=(.*?)&");
+                    if (file != null && file.Length > 0)
                     {
-                        url =  url + "&file=" + s1;
+                        url =  url + "&file=" + file;
                     }
                     
                     

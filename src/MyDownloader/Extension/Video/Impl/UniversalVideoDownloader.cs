@@ -66,9 +66,9 @@ namespace MyDownloader.Extension.Video.Impl
                             n = n.Replace('-', ' ');
                             if (n.Length > 0)
                             {
-                                char c1 = char.ToUpper(n[0]);
+                                char first = char.ToUpper(n[0]);
                                 n = n.Substring(1, n.Length - 1);
-                                n = c1 + n;
+                                n = first + n;
 
                                 videoTitle = n;
                             }
