@@ -524,7 +524,7 @@ public static partial class DownloadQueue
 
             if (m.Success)
             {
-                duration = int.Parse((m.Groups[StringResources.LookupString(1477072214)].Value.ToString())) / (divisor != -1 ? divisor : 10);
+                duration = int.Parse(m.Groups[StringResources.LookupString(1477072214)].Value) / (divisor != -1 ? divisor : 10);
             }
         }
         catch { }

@@ -37,7 +37,7 @@ public sealed class DownloadWindowLauncher : IUIExtension
             }
             finally
             {
-                ((IDisposable)form).Dispose();
+                form.Dispose();
             }
         }
         else

@@ -60,9 +60,7 @@ public static class PluginLoader
         {
             string _key = plugInType.Substring(0, separatorIndex);
 
-            Type type = registeredTypes[_key] as Type;
-
-            return type;
+            return registeredTypes[_key] as Type;
         }
 
         return null;
@@ -118,9 +116,6 @@ public static class PluginLoader
     {
         // The type must have a public parameterless constructor and implement IStreamSource. A
         // null type makes Activator.CreateInstance throw.
-        IStreamSource _object = (IStreamSource)Activator.CreateInstance(type);
-
-
-        return _object;
+        return (IStreamSource)Activator.CreateInstance(type);
     }
 }

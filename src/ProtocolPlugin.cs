@@ -194,7 +194,7 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
             finally
             {
                 if (response != null)
-                    ((IDisposable)response).Dispose();
+                    response.Dispose();
             }
         }
         // Reached only from the header path when the fetch fails or no size header is found.
@@ -212,9 +212,7 @@ public abstract class ProtocolPlugin : HttpProtocolProvider
 
     private string DownloadPage(ResourceLocation location)
     {
-        string page = string.Empty;
-        page = StreamResolver.DownloadHelpers.GetPageContent(location.URL, string.Empty, false);
-        return page;
+        return StreamResolver.DownloadHelpers.GetPageContent(location.URL, string.Empty, false);
     }
 
     public string BuildFileName(ResourceLocation location)

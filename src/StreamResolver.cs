@@ -271,8 +271,7 @@ public static partial class StreamResolver
             {
                 Type type = handler.GetTargetType();
                 ProtocolPlugin instancia = (ProtocolPlugin)Activator.CreateInstance(type);
-                string res = string.Empty;
-                res = DownloadHelpers.GetPageContent(url, cookies, false);
+                string res = DownloadHelpers.GetPageContent(url, cookies, false);
 
                 ResourceLocation rl = instancia.ResolveVideoURL2(url, res, string.Empty);
                 if (rl != null)
@@ -292,9 +291,7 @@ public static partial class StreamResolver
                 if (UseCache == true)
                 {
                     UseCache = false;
-                    int mode=0;
-                    mode = 1;
-                    Bridge = new NativeBrowserBridge(mode);
+                    Bridge = new NativeBrowserBridge(1);
                     if (Bridge.IsReady == true)
                     {
                         ResourceLocation rl = Bridge.ResolveLocation(url, cookies);
