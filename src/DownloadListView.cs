@@ -88,10 +88,10 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
         DoubleBuffered = true;
 
-        DownloadManager.GetInstance().AddCountDecreasedHandler(new EventHandler<DownloadEventArgs>(OnDownloadAdded));
+        DownloadManager.GetInstance().AddItemAddedHandler(new EventHandler<DownloadEventArgs>(OnDownloadAdded));
         DownloadManager.GetInstance().AddListChangedHandler(new EventHandler<DownloadEventArgs>(OnRemoteDownloadSignal));
         DownloadManager.GetInstance().AddItemRemovedHandler(new EventHandler<DownloadEventArgs>(OnDownloadRemoved));
-        DownloadManager.GetInstance().AddCountIncreasedHandler(new EventHandler<DownloadEventArgs>(OnDownloadAddedMessage));
+        DownloadManager.GetInstance().AddItemCompletedHandler(new EventHandler<DownloadEventArgs>(OnDownloadAddedMessage));
     }
 
     /// <summary>
@@ -659,7 +659,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
     public void ResetDownloadsView()
     {
-        DownloadManager.GetInstance().RefreshDisplayNames(true);
+        DownloadManager.GetInstance().PauseAll(true);
         UpdateAllRows();
     }
 

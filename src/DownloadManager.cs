@@ -62,34 +62,26 @@ public sealed partial class DownloadManager
         countDecreased -= handler;
     }
 
-    /// <summary>
-    /// This generic overload attaches to itemCompleted, not countIncreased. The delegate type of
-    /// the argument decides which event is used.
-    /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddCountIncreasedHandler(EventHandler<DownloadEventArgs> handler)
+    public void AddItemCompletedHandler(EventHandler<DownloadEventArgs> handler)
     {
         itemCompleted += handler;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveCountIncreasedHandler(EventHandler<DownloadEventArgs> handler)
+    public void RemoveItemCompletedHandler(EventHandler<DownloadEventArgs> handler)
     {
         itemCompleted -= handler;
     }
 
-    /// <summary>
-    /// This generic overload attaches to itemAdded. The non-generic overload with the same name
-    /// attaches to countDecreased.
-    /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void AddCountDecreasedHandler(EventHandler<DownloadEventArgs> handler)
+    public void AddItemAddedHandler(EventHandler<DownloadEventArgs> handler)
     {
         itemAdded += handler;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public void RemoveCountDecreasedHandler(EventHandler<DownloadEventArgs> handler)
+    public void RemoveItemAddedHandler(EventHandler<DownloadEventArgs> handler)
     {
         itemAdded -= handler;
     }
@@ -134,7 +126,7 @@ public sealed partial class DownloadManager
             DownloadEventArgs args = new DownloadEventArgs(null);
             args.Flag = flag;
             // When flag is true, handlers receive null instead of event args. Every call in this
-            // class except RefreshDisplayNames passes true, so listChanged handlers must accept a
+            // class except PauseAll passes true, so listChanged handlers must accept a
             // null e.
             listChanged(this, flag ? null : args);
         }
@@ -286,7 +278,7 @@ public sealed partial class DownloadManager
     /// <summary>
     /// Stop all downloads
     /// </summary>
-    public void RefreshDisplayNames(bool flag)
+    public void PauseAll(bool flag)
     {
         if (System.Diagnostics.Debugger.IsAttached)
         {

@@ -3024,7 +3024,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 {
                     SetCloseRequested(true);
                     StreamResolver.StopRunning();
-                    DownloadManager.GetInstance().RefreshDisplayNames(false);
+                    DownloadManager.GetInstance().PauseAll(false);
                     Close();
                     return;
                 }
@@ -3039,7 +3039,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                     break;
                 SetCloseRequested(true);
                 StreamResolver.StopRunning();
-                DownloadManager.GetInstance().RefreshDisplayNames(false);
+                DownloadManager.GetInstance().PauseAll(false);
                 Close();
                 Close();
                 break;

@@ -13,11 +13,11 @@ namespace Downloader.Tests
         {
             DownloadManager manager = DownloadManager.GetInstance();
             EventHandler<DownloadEventArgs> onCompleted = (s, e) => completed.Set();
-            manager.AddCountIncreasedHandler(onCompleted);
+            manager.AddItemCompletedHandler(onCompleted);
             DownloadTask task = manager.AddDownload(ResourceLocation.FromURL(url, null), null, localFile, 1, false, false, extension, null, string.Empty, false, false, null, title);
             task.Start(false, true);
             Assert.True(completed.WaitOne(20000));
-            manager.RemoveCountIncreasedHandler(onCompleted);
+            manager.RemoveItemCompletedHandler(onCompleted);
             return task;
         }
 
