@@ -214,7 +214,7 @@ public static partial class DownloadQueue
 
             double progress = 0, lastProgress = 0;
 
-            di.Progress(progress);
+            di.SetConvertProgress(progress);
             result = 1;
 
             bool aborted = false;
@@ -229,7 +229,7 @@ public static partial class DownloadQueue
                     if (progress != -1 && lastProgress != progress)
                     {
                         lastProgress = progress;
-                        di.Progress(progress);
+                        di.SetConvertProgress(progress);
                     }
                 }
 

@@ -217,7 +217,7 @@ public class DownloadTask
     /// <summary>
     /// Conversion progress in percent; -1 while unknown.
     /// </summary>
-    public void Progress(double value)
+    public void SetConvertProgress(double value)
     {
         convertProgress = value;
     }
