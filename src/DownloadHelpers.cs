@@ -58,7 +58,7 @@ public static partial class StreamResolver
                 using (Stream stream = SendHead(client, url, rawHeaders, out head))
                 {
                     responseHeaders = head;
-                    return IsSuccess(new HeaderSet(head).Label);
+                    return IsSuccess(new HeaderSet(head).StartLine);
                 }
             }
             catch
@@ -86,7 +86,7 @@ public static partial class StreamResolver
             {
                 string head;
                 Stream stream = SendHead(client, url, rawHeaders, out head);
-                statusLine = new HeaderSet(head).Label;
+                statusLine = new HeaderSet(head).StartLine;
                 if (IsSuccess(statusLine))
                 {
                     if (stream is SslStream)

@@ -1055,8 +1055,8 @@ public static partial class StreamResolver
         public static object HelperLock = new Object();
         public static List<HeaderPair> HeaderCache = new List<HeaderPair>();
         /// <summary>
-        /// A parsed HTTP message head. Label holds the first line (a request line or a status
-        /// line), Items the "Name: Value" lines that follow it, and Key the text of the whole head.
+        /// A parsed HTTP message head. StartLine holds the first line (a request line or a status
+        /// line), Items the "Name: Value" lines that follow it, and Text the text of the whole head.
         /// </summary>
         public sealed class HeaderSet
         {
@@ -1068,26 +1068,26 @@ public static partial class StreamResolver
             public const string Content_Type = "Content-Type";
             public const string Last_Modified = "Last-Modified";
 
-            public string Label;
-            public string Key;
+            public string StartLine;
+            public string Text;
             public List<HeaderSet.HeaderItem> Items = new List<HeaderSet.HeaderItem>();
 
             /// <summary>
-            /// Key keeps the text as given. Lines may end in "\r\n" or "\n". Leading empty lines
-            /// are skipped, the first line becomes Label, and parsing stops at the next empty line.
-            /// Lines without a colon are ignored, and names and values are trimmed.
+            /// Text keeps the text as given. Lines may end in "\r\n" or "\n". Leading empty lines
+            /// are skipped, the first line becomes StartLine, and parsing stops at the next empty
+            /// line. Lines without a colon are ignored, and names and values are trimmed.
             /// </summary>
-            public HeaderSet(string key)
+            public HeaderSet(string text)
             {
-                Key = key;
-                foreach (string rawLine in key.Split('\n'))
+                Text = text;
+                foreach (string rawLine in text.Split('\n'))
                 {
                     string line = rawLine.TrimEnd('\r');
-                    if (Label == null)
+                    if (StartLine == null)
                     {
                         if (line.Length > 0)
                         {
-                            Label = line;
+                            StartLine = line;
                         }
                         continue;
                     }
@@ -1112,7 +1112,7 @@ public static partial class StreamResolver
             /// </summary>
             public bool Valid()
             {
-                return Label != null && Label.IndexOf("HTTP/", StringComparison.Ordinal) >= 0;
+                return StartLine != null && StartLine.IndexOf("HTTP/", StringComparison.Ordinal) >= 0;
             }
 
             /// <summary>
@@ -1134,7 +1134,7 @@ public static partial class StreamResolver
 
             /// <summary>
             /// Replaces the value of the first header with the same name (ignoring case) or appends
-            /// a new one, then rebuilds Key as Label and one "Name: Value" line per item, each
+            /// a new one, then rebuilds Text as StartLine and one "Name: Value" line per item, each
             /// ending in "\r\n", followed by the empty line that closes the head.
             /// </summary>
             public void Add(string name, string value)
@@ -1153,13 +1153,13 @@ public static partial class StreamResolver
                 }
 
                 StringBuilder text = new StringBuilder();
-                text.Append(Label).Append("\r\n");
+                text.Append(StartLine).Append("\r\n");
                 foreach (HeaderItem header in Items)
                 {
                     text.Append(header.Name).Append(": ").Append(header.Value).Append("\r\n");
                 }
                 text.Append("\r\n");
-                Key = text.ToString();
+                Text = text.ToString();
             }
 
             /// <summary>

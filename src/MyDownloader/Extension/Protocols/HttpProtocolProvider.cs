@@ -70,7 +70,7 @@ namespace MyDownloader.Extension.Protocols
                     // Positions are appended after RangeFormat as "start-end"; for example, 100
                     // and 199 give "100-199".
                     rlHeaders.Add(HeaderSet.Range, HeaderSet.RangeFormat + initialPosition.ToString() + "-" + endPosition.ToString());
-                    string _Headers = rlHeaders.Key;
+                    string _Headers = rlHeaders.Text;
                     string _StatusLine = string.Empty;
                     Stream OutHTTPStream = default(Stream);
                     SslStream OutHTTPSStream = default(SslStream);
