@@ -324,14 +324,14 @@ public class DownloadTask
             using (FileStream file = new FileStream(localFile, mode, FileAccess.Write, FileShare.ReadWrite))
             {
                 RoundRobinLocationPicker picker = new RoundRobinLocationPicker();
-                picker.Resource(this);
+                picker.Initialize(this);
                 List<Thread> threads = new List<Thread>();
                 foreach (Segment segment in segments)
                 {
                     if (!segment.IsDone())
                     {
                         Segment current = segment;
-                        ResourceLocation location = picker.Resource();
+                        ResourceLocation location = picker.GetNextLocation();
                         ServicePoint point = ServicePointManager.FindServicePoint(new Uri((location.AdditionalResourceInfo ?? location).URL));
                         point.ConnectionLimit = Math.Max(point.ConnectionLimit, segments.Count);
                         Thread thread = new Thread(delegate () { RunSegment(current, location, file); });

@@ -47,13 +47,14 @@ public interface IRefreshable
 }
 
 /// <summary>
-/// The two Resource overloads act as a setter taking the task and a getter returning its location.
+/// Initialize takes the task once; GetNextLocation then returns a location of it for each
+/// connection.
 /// </summary>
 public interface LocationProvider
 {
-    void Resource(DownloadTask task);
+    void Initialize(DownloadTask task);
 
-    ResourceLocation Resource();
+    ResourceLocation GetNextLocation();
 }
 
 public interface IStreamSource

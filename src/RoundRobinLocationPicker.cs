@@ -21,16 +21,17 @@ public sealed class RoundRobinLocationPicker : LocationProvider
     {
     }
 
-    public void Resource(DownloadTask task)
+    public void Initialize(DownloadTask task)
     {
         // Resetting the index makes a new task start from its first alternate location.
         currentIndex = 0;
         downloadTask = task;
     }
 
-    public ResourceLocation Resource()
+    public ResourceLocation GetNextLocation()
     {
-        // With no alternate locations, every call returns the main location from GetResourceLocation.
+        // With no alternate locations, every call returns the main location from
+        // GetResourceLocation.
         if (downloadTask.GetMirrors() == null || downloadTask.GetMirrors().Count == 0)
         {
             return downloadTask.GetResourceLocation();
