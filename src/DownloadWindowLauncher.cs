@@ -9,12 +9,12 @@ public sealed class DownloadWindowLauncher : IUIExtension
     /// <summary>
     /// Returns null: this extension contributes no settings controls.
     /// </summary>
-    public Control[] Controls()
+    public Control[] CreateSettingsView()
     {
         return null;
     }
 
-    public void Controls(Control[] controls)
+    public void PersistSettings(Control[] controls)
     {
     }
 

@@ -36,9 +36,9 @@ public interface IDataDropHandler
 
 public interface IUIExtension
 {
-    Control[] Controls();
+    Control[] CreateSettingsView();
 
-    void Controls(Control[] controls);
+    void PersistSettings(Control[] controls);
 }
 
 public interface IRefreshable

@@ -7,7 +7,7 @@ using MyDownloader.Core.Extensions;
 /// <summary>
 /// One tab per settings page of every registered extension. OK hands each extension's pages back
 /// to the same IUIExtension object that built them, as the array it returned, so it can save
-/// them. Extensions without a UI, or whose Controls() returns null, add no tab.
+/// them. Extensions without a UI, or whose CreateSettingsView() returns null, add no tab.
 /// </summary>
 public sealed class OptionsDialog : Form
 {
@@ -71,7 +71,7 @@ public sealed class OptionsDialog : Form
                 continue;
             }
 
-            Control[] controls = ui.Controls();
+            Control[] controls = ui.CreateSettingsView();
             if (controls == null || controls.Length == 0)
             {
                 continue;
@@ -94,7 +94,7 @@ public sealed class OptionsDialog : Form
     {
         for (int i = 0; i < owners.Count; i++)
         {
-            owners[i].Controls(pages[i]);
+            owners[i].PersistSettings(pages[i]);
         }
 
         DialogResult = DialogResult.OK;

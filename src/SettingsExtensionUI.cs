@@ -6,16 +6,16 @@ public sealed class SettingsExtensionUI : IUIExtension
     {
     }
 
-    public Control[] Controls()
+    public Control[] CreateSettingsView()
     {
         return new Control[] { new SettingsPanel2(), new FolderPickerPanel() };
     }
 
     /// <summary>
-    /// objs must be the array from Controls(), in that order: SettingsPanel2 first,
+    /// objs must be the array from CreateSettingsView(), in that order: SettingsPanel2 first,
     /// FolderPickerPanel second. Otherwise the casts throw.
     /// </summary>
-    public void Controls(Control[] objs)
+    public void PersistSettings(Control[] objs)
     {
         SettingsPanel2 vSettingsPanel2 = (SettingsPanel2) objs[0];
         FolderPickerPanel vFolderPickerPanel = (FolderPickerPanel) objs[1];

@@ -1,12 +1,12 @@
 using System.Windows.Forms;
 
 /// <summary>
-/// Controls() builds a new panel on each call. Controls(Control[]) expects that same array, with
-/// the SettingsPanel at index 0; anything else makes the cast throw.
+/// CreateSettingsView() builds a new panel on each call. PersistSettings(Control[]) expects that
+/// same array, with the SettingsPanel at index 0; anything else makes the cast throw.
 /// </summary>
 public sealed class SettingsPage : IUIExtension
 {
-    public Control[] Controls()
+    public Control[] CreateSettingsView()
     {
         Control[] controls = new Control[1];
         controls[0] = new SettingsPanel();
@@ -14,7 +14,7 @@ public sealed class SettingsPage : IUIExtension
         return controls;
     }
 
-    public void Controls(Control[] controls)
+    public void PersistSettings(Control[] controls)
     {
         // salva tutte le impostazioni
         SettingsPanel panel = (SettingsPanel)controls[0];

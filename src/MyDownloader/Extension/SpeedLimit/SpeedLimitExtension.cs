@@ -150,12 +150,12 @@ namespace MyDownloader.Extension.SpeedLimit
 /// </summary>
 public class SpeedLimitUIExtension : IUIExtension
 {
-    public Control[] Controls()
+    public Control[] CreateSettingsView()
     {
         return new Control[] { new SpeedLimitControl() };
     }
 
-    public void Controls(Control[] controls)
+    public void PersistSettings(Control[] controls)
     {
         Save((SpeedLimitControl)controls[0]);
     }
