@@ -47,9 +47,9 @@ public static partial class StreamResolver
         /// Sends the raw request head rawHeaders, unchanged apart from its closing empty line, to
         /// the host and port of url, and puts the response head, from the status line through the
         /// closing empty line, in responseHeaders. The body is not read and the connection is
-        /// closed. Returns true only for a 2xx status. rl and t are not used.
+        /// closed. Returns true only for a 2xx status. rl and task are not used.
         /// </summary>
-        public static bool GetResourceHeaders(string url, string rawHeaders, ref string responseHeaders, ref ResourceLocation rl, DownloadTask t)
+        public static bool GetResourceHeaders(string url, string rawHeaders, ref string responseHeaders, ref ResourceLocation rl, DownloadTask task)
         {
             TcpClient client = new TcpClient();
             try
@@ -73,13 +73,13 @@ public static partial class StreamResolver
 
         /// <summary>
         /// Sends rawHeaders the same way as GetResourceHeaders. The block must already carry the
-        /// Range header, so start and end are not used here, and neither are rl and t. statusLine
-        /// gets the response's first line. On a 2xx status the open stream is handed back
-        /// positioned at the first byte of the body, in http for an http url or in https for an
-        /// https url, and tcp gets the connection, which the caller must close. On any other
+        /// Range header, so start and end are not used here, and neither are rl and task.
+        /// statusLine gets the response's first line. On a 2xx status the open stream is handed
+        /// back positioned at the first byte of the body, in http for an http url or in https for
+        /// an https url, and tcp gets the connection, which the caller must close. On any other
         /// status or failure the connection is closed and false is returned.
         /// </summary>
-        public static bool DownloadPartialPage(string url, string rawHeaders, ref string statusLine, ref ResourceLocation rl, ref Stream http, ref SslStream https, long start, long end, ref TcpClient tcp, DownloadTask t)
+        public static bool DownloadPartialPage(string url, string rawHeaders, ref string statusLine, ref ResourceLocation rl, ref Stream http, ref SslStream https, long start, long end, ref TcpClient tcp, DownloadTask task)
         {
             TcpClient client = new TcpClient();
             try

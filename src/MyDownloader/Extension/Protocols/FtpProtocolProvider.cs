@@ -39,7 +39,7 @@ namespace MyDownloader.Extension.Protocols
         {
         }
 
-        public System.IO.Stream CreateStream(ResourceLocation rl, long initialPosition, long endPosition, ref TcpClient tcp, DownloadTask d)
+        public System.IO.Stream CreateStream(ResourceLocation rl, long initialPosition, long endPosition, ref TcpClient tcp, DownloadTask task)
         {
             FtpWebRequest request = (FtpWebRequest)WebRequest.Create(rl.URL);
             ApplyCredentials(request, rl);
@@ -57,7 +57,7 @@ namespace MyDownloader.Extension.Protocols
         /// size first, then timestamp. AcceptRanges is set without asking the server, and stream is
         /// always null.
         /// </summary>
-        public RemoteFileInfo GetFileInfo(ResourceLocation rl, out System.IO.Stream stream, DownloadTask d)
+        public RemoteFileInfo GetFileInfo(ResourceLocation rl, out System.IO.Stream stream, DownloadTask task)
         {
             RemoteFileInfo rfi = new RemoteFileInfo();
             rfi.AcceptRanges = true;

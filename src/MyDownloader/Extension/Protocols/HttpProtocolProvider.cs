@@ -58,7 +58,7 @@ namespace MyDownloader.Extension.Protocols
         {
         }
 
-        public virtual System.IO.Stream CreateStream(ResourceLocation rl, long initialPosition, long endPosition, ref TcpClient tcp, DownloadTask d)
+        public virtual System.IO.Stream CreateStream(ResourceLocation rl, long initialPosition, long endPosition, ref TcpClient tcp, DownloadTask task)
         {
             // This path needs both an alternate URL and a non-empty raw header block. Any other
             // combination goes to the HttpWebRequest path.
@@ -76,7 +76,7 @@ namespace MyDownloader.Extension.Protocols
                     SslStream OutHTTPSStream = default(SslStream);
                     TcpClient _tcp = null;
 
-                    if (StreamResolver.DownloadHelpers.DownloadPartialPage(rl.AdditionalResourceInfo.URL, _Headers, ref _StatusLine, ref rl, ref OutHTTPStream, ref OutHTTPSStream, initialPosition, endPosition, ref _tcp, d))
+                    if (StreamResolver.DownloadHelpers.DownloadPartialPage(rl.AdditionalResourceInfo.URL, _Headers, ref _StatusLine, ref rl, ref OutHTTPStream, ref OutHTTPSStream, initialPosition, endPosition, ref _tcp, task))
                     {
                         Stream _stream = null;
                         // The TCP client is handed back through the ref parameter because it backs
@@ -140,7 +140,7 @@ namespace MyDownloader.Extension.Protocols
         /// Logs any failure and returns null, so callers must check the result. The header path
         /// returns info only when Content-Length, Content-Type and Last-Modified are all present.
         /// </summary>
-        public virtual RemoteFileInfo GetFileInfo(ResourceLocation rl, out System.IO.Stream stream, DownloadTask d)
+        public virtual RemoteFileInfo GetFileInfo(ResourceLocation rl, out System.IO.Stream stream, DownloadTask task)
         {
             stream = null;
             try
@@ -149,7 +149,7 @@ namespace MyDownloader.Extension.Protocols
                 {
                     stream = null;
                     string out_headers = string.Empty;
-                    bool headersRead = StreamResolver.DownloadHelpers.GetResourceHeaders(rl.AdditionalResourceInfo.URL, rl.AdditionalResourceInfo.HEADERS, ref out_headers, ref rl, d);
+                    bool headersRead = StreamResolver.DownloadHelpers.GetResourceHeaders(rl.AdditionalResourceInfo.URL, rl.AdditionalResourceInfo.HEADERS, ref out_headers, ref rl, task);
                     if (headersRead)
                     {
                         HeaderSet rlHeaders = new HeaderSet(out_headers);
