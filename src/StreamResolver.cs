@@ -549,7 +549,7 @@ public static partial class StreamResolver
                     }
                     finally
                     {
-                        ((IDisposable)scope).Dispose();
+                        scope.Dispose();
                         if (p != null)
                             p.Dispose();
                     }
@@ -562,11 +562,11 @@ public static partial class StreamResolver
                         res.URL = matches[0].Groups[StringResources.LookupString(1477051009)].Value;
                         // When the address matches this second pattern, it is rebuilt by joining
                         // two of its groups.
-                        Match h = Regex.Match(res.URL, StringResources.LookupString(1477082405), RegexOptions.IgnoreCase);
-                        if (h.Success == true)
+                        Match parts = Regex.Match(res.URL, StringResources.LookupString(1477082405), RegexOptions.IgnoreCase);
+                        if (parts.Success == true)
                         {
-                            res.URL = h.Groups[StringResources.LookupString(1477082508)].Value.ToString();
-                            res.URL += h.Groups[StringResources.LookupString(1477082520)].Value.ToString();
+                            res.URL = parts.Groups[StringResources.LookupString(1477082508)].Value;
+                            res.URL += parts.Groups[StringResources.LookupString(1477082520)].Value;
                         }
                         res.HEADERS = matches[0].Groups[StringResources.LookupString(1477079785)].Value;
 
@@ -789,8 +789,8 @@ public static partial class StreamResolver
             {
                 StringBuilder result = new StringBuilder(url);
                 StringBuilder cookieText = new StringBuilder(cookies);
-                StringBuilder h = new StringBuilder(headers);
-                LoadPageCall.Invoke(result, cookieText, h);
+                StringBuilder headerText = new StringBuilder(headers);
+                LoadPageCall.Invoke(result, cookieText, headerText);
                 rc = true;
             }
             catch (Exception ex)
@@ -946,16 +946,16 @@ public static partial class StreamResolver
         {
             if (IsStarted == false)
             {
-                int y=0;
+                int initResult=0;
                 try
                 {
-                    y = InitializeCall.Invoke(mode);
+                    initResult = InitializeCall.Invoke(mode);
                 }
                 catch (Exception ex)
                 {
                     StreamResolver.WriteLog(ex.ToString());
                 }
-                if (y != 1)
+                if (initResult != 1)
                 {
                     if (StreamResolver.GetIsFinished() == false)
                     {
@@ -1005,7 +1005,7 @@ public static partial class StreamResolver
         public delegate void EnterM();
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        public delegate int Initialize(Int32 sw);
+        public delegate int Initialize(Int32 mode);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate int RecvMessageFromClientcs(StringBuilder b, Int32 timeout, Int32 maxcount);
@@ -1020,13 +1020,13 @@ public static partial class StreamResolver
         public delegate int WaitForLoadPageM(Int32 timeoutsec);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        public delegate int WaitForUrlM(Int32 timeoutsec, StringBuilder bb, Int32 cap);
+        public delegate int WaitForUrlM(Int32 timeoutsec, StringBuilder url, Int32 cap);
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate int loadedM();
 
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-        public delegate void loadpageM(StringBuilder bb, StringBuilder bb1, StringBuilder bb2);
+        public delegate void loadpageM(StringBuilder url, StringBuilder cookies, StringBuilder headers);
     };
 
     /// <summary>
