@@ -356,7 +356,7 @@ public sealed partial class DownloadManager
     /// <summary>
     /// Add a download that was serialized
     /// </summary>
-    public DownloadTask AddVideoDownload(MyDownloader.Core.ResourceLocation location, MyDownloader.Core.ResourceLocation[] mirrors, string localFile, List<SavedSegment> sources, MyDownloader.Core.RemoteFileInfo remoteInfo, int segments, DateTime createdAt, string tag, bool allowStreaming, bool streaming, string unusedText, MyDownloader.Core.DownloaderState firstState, MyDownloader.Core.DownloaderState state, bool startImmediately, bool queued, int optionV)
+    public DownloadTask AddVideoDownload(MyDownloader.Core.ResourceLocation location, MyDownloader.Core.ResourceLocation[] mirrors, string localFile, List<MirrorSource> sources, MyDownloader.Core.RemoteFileInfo remoteInfo, int segments, DateTime createdAt, string tag, bool allowStreaming, bool streaming, string unusedText, MyDownloader.Core.DownloaderState firstState, MyDownloader.Core.DownloaderState state, bool startImmediately, bool queued, int optionV)
     {
         // Returns null, without adding anything, when the video extension is not registered,
         // location is null, or no handler matches the URL.

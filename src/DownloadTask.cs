@@ -80,17 +80,17 @@ public class DownloadTask
     /// <summary>
     /// Restores a serialized download; its segments resume where they stopped.
     /// </summary>
-    public DownloadTask(ResourceLocation rl, ResourceLocation[] mirrors, string localFile, List<SavedSegment> segments, RemoteFileInfo remoteInfo, int segmentCount, DateTime createdAt)
+    public DownloadTask(ResourceLocation rl, ResourceLocation[] mirrors, string localFile, List<MirrorSource> segments, RemoteFileInfo remoteInfo, int segmentCount, DateTime createdAt)
         : this(rl, mirrors, localFile, segmentCount)
     {
         this.createdAt = createdAt;
         remoteFileInfo = remoteInfo;
         if (segments != null)
         {
-            foreach (SavedSegment saved in segments)
+            foreach (MirrorSource source in segments)
             {
-                Segment segment = new Segment(this.segments.Count, saved.StartPosition, saved.EndPosition);
-                segment.Transfered = saved.Transfered;
+                Segment segment = new Segment(this.segments.Count, source.StartPosition, source.EndPosition);
+                segment.Transfered = source.Transfered;
                 this.segments.Add(segment);
             }
         }

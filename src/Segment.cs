@@ -116,7 +116,7 @@ public class CalculatedSegment
 /// <summary>
 /// A segment of a serialized download, as it stood when it was saved.
 /// </summary>
-public class SavedSegment
+public class MirrorSource
 {
     public long StartPosition;
     public long EndPosition;
