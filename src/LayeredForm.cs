@@ -60,8 +60,8 @@ public class LayeredForm : Form
 
 	protected override void OnHandleCreated(EventArgs e)
 	{
-		NativeMethods.ww(Handle, string.Empty, string.Empty);
-		NativeMethods.cif();
+		NativeMethods.SetWindowTheme(Handle, string.Empty, string.Empty);
+		NativeMethods.DisableProcessWindowsGhosting();
 		try
 		{
 			base.OnHandleCreated(e);
@@ -216,20 +216,20 @@ public class LayeredForm : Form
 		{
 			// The two WParam cases carry different LParam layouts, a bare rectangle or a calc-size
 			// block, so each is read, adjusted by AdjustClientRect and written back in place.
-			if (m.WParam == NativeMethods.wu)
+			if (m.WParam == NativeMethods.False)
 			{
 				NativeMethods.NativeRect rect = (NativeMethods.NativeRect)m.GetLParam(typeof(NativeMethods.NativeRect));
-				Rectangle region = rect.acz();
+				Rectangle region = rect.ToRectangle();
 				AdjustClientRect(ref region, fix: true);
-				rect = NativeMethods.NativeRect.acz(region);
+				rect = NativeMethods.NativeRect.FromRectangle(region);
 				Marshal.StructureToPtr((object)rect, m.LParam, fDeleteOld: false);
 			}
-			else if (m.WParam == NativeMethods.wt)
+			else if (m.WParam == NativeMethods.True)
 			{
 				NativeMethods.NativeCalcSizeParams calcParams = (NativeMethods.NativeCalcSizeParams)m.GetLParam(typeof(NativeMethods.NativeCalcSizeParams));
-				Rectangle rc = calcParams.acr.acz();
+				Rectangle rc = calcParams.ProposedRect.ToRectangle();
 				AdjustClientRect(ref rc, fix: true);
-				calcParams.acr = NativeMethods.NativeRect.acz(rc);
+				calcParams.ProposedRect = NativeMethods.NativeRect.FromRectangle(rc);
 				Marshal.StructureToPtr((object)calcParams, m.LParam, fDeleteOld: false);
 			}
 			// A zero result keeps the adjusted rectangle as the client area.
@@ -328,11 +328,11 @@ public class LayeredForm : Form
 			OnNonClientMouseDown(args);
 			// The default handler runs only when the override leaves the args unhandled, so it can
 			// still start moves or sizing.
-			if (!args.cil())
+			if (!args.IsHandled())
 			{
 				DefWndProc(ref m);
 			}
-			m.Result = NativeMethods.wt;
+			m.Result = NativeMethods.True;
 		}
 		catch
 		{
@@ -344,7 +344,7 @@ public class LayeredForm : Form
 		try
 		{
 			PaintNonClient(m.HWnd, m.WParam);
-			m.Result = NativeMethods.wt;
+			m.Result = NativeMethods.True;
 		}
 		catch
 		{
@@ -376,7 +376,7 @@ public class LayeredForm : Form
 			else
 			{
 				PaintNonClient(m.HWnd, (IntPtr)1);
-				m.Result = NativeMethods.wt;
+				m.Result = NativeMethods.True;
 			}
 		}
 		catch
@@ -388,7 +388,7 @@ public class LayeredForm : Form
 	{
 		using (Brush brush = new SolidBrush(Color.DarkViolet))
 		{
-			arg.cio().FillRectangle(brush, 0, 0, arg.xp().Width, arg.xp().Height);
+			arg.GetGraphics().FillRectangle(brush, 0, 0, arg.GetBounds().Width, arg.GetBounds().Height);
 		}
 	}
 
@@ -397,13 +397,13 @@ public class LayeredForm : Form
 		try
 		{
 			NativeMethods.NativeRect rect = default(NativeMethods.NativeRect);
-			if (NativeMethods.ww(hwnd, ref rect) == 0)
+			if (NativeMethods.GetWindowRect(hwnd, ref rect) == 0)
 			{
 				return;
 			}
 			// Frame size comes from the window rectangle, so the painted rectangle starts at 0,0
 			// and covers the whole window including the frame.
-			Rectangle rectangle = new Rectangle(0, 0, rect.acx - rect.acv, rect.acy - rect.acw);
+			Rectangle rectangle = new Rectangle(0, 0, rect.Right - rect.Left, rect.Bottom - rect.Top);
 			if (rectangle.Width == 0 || rectangle.Height == 0)
 			{
 				return;
@@ -416,10 +416,10 @@ public class LayeredForm : Form
 			}
 			// If the region-based DC cannot be obtained, a plain window DC is used instead, and
 			// painting stops when neither exists.
-			IntPtr windowDc = NativeMethods.ww(hwnd, hrgn, 147u);
+			IntPtr windowDc = NativeMethods.GetDCEx(hwnd, hrgn, 147u);
 			if (windowDc == IntPtr.Zero)
 			{
-				windowDc = NativeMethods.ww(hwnd);
+				windowDc = NativeMethods.GetWindowDC(hwnd);
 			}
 			if (windowDc == IntPtr.Zero)
 			{
@@ -439,28 +439,28 @@ public class LayeredForm : Form
 				// Otherwise painting goes through an off-screen bitmap: the current frame is
 				// copied in, painted over, then copied back in one blit, which keeps partial
 				// drawing off screen.
-				IntPtr memoryDc = NativeMethods.wx(windowDc);
-				IntPtr bitmap = NativeMethods.cii(windowDc, rectangle.Width, rectangle.Height);
-				IntPtr oldBitmap = NativeMethods.wx(memoryDc, bitmap);
+				IntPtr memoryDc = NativeMethods.CreateCompatibleDC(windowDc);
+				IntPtr bitmap = NativeMethods.CreateCompatibleBitmap(windowDc, rectangle.Width, rectangle.Height);
+				IntPtr oldBitmap = NativeMethods.SelectObject(memoryDc, bitmap);
 				try
 				{
-					NativeMethods.ww(memoryDc, 0, 0, rectangle.Width, rectangle.Height, windowDc, 0, 0, (NativeMethods.cx)SrcCopy);
+					NativeMethods.BitBlt(memoryDc, 0, 0, rectangle.Width, rectangle.Height, windowDc, 0, 0, (NativeMethods.RasterOperation)SrcCopy);
 					using (Graphics bufferGraphics = Graphics.FromHdc(memoryDc))
 					{
 						OnCustomPaint(new PaintArgs(bufferGraphics, rectangle, clip));
 					}
-					NativeMethods.ww(windowDc, 0, 0, rectangle.Width, rectangle.Height, memoryDc, 0, 0, (NativeMethods.cx)SrcCopy);
+					NativeMethods.BitBlt(windowDc, 0, 0, rectangle.Width, rectangle.Height, memoryDc, 0, 0, (NativeMethods.RasterOperation)SrcCopy);
 				}
 				finally
 				{
-					NativeMethods.wx(memoryDc, oldBitmap);
-					NativeMethods.cij(bitmap);
-					NativeMethods.cik(memoryDc);
+					NativeMethods.SelectObject(memoryDc, oldBitmap);
+					NativeMethods.DeleteObject(bitmap);
+					NativeMethods.DeleteDC(memoryDc);
 				}
 			}
 			finally
 			{
-				NativeMethods.cih(base.Handle, windowDc);
+				NativeMethods.ReleaseDC(base.Handle, windowDc);
 				if (clip != null)
 				{
 					clip.Dispose();
@@ -480,8 +480,8 @@ public class LayeredForm : Form
 	{
 		if (!IsDisposed && IsHandleCreated)
 		{
-			NativeMethods.ww(base.Handle, IntPtr.Zero, 0, 0, 0, 0, 567u);
-			NativeMethods.ww(base.Handle, IntPtr.Zero, IntPtr.Zero, 1281u);
+			NativeMethods.SetWindowPos(base.Handle, IntPtr.Zero, 0, 0, 0, 0, 567u);
+			NativeMethods.RedrawWindow(base.Handle, IntPtr.Zero, IntPtr.Zero, 1281u);
 		}
 	}
 

@@ -12,66 +12,66 @@ internal static class NativeMethods
     /// A handle or result of 1: TRUE as a message result, and the WParam of WM_NCCALCSIZE that
     /// carries a calc-size block.
     /// </summary>
-    public static readonly IntPtr wt = new IntPtr(1);
+    public static readonly IntPtr True = new IntPtr(1);
 
     /// <summary>
     /// A handle or result of 0: the WParam of WM_NCCALCSIZE that carries a bare rectangle.
     /// </summary>
-    public static readonly IntPtr wu = IntPtr.Zero;
+    public static readonly IntPtr False = IntPtr.Zero;
 
     /// <summary>
     /// Raster operation codes for BitBlt.
     /// </summary>
-    public enum cx : uint
+    public enum RasterOperation : uint
     {
         SrcCopy = 0x00CC0020
     }
 
     /// <summary>
-    /// The Win32 RECT, stored as left (acv), top (acw), right (acx) and bottom (acy).
+    /// The Win32 RECT: the left, top, right and bottom edges.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     public struct NativeRect
     {
-        public int acv;
-        public int acw;
-        public int acx;
-        public int acy;
+        public int Left;
+        public int Top;
+        public int Right;
+        public int Bottom;
 
         /// <summary>
         /// Converts to a Rectangle with the same edges.
         /// </summary>
-        public Rectangle acz()
+        public Rectangle ToRectangle()
         {
-            return Rectangle.FromLTRB(acv, acw, acx, acy);
+            return Rectangle.FromLTRB(Left, Top, Right, Bottom);
         }
 
         /// <summary>
         /// Converts a Rectangle to a RECT with the same edges.
         /// </summary>
-        public static NativeRect acz(Rectangle rectangle)
+        public static NativeRect FromRectangle(Rectangle rectangle)
         {
             NativeRect rect;
-            rect.acv = rectangle.Left;
-            rect.acw = rectangle.Top;
-            rect.acx = rectangle.Right;
-            rect.acy = rectangle.Bottom;
+            rect.Left = rectangle.Left;
+            rect.Top = rectangle.Top;
+            rect.Right = rectangle.Right;
+            rect.Bottom = rectangle.Bottom;
             return rect;
         }
     }
 
     /// <summary>
-    /// The Win32 NCCALCSIZE_PARAMS. On input acr is the proposed window rectangle; on return it
-    /// must hold the client rectangle. acs and act are the previous window and client rectangles,
-    /// and acu points to the WINDOWPOS of the move.
+    /// The Win32 NCCALCSIZE_PARAMS. On input ProposedRect is the proposed window rectangle; on
+    /// return it must hold the client rectangle. PreviousWindowRect and PreviousClientRect are the
+    /// previous window and client rectangles, and WindowPos points to the WINDOWPOS of the move.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     public struct NativeCalcSizeParams
     {
-        public NativeRect acr;
-        public NativeRect acs;
-        public NativeRect act;
-        public IntPtr acu;
+        public NativeRect ProposedRect;
+        public NativeRect PreviousWindowRect;
+        public NativeRect PreviousClientRect;
+        public IntPtr WindowPos;
     }
 
     /// <summary>
@@ -79,87 +79,87 @@ internal static class NativeMethods
     /// the classic way and the non-client messages reach the form.
     /// </summary>
     [DllImport("uxtheme.dll", EntryPoint = "SetWindowTheme", CharSet = CharSet.Unicode)]
-    public static extern int ww(IntPtr hWnd, string subAppName, string subIdList);
+    public static extern int SetWindowTheme(IntPtr hWnd, string subAppName, string subIdList);
 
     /// <summary>
     /// GetWindowRect: the window's outer rectangle in screen coordinates; 0 on failure.
     /// </summary>
     [DllImport("user32.dll", EntryPoint = "GetWindowRect")]
-    public static extern int ww(IntPtr hWnd, ref NativeRect rect);
+    public static extern int GetWindowRect(IntPtr hWnd, ref NativeRect rect);
 
     /// <summary>
     /// GetDCEx: a device context for the window, limited by the region and flags.
     /// </summary>
     [DllImport("user32.dll", EntryPoint = "GetDCEx")]
-    public static extern IntPtr ww(IntPtr hWnd, IntPtr hrgnClip, uint flags);
+    public static extern IntPtr GetDCEx(IntPtr hWnd, IntPtr hrgnClip, uint flags);
 
     /// <summary>
     /// GetWindowDC: a device context for the whole window, frame included.
     /// </summary>
     [DllImport("user32.dll", EntryPoint = "GetWindowDC")]
-    public static extern IntPtr ww(IntPtr hWnd);
+    public static extern IntPtr GetWindowDC(IntPtr hWnd);
 
     /// <summary>
     /// BitBlt: copies a block of pixels from one device context to another.
     /// </summary>
     [DllImport("gdi32.dll", EntryPoint = "BitBlt")]
-    public static extern bool ww(IntPtr hdcDest, int x, int y, int width, int height, IntPtr hdcSrc, int srcX, int srcY, cx rop);
+    public static extern bool BitBlt(IntPtr hdcDest, int x, int y, int width, int height, IntPtr hdcSrc, int srcX, int srcY, RasterOperation rop);
 
     /// <summary>
     /// SetWindowPos: moves, sizes or reorders the window, or with the frame-changed flag makes it
     /// recalculate its frame.
     /// </summary>
     [DllImport("user32.dll", EntryPoint = "SetWindowPos")]
-    public static extern bool ww(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int width, int height, uint flags);
+    public static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int width, int height, uint flags);
 
     /// <summary>
     /// RedrawWindow: invalidates and repaints the window, or parts of it, as the flags say.
     /// </summary>
     [DllImport("user32.dll", EntryPoint = "RedrawWindow")]
-    public static extern bool ww(IntPtr hWnd, IntPtr updateRect, IntPtr hrgnUpdate, uint flags);
+    public static extern bool RedrawWindow(IntPtr hWnd, IntPtr updateRect, IntPtr hrgnUpdate, uint flags);
 
     /// <summary>
     /// CreateCompatibleDC: a memory device context compatible with the given one.
     /// </summary>
     [DllImport("gdi32.dll", EntryPoint = "CreateCompatibleDC")]
-    public static extern IntPtr wx(IntPtr hdc);
+    public static extern IntPtr CreateCompatibleDC(IntPtr hdc);
 
     /// <summary>
     /// SelectObject: selects a GDI object, such as a bitmap, into a device context.
     /// </summary>
     [DllImport("gdi32.dll", EntryPoint = "SelectObject")]
-    public static extern IntPtr wx(IntPtr hdc, IntPtr hObject);
+    public static extern IntPtr SelectObject(IntPtr hdc, IntPtr hObject);
 
     /// <summary>
     /// DisableProcessWindowsGhosting: keeps Windows from covering a window that stops responding
     /// with a ghost window, whose standard frame would hide the custom one.
     /// </summary>
     [DllImport("user32.dll", EntryPoint = "DisableProcessWindowsGhosting")]
-    public static extern void cif();
+    public static extern void DisableProcessWindowsGhosting();
 
     /// <summary>
     /// ReleaseDC: releases a device context obtained from GetDCEx or GetWindowDC.
     /// </summary>
     [DllImport("user32.dll", EntryPoint = "ReleaseDC")]
-    public static extern int cih(IntPtr hWnd, IntPtr hdc);
+    public static extern int ReleaseDC(IntPtr hWnd, IntPtr hdc);
 
     /// <summary>
     /// CreateCompatibleBitmap: a bitmap of the given size compatible with the device context.
     /// </summary>
     [DllImport("gdi32.dll", EntryPoint = "CreateCompatibleBitmap")]
-    public static extern IntPtr cii(IntPtr hdc, int width, int height);
+    public static extern IntPtr CreateCompatibleBitmap(IntPtr hdc, int width, int height);
 
     /// <summary>
     /// DeleteObject: frees a GDI object such as a bitmap.
     /// </summary>
     [DllImport("gdi32.dll", EntryPoint = "DeleteObject")]
-    public static extern bool cij(IntPtr hObject);
+    public static extern bool DeleteObject(IntPtr hObject);
 
     /// <summary>
     /// DeleteDC: frees a memory device context.
     /// </summary>
     [DllImport("gdi32.dll", EntryPoint = "DeleteDC")]
-    public static extern bool cik(IntPtr hdc);
+    public static extern bool DeleteDC(IntPtr hdc);
 }
 
 /// <summary>
@@ -182,7 +182,7 @@ public sealed class PaintArgs : EventArgs
     /// <summary>
     /// The graphics to paint the frame on.
     /// </summary>
-    public Graphics cio()
+    public Graphics GetGraphics()
     {
         return graphics;
     }
@@ -190,7 +190,7 @@ public sealed class PaintArgs : EventArgs
     /// <summary>
     /// The whole window's rectangle, frame included, starting at 0,0.
     /// </summary>
-    public Rectangle xp()
+    public Rectangle GetBounds()
     {
         return bounds;
     }
@@ -213,7 +213,7 @@ public sealed class MouseHitArgs : MouseEventArgs
     /// <summary>
     /// Whether the press has been handled. Nothing marks a press handled, so it is always false.
     /// </summary>
-    public bool cil()
+    public bool IsHandled()
     {
         return false;
     }
