@@ -7,22 +7,22 @@ using System.Windows.Forms;
 /// </summary>
 public class FormBase : Form
 {
-    public void nf(Icon icon)
+    public void SetIcon(Icon icon)
     {
         Icon = icon;
     }
 
-    public Icon cfm()
+    public Icon GetIcon()
     {
         return Icon;
     }
 
-    public void ng(bool value)
+    public void SetMaximizeBox(bool value)
     {
         MaximizeBox = value;
     }
 
-    public void nh(bool value)
+    public void SetMinimizeBox(bool value)
     {
         MinimizeBox = value;
     }

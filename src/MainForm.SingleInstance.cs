@@ -6,7 +6,7 @@ public sealed partial class MainForm
         /// Runs on the main window's thread with the link a second start passed on. The list's
         /// AddUrl queues a video link or opens a download window for it.
         /// </summary>
-        public void azd()
+        public void AddUrl()
         {
             Owner.downloadList.AddUrl(Args[1]);
         }

@@ -410,7 +410,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     public bool TryReadIntSetting(out int value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        string text = settingsFile.bas(StringResources.LookupString(1477055815), StringResources.LookupString(1477055830));
+        string text = settingsFile.ReadValue(StringResources.LookupString(1477055815), StringResources.LookupString(1477055830));
         if (int.TryParse(text, out value))
         {
             return true;
@@ -422,13 +422,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
     public void WriteIntSetting(int value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        settingsFile.bas(StringResources.LookupString(1477055815), StringResources.LookupString(1477055830), value.ToString());
+        settingsFile.WriteValue(StringResources.LookupString(1477055815), StringResources.LookupString(1477055830), value.ToString());
     }
 
     public bool TryReadSecondIntSetting(out int value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        string text = settingsFile.bas(StringResources.LookupString(1477065410), StringResources.LookupString(1477055830));
+        string text = settingsFile.ReadValue(StringResources.LookupString(1477065410), StringResources.LookupString(1477055830));
         if (int.TryParse(text, out value))
         {
             return true;
@@ -440,13 +440,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
     public void WriteSecondIntSetting(int value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        settingsFile.bas(StringResources.LookupString(1477065410), StringResources.LookupString(1477055830), value.ToString());
+        settingsFile.WriteValue(StringResources.LookupString(1477065410), StringResources.LookupString(1477055830), value.ToString());
     }
 
     public bool TryReadTextSetting(out string? value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        value = settingsFile.bas(StringResources.LookupString(1477062300), StringResources.LookupString(1477055830));
+        value = settingsFile.ReadValue(StringResources.LookupString(1477062300), StringResources.LookupString(1477055830));
         if (value.Length > 0)
         {
             return true;
@@ -458,7 +458,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     public void WriteTextSetting(string? value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        settingsFile.bas(StringResources.LookupString(1477062300), StringResources.LookupString(1477055830), value);
+        settingsFile.WriteValue(StringResources.LookupString(1477062300), StringResources.LookupString(1477055830), value);
     }
 
     private void OnBrowseFolder(object? sender, System.EventArgs e)
@@ -721,7 +721,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         mainTabStrip.SelectedItem = singleTabItem;
         downloadButton.Click += OnDownloadClick;
         RefreshListView();
-        trayIcon.Icon = cfm();
+        trayIcon.Icon = GetIcon();
         trayIcon.Text = Text;
         try
         {
@@ -805,14 +805,14 @@ public sealed partial class MainForm : FormBase, IAppWindow
         System.Windows.Forms.MethodInvoker invoker = null;
         SingleInstanceArgs args = new SingleInstanceArgs();
         args.Owner = this;
-        args.Args = (string[])message.ccz();
+        args.Args = (string[])message.GetMessage();
         if (args.Args.Length == 2)
         {
             if (args.Args[0] == StringResources.LookupString(1477055506) || args.Args[0] == StringResources.LookupString(1477063345))
             {
                 if (invoker == null)
                 {
-                    invoker = new System.Windows.Forms.MethodInvoker(args.azd);
+                    invoker = new System.Windows.Forms.MethodInvoker(args.AddUrl);
                 }
 
                 BeginInvoke(invoker);
@@ -2961,10 +2961,10 @@ public sealed partial class MainForm : FormBase, IAppWindow
         base.Controls.Add(mainMenu);
         DoubleBuffered = true;
         base.FormBorderStyle = System.Windows.Forms.FormBorderStyle.SizableToolWindow;
-        nf((System.Drawing.Icon)componentResourceManager.GetObject(StringResources.LookupString(1477052972)!)!);
+        SetIcon((System.Drawing.Icon)componentResourceManager.GetObject(StringResources.LookupString(1477052972)!)!);
         base.MainMenuStrip = mainMenu;
-        ng(false);
-        nh(false);
+        SetMaximizeBox(false);
+        SetMinimizeBox(false);
         MinimumSize = new System.Drawing.Size(587, 315);
         base.Name = StringResources.LookupString(1477075058);
         base.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;

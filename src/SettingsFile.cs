@@ -18,7 +18,7 @@ public class SettingsFile
     /// Returns the value of key in section, or an empty string when the file, the section or the
     /// key is missing. Section and key names are compared without regard to case.
     /// </summary>
-    public string bas(string section, string key)
+    public string ReadValue(string section, string key)
     {
         if (!File.Exists(path))
         {
@@ -48,7 +48,7 @@ public class SettingsFile
     /// Writes key=value into section, replacing an existing value, adding the section at the end
     /// when it is missing, and creating the file when needed.
     /// </summary>
-    public void bas(string section, string key, string value)
+    public void WriteValue(string section, string key, string value)
     {
         List<string> lines = File.Exists(path) ? new List<string>(File.ReadAllLines(path)) : new List<string>();
         string entry = key + "=" + value;

@@ -19,7 +19,7 @@ namespace Downloader.Tests
 
             public void HandleMessage(MessageEventArgs e)
             {
-                Args = (string[])e.ccz();
+                Args = (string[])e.GetMessage();
                 Received.Set();
             }
 

@@ -14,7 +14,7 @@ namespace MyDownloader.App.SingleInstancing
             this.message = message;
         }
 
-        public object ccz()
+        public object GetMessage()
         {
             return message;
         }
