@@ -644,20 +644,20 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         return autoDownloads.Active;
     }
 
-    public void RunCachedAction()
+    public void StartSelections()
     {
         ForEachSelected(new DownloadItemAction(StartItem));
     }
 
-    public void ApplyToggleToSelected(bool flag)
+    public void PauseSelections(bool flag)
     {
-        ToggleContext context = new ToggleContext();
+        PauseContext context = new PauseContext();
         context.Flag = flag;
 
         ForEachSelected(new DownloadItemAction(context.Run));
     }
 
-    public void ResetDownloadsView()
+    public void PauseAll()
     {
         DownloadManager.GetInstance().RefreshDisplayNames(true);
         UpdateAllRows();
@@ -723,7 +723,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
             Console.WriteLine(new StackTrace(new StackFrame(true)).GetFrame(0).GetMethod().Name + StringResources.LookupString(1477050711));
     }
 
-    public void RebuildDownloadList()
+    public void RemoveCompleted()
     {
         downloadsList.BeginUpdate();
         try
@@ -971,9 +971,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     {
         // The watcher is paused around the copy so that this control's own clipboard write is not
         // picked up as a new link.
-        SetWindowHookEnabled(false);
+        SetClipboardMonitoringEnabled(false);
         Clipboard.SetText(GetSelectedDownloads()[0].GetResourceLocation().URL);
-        SetWindowHookEnabled(true);
+        SetClipboardMonitoringEnabled(true);
     }
 
     private void ShowInFolderMenuItem_Click(object sender, EventArgs e)
@@ -1103,11 +1103,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
         if (clicked.IsStopped())
         {
-            RunCachedAction();
+            StartSelections();
             return;
         }
 
-        ApplyToggleToSelected(false);
+        PauseSelections(false);
     }
 
     public void OnIdle(object state)
@@ -1802,12 +1802,12 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
     private void StartMenuItem_Click(object sender, EventArgs e)
     {
-        RunCachedAction();
+        StartSelections();
     }
 
     private void PauseMenuItem_Click(object sender, EventArgs e)
     {
-        ApplyToggleToSelected(true);
+        PauseSelections(true);
     }
 
     private void RemoveMenuItem_Click(object sender, EventArgs e)
@@ -1934,13 +1934,13 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         }
     }
 
-    public void SetWindowHookEnabled(bool enabled)
+    public void SetClipboardMonitoringEnabled(bool enabled)
     {
         if (clipboardWatcher != null)
             clipboardWatcher.SetEnabled(enabled);
     }
 
-    public bool IsWindowHookEnabled()
+    public bool IsClipboardMonitoringEnabled()
     {
         return clipboardWatcher != null && clipboardWatcher.IsEnabled();
     }
@@ -2350,11 +2350,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         if (link.Text == StringResources.LookupString(1477053969))
         {
             link.Text = StringResources.LookupString(1477054072);
-            ApplyToggleToSelected(false);
+            PauseSelections(false);
             return;
         }
 
-        RunCachedAction();
+        StartSelections();
 
         ((LinkLabel)sender).Text = StringResources.LookupString(1477053969);
     }
@@ -2434,7 +2434,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         public MessageKind Kind;
     }
 
-    private sealed partial class ToggleContext
+    private sealed partial class PauseContext
     {
         public bool Flag;
     }

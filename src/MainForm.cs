@@ -649,7 +649,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         threadCount = System.Convert.ToInt32(connectionsUpDown.Value);
         portsUpDown.Value = System.Convert.ToDecimal(int.Parse(SettingsStore.GetInstance().GetTemplate()));
         portCount = System.Convert.ToInt32(portsUpDown.Value);
-        monitorCheckBox.Checked = downloadList.IsWindowHookEnabled();
+        monitorCheckBox.Checked = downloadList.IsClipboardMonitoringEnabled();
         System.Threading.TimerCallback timerCallback = OnRefreshTimer;
         System.TimeSpan timeSpan = System.TimeSpan.FromMilliseconds(500.0);
         RefreshTimer = new System.Threading.Timer(timerCallback, null, new System.TimeSpan(-1L), timeSpan);
@@ -765,17 +765,17 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnStartListClick(object? sender, System.EventArgs e)
     {
-        downloadList.RunCachedAction();
+        downloadList.StartSelections();
     }
 
     private void OnStopListClick(object? sender, System.EventArgs e)
     {
-        downloadList.ApplyToggleToSelected(false);
+        downloadList.PauseSelections(false);
     }
 
     private void OnExtraMenuClick(object? sender, System.EventArgs e)
     {
-        downloadList.ResetDownloadsView();
+        downloadList.PauseAll();
     }
 
     private void OnDeleteClick(object? sender, System.EventArgs e)
@@ -785,7 +785,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnEditSecondClick(object? sender, System.EventArgs e)
     {
-        downloadList.RebuildDownloadList();
+        downloadList.RemoveCompleted();
     }
 
     private void OnAboutClick(object? sender, System.EventArgs e)
@@ -1152,13 +1152,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
     private void OnMonitorMenuClick(object? sender, System.EventArgs e)
     {
         monitorCheckBox.Checked = monitorMenuItem.Checked;
-        downloadList.SetWindowHookEnabled(monitorMenuItem.Checked);
+        downloadList.SetClipboardMonitoringEnabled(monitorMenuItem.Checked);
     }
 
     private void OnTrayMenuOpening(object? sender, System.ComponentModel.CancelEventArgs e)
     {
-        monitorMenuItem.Checked = downloadList.IsWindowHookEnabled();
-        monitorCheckBox.Checked = downloadList.IsWindowHookEnabled();
+        monitorMenuItem.Checked = downloadList.IsClipboardMonitoringEnabled();
+        monitorCheckBox.Checked = downloadList.IsClipboardMonitoringEnabled();
     }
 
     private void OnDownloadListLoad(object? sender, System.EventArgs e)
@@ -1547,7 +1547,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     private void OnMonitorCheckBoxClick(object? sender, System.EventArgs e)
     {
         monitorMenuItem.Checked = monitorCheckBox.Checked;
-        downloadList.SetWindowHookEnabled(monitorMenuItem.Checked);
+        downloadList.SetClipboardMonitoringEnabled(monitorMenuItem.Checked);
     }
 
     private void OnProxyCheckedChanged(object? sender, System.EventArgs e)
@@ -1627,7 +1627,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnPictureButtonFiveClick(object? sender, System.EventArgs e)
     {
-        downloadList.RebuildDownloadList();
+        downloadList.RemoveCompleted();
     }
 
     private void OnPictureButtonFourClick(object? sender, System.EventArgs e)
@@ -1637,12 +1637,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnPictureButtonTwoClick(object? sender, System.EventArgs e)
     {
-        downloadList.ApplyToggleToSelected(true);
+        downloadList.PauseSelections(true);
     }
 
     private void OnPictureButtonOneClick(object? sender, System.EventArgs e)
     {
-        downloadList.RunCachedAction();
+        downloadList.StartSelections();
     }
 
     public void OnHandleCreated(object? sender, System.EventArgs e)
@@ -2595,7 +2595,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pictureButtonOne.SetSize(new System.Drawing.Size(61, 54));
         pictureButtonOne.TabIndex = 16;
         pictureButtonOne.Click += OnPictureButtonOneClick;
-        downloadList.SetWindowHookEnabled(false);
+        downloadList.SetClipboardMonitoringEnabled(false);
         downloadList.Dock = System.Windows.Forms.DockStyle.Fill;
         downloadList.Location = new System.Drawing.Point(0, 0);
         downloadList.Name = StringResources.LookupString(1477076171);
