@@ -53,9 +53,9 @@ public sealed class ClipboardWatcher : IDisposable
                     // swallowed so the message is still forwarded.
                     try
                     {
-                        IDataObject da = Clipboard.GetDataObject();
+                        IDataObject data = Clipboard.GetDataObject();
 
-                        receiver.HandleDrop(da);
+                        receiver.HandleDrop(data);
                     }
                     catch
                     {

@@ -30,7 +30,7 @@ public sealed class RoundRobinLocationPicker : LocationProvider
 
     public ResourceLocation Resource()
     {
-        // With no alternate locations, every call returns the main location from clo.
+        // With no alternate locations, every call returns the main location from GetResourceLocation.
         if (downloadTask.clp() == null || downloadTask.clp().Count == 0)
         {
             return downloadTask.GetResourceLocation();
