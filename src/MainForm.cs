@@ -373,12 +373,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnListSelectionChanged(object? sender, System.EventArgs e)
     {
-        int num = downloadList.GetSelectedCount();
-        bool flag = num > 0;
-        bool enabled = num == 1;
-        deleteMenuItem.Enabled = flag;
-        editSecondMenuItem.Enabled = flag;
-        propertiesMenuItem.Enabled = enabled;
+        int count = downloadList.GetSelectedCount();
+        bool anySelected = count > 0;
+        bool oneSelected = count == 1;
+        deleteMenuItem.Enabled = anySelected;
+        editSecondMenuItem.Enabled = anySelected;
+        propertiesMenuItem.Enabled = oneSelected;
     }
 
     private void OnStatusTimerTick(object? sender, System.EventArgs e)
@@ -687,30 +687,30 @@ public sealed partial class MainForm : FormBase, IAppWindow
         {
             if (((System.Windows.Forms.Control)mainTabStrip.Items[0]).Name != StringResources.LookupString(1477055989) || ((System.Windows.Forms.Control)mainTabStrip.Items[1]).Name != StringResources.LookupString(1477055899) || ((System.Windows.Forms.Control)mainTabStrip.Items[2]).Name != StringResources.LookupString(1477055905))
             {
-                FarsiLibrary.Win.FATabStripItem e2 = null;
-                bool flag2 = FindTabItem(mainTabStrip, ref e2, StringResources.LookupString(1477055989)!);
-                if (!flag2 || e2 == null)
+                FarsiLibrary.Win.FATabStripItem firstItem = null;
+                bool found = FindTabItem(mainTabStrip, ref firstItem, StringResources.LookupString(1477055989)!);
+                if (!found || firstItem == null)
                 {
                     System.Windows.Forms.MessageBox.Show(StringResources.LookupString(1477055927));
                 }
 
-                FarsiLibrary.Win.FATabStripItem e3 = null;
-                flag2 = FindTabItem(mainTabStrip, ref e3, StringResources.LookupString(1477055899)!);
-                if (!flag2 || e3 == null)
+                FarsiLibrary.Win.FATabStripItem secondItem = null;
+                found = FindTabItem(mainTabStrip, ref secondItem, StringResources.LookupString(1477055899)!);
+                if (!found || secondItem == null)
                 {
                     System.Windows.Forms.MessageBox.Show(StringResources.LookupString(1477055927));
                 }
 
-                FarsiLibrary.Win.FATabStripItem e4 = null;
-                flag2 = FindTabItem(mainTabStrip, ref e4, StringResources.LookupString(1477055905)!);
-                if (!flag2 || e4 == null)
+                FarsiLibrary.Win.FATabStripItem thirdItem = null;
+                found = FindTabItem(mainTabStrip, ref thirdItem, StringResources.LookupString(1477055905)!);
+                if (!found || thirdItem == null)
                 {
                     System.Windows.Forms.MessageBox.Show(StringResources.LookupString(1477055927));
                 }
 
-                mainTabStrip.Items[0] = e2;
-                mainTabStrip.Items[1] = e3;
-                mainTabStrip.Items[2] = e4;
+                mainTabStrip.Items[0] = firstItem;
+                mainTabStrip.Items[1] = secondItem;
+                mainTabStrip.Items[2] = thirdItem;
             }
         }
         else
@@ -942,9 +942,9 @@ public sealed partial class MainForm : FormBase, IAppWindow
         {
             System.Drawing.Point point = new System.Drawing.Point(int.Parse(array[0]), int.Parse(array[1]));
             System.Drawing.Size size = new System.Drawing.Size(int.Parse(array[2]), int.Parse(array[3]));
-            bool flag = FitsScreenAt(point, size);
-            bool flag2 = FitsScreen(size);
-            if (flag && flag2)
+            bool fitsAt = FitsScreenAt(point, size);
+            bool fits = FitsScreen(size);
+            if (fitsAt && fits)
             {
                 form.Location = point;
                 form.Size = size;
@@ -953,7 +953,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 return;
             }
 
-            if (flag2)
+            if (fits)
             {
                 form.Size = size;
                 return;
@@ -1313,158 +1313,158 @@ public sealed partial class MainForm : FormBase, IAppWindow
             formatPanel.Location = point;
         }
 
-        System.Drawing.Point point2 = columnSevenLocation;
-        point2.X += Size.Width - initialFormSize.Width;
-        if (point2.X <= columnSevenLocation.X)
+        System.Drawing.Point newColumnSevenLocation = columnSevenLocation;
+        newColumnSevenLocation.X += Size.Width - initialFormSize.Width;
+        if (newColumnSevenLocation.X <= columnSevenLocation.X)
         {
             columnLabelSeven.Location = columnSevenLocation;
         }
         else
         {
-            columnLabelSeven.Location = point2;
+            columnLabelSeven.Location = newColumnSevenLocation;
         }
 
-        System.Drawing.Point point3 = buyLinkLocation;
-        point3.X += Size.Width - initialFormSize.Width;
-        if (point3.X <= buyLinkLocation.X)
+        System.Drawing.Point newBuyLinkLocation = buyLinkLocation;
+        newBuyLinkLocation.X += Size.Width - initialFormSize.Width;
+        if (newBuyLinkLocation.X <= buyLinkLocation.X)
         {
             buyLinkLabel.Location = buyLinkLocation;
         }
         else
         {
-            buyLinkLabel.Location = point3;
+            buyLinkLabel.Location = newBuyLinkLocation;
         }
 
-        System.Drawing.Point point4 = trialCounterLocation;
-        point4.X += Size.Width - initialFormSize.Width;
-        if (point4.X <= trialCounterLocation.X)
+        System.Drawing.Point newTrialCounterLocation = trialCounterLocation;
+        newTrialCounterLocation.X += Size.Width - initialFormSize.Width;
+        if (newTrialCounterLocation.X <= trialCounterLocation.X)
         {
             trialCounterLabel.Location = trialCounterLocation;
         }
         else
         {
-            trialCounterLabel.Location = point4;
+            trialCounterLabel.Location = newTrialCounterLocation;
         }
 
-        System.Drawing.Point point5 = columnEightLocation;
-        point5.X += Size.Width - initialFormSize.Width;
-        if (point5.X <= columnEightLocation.X)
+        System.Drawing.Point newColumnEightLocation = columnEightLocation;
+        newColumnEightLocation.X += Size.Width - initialFormSize.Width;
+        if (newColumnEightLocation.X <= columnEightLocation.X)
         {
             columnLabelEight.Location = columnEightLocation;
         }
         else
         {
-            columnLabelEight.Location = point5;
+            columnLabelEight.Location = newColumnEightLocation;
         }
 
-        System.Drawing.Size size2 = saveFolderTextSize;
-        size2.Width += Size.Width - initialFormSize.Width;
-        if (size2.Width <= saveFolderTextSize.Width)
+        System.Drawing.Size newSaveFolderTextSize = saveFolderTextSize;
+        newSaveFolderTextSize.Width += Size.Width - initialFormSize.Width;
+        if (newSaveFolderTextSize.Width <= saveFolderTextSize.Width)
         {
             saveFolderTextBox.Size = saveFolderTextSize;
         }
         else
         {
-            saveFolderTextBox.Size = size2;
+            saveFolderTextBox.Size = newSaveFolderTextSize;
         }
 
-        System.Drawing.Size size3 = columnSixSize;
-        size3.Width += Size.Width - initialFormSize.Width;
-        if (size3.Width <= columnSixSize.Width)
+        System.Drawing.Size newColumnSixSize = columnSixSize;
+        newColumnSixSize.Width += Size.Width - initialFormSize.Width;
+        if (newColumnSixSize.Width <= columnSixSize.Width)
         {
             columnLabelSix.Size = columnSixSize;
         }
         else
         {
-            columnLabelSix.Size = size3;
+            columnLabelSix.Size = newColumnSixSize;
         }
 
-        System.Drawing.Size size4 = urlTextSize;
-        size4.Width += Size.Width - initialFormSize.Width;
-        if (size4.Width <= urlTextSize.Width)
+        System.Drawing.Size newUrlTextSize = urlTextSize;
+        newUrlTextSize.Width += Size.Width - initialFormSize.Width;
+        if (newUrlTextSize.Width <= urlTextSize.Width)
         {
             urlTextBox.Size = urlTextSize;
         }
         else
         {
-            urlTextBox.Size = size4;
+            urlTextBox.Size = newUrlTextSize;
         }
 
-        System.Drawing.Size size5 = batchTextSize;
-        size5.Width += Size.Width - initialFormSize.Width;
-        if (size5.Width <= batchTextSize.Width)
+        System.Drawing.Size newBatchTextSize = batchTextSize;
+        newBatchTextSize.Width += Size.Width - initialFormSize.Width;
+        if (newBatchTextSize.Width <= batchTextSize.Width)
         {
             batchTextBox.Size = batchTextSize;
         }
         else
         {
-            batchTextBox.Size = size5;
+            batchTextBox.Size = newBatchTextSize;
         }
 
-        System.Drawing.Size size7 = columnEightSize;
-        size7.Width += Size.Width - initialFormSize.Width;
-        if (size7.Width <= columnEightSize.Width)
+        System.Drawing.Size newColumnEightSize = columnEightSize;
+        newColumnEightSize.Width += Size.Width - initialFormSize.Width;
+        if (newColumnEightSize.Width <= columnEightSize.Width)
         {
             columnLabelEight.Size = columnEightSize;
         }
         else
         {
-            columnLabelEight.Size = size7;
+            columnLabelEight.Size = newColumnEightSize;
         }
 
-        System.Drawing.Point point6 = browseButtonLocation;
-        point6.X += Size.Width - initialFormSize.Width;
-        if (point6.X <= browseButtonLocation.X)
+        System.Drawing.Point newBrowseButtonLocation = browseButtonLocation;
+        newBrowseButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newBrowseButtonLocation.X <= browseButtonLocation.X)
         {
             browseButton.Location = browseButtonLocation;
         }
         else
         {
-            browseButton.Location = point6;
+            browseButton.Location = newBrowseButtonLocation;
         }
 
-        System.Drawing.Point point7 = pictureButtonSixLocation;
-        point7.X += Size.Width - initialFormSize.Width;
-        if (point7.X <= pictureButtonSixLocation.X)
+        System.Drawing.Point newPictureButtonSixLocation = pictureButtonSixLocation;
+        newPictureButtonSixLocation.X += Size.Width - initialFormSize.Width;
+        if (newPictureButtonSixLocation.X <= pictureButtonSixLocation.X)
         {
             pictureButtonSix.Location = pictureButtonSixLocation;
         }
         else
         {
-            pictureButtonSix.Location = point7;
+            pictureButtonSix.Location = newPictureButtonSixLocation;
         }
 
-        System.Drawing.Point point8 = pictureButtonSevenLocation;
-        point8.X += Size.Width - initialFormSize.Width;
-        if (point8.X <= pictureButtonSevenLocation.X)
+        System.Drawing.Point newPictureButtonSevenLocation = pictureButtonSevenLocation;
+        newPictureButtonSevenLocation.X += Size.Width - initialFormSize.Width;
+        if (newPictureButtonSevenLocation.X <= pictureButtonSevenLocation.X)
         {
             pictureButtonSeven.Location = pictureButtonSevenLocation;
         }
         else
         {
-            pictureButtonSeven.Location = point8;
+            pictureButtonSeven.Location = newPictureButtonSevenLocation;
         }
 
-        System.Drawing.Point point9 = downloadButtonLocation;
-        point9.X += Size.Width - initialFormSize.Width;
-        if (point9.X <= downloadButtonLocation.X)
+        System.Drawing.Point newDownloadButtonLocation = downloadButtonLocation;
+        newDownloadButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newDownloadButtonLocation.X <= downloadButtonLocation.X)
         {
             downloadButton.Location = downloadButtonLocation;
         }
         else
         {
-            downloadButton.Location = point9;
+            downloadButton.Location = newDownloadButtonLocation;
         }
 
-        System.Drawing.Point point10 = batchButtonLocation;
-        point10.X += Size.Width - initialFormSize.Width;
-        if (point10.X <= batchButtonLocation.X)
+        System.Drawing.Point newBatchButtonLocation = batchButtonLocation;
+        newBatchButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newBatchButtonLocation.X <= batchButtonLocation.X)
         {
             batchDownloadButton.Location = batchButtonLocation;
         }
         else
         {
-            batchDownloadButton.Location = point10;
+            batchDownloadButton.Location = newBatchButtonLocation;
         }
     }
 
@@ -3150,39 +3150,39 @@ public sealed partial class MainForm : FormBase, IAppWindow
     {
         try
         {
-            System.Collections.Generic.List<PendingDownload>? list = null;
+            System.Collections.Generic.List<PendingDownload>? downloads = null;
             lock (SharedLocks.ue)
             {
-                list = pendingAdds.GetRange(0, pendingAdds.Count);
+                downloads = pendingAdds.GetRange(0, pendingAdds.Count);
                 pendingAdds.Clear();
             }
 
-            System.Collections.Generic.List<PendingDownload>? list2 = null;
+            System.Collections.Generic.List<PendingDownload>? reports = null;
             lock (SharedLocks.ue)
             {
-                list2 = pendingAddsSafe.GetRange(0, pendingAddsSafe.Count);
+                reports = pendingAddsSafe.GetRange(0, pendingAddsSafe.Count);
                 pendingAddsSafe.Clear();
             }
 
-            foreach (PendingDownload item in list2)
+            foreach (PendingDownload report in reports)
             {
                 try
                 {
-                    StreamResolver.DownloadHelpers.GetPageContent(StringResources.LookupString(1477061081) + StreamResolver.ProxyBaseUrl + StringResources.LookupString(1477074974) + System.Web.HttpUtility.UrlEncode(item.Url), string.Empty, false);
+                    StreamResolver.DownloadHelpers.GetPageContent(StringResources.LookupString(1477061081) + StreamResolver.ProxyBaseUrl + StringResources.LookupString(1477074974) + System.Web.HttpUtility.UrlEncode(report.Url), string.Empty, false);
                 }
                 catch
                 {
                 }
             }
 
-            foreach (PendingDownload item2 in list)
+            foreach (PendingDownload download in downloads)
             {
-                if (!item2.IsHidden)
+                if (!download.IsHidden)
                 {
-                    string text = StreamResolver.DownloadHelpers.GetPageContent(item2.Url, string.Empty, false).ToLower();
+                    string text = StreamResolver.DownloadHelpers.GetPageContent(download.Url, string.Empty, false).ToLower();
                     System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(text, StringResources.LookupString(1477075003), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
-                    System.Text.RegularExpressions.Match match2 = System.Text.RegularExpressions.Regex.Match(text, StringResources.LookupString(1477075137), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
-                    if (!match.Success && !match2.Success)
+                    System.Text.RegularExpressions.Match secondMatch = System.Text.RegularExpressions.Regex.Match(text, StringResources.LookupString(1477075137), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
+                    if (!match.Success && !secondMatch.Success)
                     {
                         continue;
                     }
@@ -3193,15 +3193,15 @@ public sealed partial class MainForm : FormBase, IAppWindow
                     DownloadRequestHandler handler = StartDownloadCore;
                     object[] args = new object[9]
                     {
-                        item2.Url,
-                        item2.FileName,
-                        item2.SaveFolder,
+                        download.Url,
+                        download.FileName,
+                        download.SaveFolder,
                         false,
                         false,
-                        item2.StartImmediately,
-                        item2.Queued,
+                        download.StartImmediately,
+                        download.Queued,
                         false,
-                        item2.IsHidden
+                        download.IsHidden
                     };
                     BeginInvoke(handler, args);
                 }
