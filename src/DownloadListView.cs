@@ -1025,11 +1025,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     /// </summary>
     private void OnDownloadRemoved(object sender, DownloadEventArgs e)
     {
-        CustomListItem li = downloadItems[e.GetDownload()] as CustomListItem;
+        CustomListItem item = downloadItems[e.GetDownload()] as CustomListItem;
 
-        if(li != null)
+        if(item != null)
         {
-            if (li.Selected)
+            if (item.Selected)
             {
                 segmentsItem = null;
 
@@ -1038,9 +1038,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
             downloadItems[e.GetDownload()] = null;
 
-            itemDownloads[li] = null;
+            itemDownloads[item] = null;
 
-            li.Remove();
+            item.Remove();
         }
 
         AutoSizeColumns(false);
@@ -1090,9 +1090,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     {
         ClickableSubItem clicked = (ClickableSubItem)sender;
 
-        foreach (CustomListItem li in downloadsList.Items)
+        foreach (CustomListItem row in downloadsList.Items)
         {
-            li.Selected = false;
+            row.Selected = false;
         }
 
         downloadsList.Select();
@@ -1173,9 +1173,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
     public void OnProgressBarClicked(object sender, EventArgs e)
     {
-        foreach (CustomListItem li in downloadsList.Items)
+        foreach (CustomListItem row in downloadsList.Items)
         {
-            li.Selected = false;
+            row.Selected = false;
         }
 
         CustomListItem item = (CustomListItem)((ProgressBar)sender).Tag;
@@ -1203,22 +1203,22 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     {
         try
         {
-            CustomListItem li = (CustomListItem)((ComboBox)sender).Tag;
+            CustomListItem item = (CustomListItem)((ComboBox)sender).Tag;
 
-            DownloadTask fh = (DownloadTask)itemDownloads[li];
+            DownloadTask download = (DownloadTask)itemDownloads[item];
 
             string selectedName = ((ComboBox)sender).Items[((ComboBox)sender).SelectedIndex].ToString().ToLower();
 
-            fh.Extension          = selectedName;
-            fh.ExtensionLocalFile = Path.ChangeExtension(fh.GetLocalFile(), selectedName);
+            download.Extension          = selectedName;
+            download.ExtensionLocalFile = Path.ChangeExtension(download.GetLocalFile(), selectedName);
 
-            DownloadQueue.SetFormat(fh, selectedName);
+            DownloadQueue.SetFormat(download, selectedName);
 
-            fh.NotifyExtensionChanged();
+            download.NotifyExtensionChanged();
         }
-        catch(Exception er)
+        catch(Exception ex)
         {
-            StreamResolver.WriteLog(er.ToString());
+            StreamResolver.WriteLog(ex.ToString());
         }
     }
 
@@ -2336,9 +2336,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     {
         LinkLabel link = (LinkLabel)sender;
 
-        foreach (CustomListItem li in downloadsList.Items)
+        foreach (CustomListItem row in downloadsList.Items)
         {
-            li.Selected = false;
+            row.Selected = false;
         }
 
         downloadsList.Select();
