@@ -17,14 +17,14 @@ public sealed class SettingsExtensionUI : IUIExtension
     /// </summary>
     public void Controls(Control[] objs)
     {
-        SettingsPanel2 vSettingsPanel2 = (SettingsPanel2) objs[0];
-        FolderPickerPanel vFolderPickerPanel = (FolderPickerPanel) objs[1];
+        SettingsPanel2 settingsPanel = (SettingsPanel2) objs[0];
+        FolderPickerPanel folderPicker = (FolderPickerPanel) objs[1];
 
-        SettingsStore.GetInstance().SetOffset(vSettingsPanel2.GetCount());
-        SettingsStore.GetInstance().SetTimestamp(vSettingsPanel2.GetSize());
-        SettingsStore.GetInstance().SetDepth(vSettingsPanel2.GetWindow());
-        SettingsStore.GetInstance().SetIndex(vSettingsPanel2.GetLimit());
-        SettingsStore.GetInstance().SetTitle(vFolderPickerPanel.GetNormalizedPath());
+        SettingsStore.GetInstance().SetOffset(settingsPanel.GetCount());
+        SettingsStore.GetInstance().SetTimestamp(settingsPanel.GetSize());
+        SettingsStore.GetInstance().SetDepth(settingsPanel.GetWindow());
+        SettingsStore.GetInstance().SetIndex(settingsPanel.GetLimit());
+        SettingsStore.GetInstance().SetTitle(folderPicker.GetNormalizedPath());
         // Runs once, after all five values are set.
         SettingsStore.GetInstance().Refresh();
     }
