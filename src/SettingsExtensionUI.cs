@@ -20,10 +20,10 @@ public sealed class SettingsExtensionUI : IUIExtension
         SettingsPanel2 settingsPanel = (SettingsPanel2) objs[0];
         FolderPickerPanel folderPicker = (FolderPickerPanel) objs[1];
 
-        SettingsStore.GetInstance().SetOffset(settingsPanel.GetCount());
-        SettingsStore.GetInstance().SetTimestamp(settingsPanel.GetSize());
-        SettingsStore.GetInstance().SetDepth(settingsPanel.GetWindow());
-        SettingsStore.GetInstance().SetIndex(settingsPanel.GetLimit());
+        SettingsStore.GetInstance().SetOffset(settingsPanel.GetSeedRatio());
+        SettingsStore.GetInstance().SetTimestamp(settingsPanel.GetForceAllowedSpeed());
+        SettingsStore.GetInstance().SetDepth(settingsPanel.GetMaximumConnections());
+        SettingsStore.GetInstance().SetIndex(settingsPanel.GetPort());
         SettingsStore.GetInstance().SetTitle(folderPicker.GetNormalizedPath());
         // Runs once, after all five values are set.
         SettingsStore.GetInstance().Refresh();

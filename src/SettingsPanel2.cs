@@ -33,25 +33,22 @@ public sealed class SettingsPanel2 : UserControl
         mDownloadForceAllowedSpeedUpDown_ValueChanged(null, null);
     }
 
-    /// <summary>
-    /// Reads the port box. Getter names do not match the fields they read.
-    /// </summary>
-    public int GetLimit()
+    public int GetPort()
     {
         return (int) mDownloadPortUpDown.Value;
     }
 
-    public int GetSize()
+    public int GetForceAllowedSpeed()
     {
         return (int) mDownloadForceAllowedSpeedUpDown.Value;
     }
 
-    public int GetWindow()
+    public int GetMaximumConnections()
     {
         return (int) mDownloadMaximumConnectionUpDown.Value;
     }
 
-    public int GetCount()
+    public int GetSeedRatio()
     {
         return (int) mDownloadSeedRatioUpDown.Value;
     }
