@@ -2,8 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 /// <summary>
-/// Column header with four optional images and a marked flag. First, second, third and fourth map
-/// to the up, alternate, standard and down images.
+/// Column header with four optional images, up, alternate, standard and down, and a marked flag.
 /// </summary>
 public sealed class ImageColumnHeader : TaggedColumnHeader
 {
@@ -73,42 +72,42 @@ public sealed class ImageColumnHeader : TaggedColumnHeader
     }
     #endregion
 
-    public System.Drawing.Image GetFirstImage()
+    public System.Drawing.Image GetUpImage()
     {
         return this.mImageColumnUp;
     }
 
-    public void SetFirstImage(System.Drawing.Image value)
+    public void SetUpImage(System.Drawing.Image value)
     {
         this.mImageColumnUp = value;
     }
 
-    public System.Drawing.Image GetSecondImage()
+    public System.Drawing.Image GetAlternateImage()
     {
         return this.mImageColumnAlternate;
     }
 
-    public void SetSecondImage(System.Drawing.Image value)
+    public void SetAlternateImage(System.Drawing.Image value)
     {
         this.mImageColumnAlternate = value;
     }
 
-    public Image GetThirdImage()
+    public Image GetStandardImage()
     {
         return this.mImageColumnStandard;
     }
 
-    public void SetThirdImage(Image value)
+    public void SetStandardImage(Image value)
     {
         this.mImageColumnStandard = value;
     }
 
-    public System.Drawing.Image GetFourthImage()
+    public System.Drawing.Image GetDownImage()
     {
         return this.mImageColumnDown;
     }
 
-    public void SetFourthImage(System.Drawing.Image value)
+    public void SetDownImage(System.Drawing.Image value)
     {
         this.mImageColumnDown = value;
     }
