@@ -838,12 +838,12 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                 {
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonFour.SetChecked(false);
+                        MainWindow.selectAllButton.SetChecked(false);
 
                         hasEnded = false;
 
-                        // The fifth button is enabled as soon as any row has Ended. The loop stops
-                        // at the first one.
+                        // The remove-completed button is enabled as soon as any row has Ended. The
+                        // loop stops at the first one.
                         foreach (CustomListItem item in downloadsList.Items)
                         {
                             if ((DownloadTask)itemDownloads[item] != null)
@@ -853,13 +853,13 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                                 break;
                         }
 
-                        MainWindow.pictureButtonFive.SetChecked(!hasEnded);
+                        MainWindow.removeCompletedButton.SetChecked(!hasEnded);
                     }
                 }
                 else if (MainWindow != null)
                 {
-                    MainWindow.pictureButtonFour.SetChecked(true);
-                    MainWindow.pictureButtonFive.SetChecked(true);
+                    MainWindow.selectAllButton.SetChecked(true);
+                    MainWindow.removeCompletedButton.SetChecked(true);
                 }
 
                 if (downloadsList.SelectedItems.Count > 0)
@@ -881,10 +881,10 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonTwo.SetChecked(!canAct);
-                        MainWindow.pictureButtonThree.SetChecked(false);
-                        MainWindow.pictureButtonSix.SetChecked(false);
-                        MainWindow.pictureButtonSeven.SetChecked(false);
+                        MainWindow.pauseButton.SetChecked(!canAct);
+                        MainWindow.removeButton.SetChecked(false);
+                        MainWindow.moveUpButton.SetChecked(false);
+                        MainWindow.moveDownButton.SetChecked(false);
                     }
 
                     foreach (CustomListItem item in downloadsList.SelectedItems)
@@ -902,7 +902,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                     startMenuItem.Enabled = canAct;
 
                     if (MainWindow != null)
-                        MainWindow.pictureButtonOne.SetChecked(!canAct);
+                        MainWindow.startButton.SetChecked(!canAct);
 
                     isSelected = downloadsList.SelectedItems.Count == 1;
 
@@ -917,11 +917,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonOne.SetChecked(true);
-                        MainWindow.pictureButtonTwo.SetChecked(true);
-                        MainWindow.pictureButtonThree.SetChecked(true);
-                        MainWindow.pictureButtonSix.SetChecked(true);
-                        MainWindow.pictureButtonSeven.SetChecked(true);
+                        MainWindow.startButton.SetChecked(true);
+                        MainWindow.pauseButton.SetChecked(true);
+                        MainWindow.removeButton.SetChecked(true);
+                        MainWindow.moveUpButton.SetChecked(true);
+                        MainWindow.moveDownButton.SetChecked(true);
                     }
 
                     isSelected = downloadsList.SelectedItems.Count == 1;

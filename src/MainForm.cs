@@ -34,9 +34,9 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private System.Drawing.Point batchButtonLocation;
 
-    private System.Drawing.Point pictureButtonSixLocation;
+    private System.Drawing.Point moveUpButtonLocation;
 
-    private System.Drawing.Point pictureButtonSevenLocation;
+    private System.Drawing.Point moveDownButtonLocation;
 
     private System.Drawing.Point columnSevenLocation;
 
@@ -206,23 +206,23 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private System.Windows.Forms.Panel batchPanel;
 
-    private System.Windows.Forms.ToolStripMenuItem extraMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem pauseAllMenuItem;
 
-    public ImageButton pictureButtonOne;
+    public ImageButton startButton;
 
-    public ImageButton pictureButtonTwo;
+    public ImageButton pauseButton;
 
-    public ImageButton pictureButtonThree;
+    public ImageButton removeButton;
 
-    public ImageButton pictureButtonFour;
+    public ImageButton selectAllButton;
 
-    public ImageButton pictureButtonFive;
+    public ImageButton removeCompletedButton;
 
-    public ImageButton pictureButtonSix;
+    public ImageButton moveUpButton;
 
-    public ImageButton pictureButtonSeven;
+    public ImageButton moveDownButton;
 
-    private System.Windows.Forms.ToolStripMenuItem editSecondMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem removeCompletedMenuItem;
 
     private System.Windows.Forms.ToolStripMenuItem deleteMenuItem;
 
@@ -377,7 +377,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         bool anySelected = count > 0;
         bool oneSelected = count == 1;
         deleteMenuItem.Enabled = anySelected;
-        editSecondMenuItem.Enabled = anySelected;
+        removeCompletedMenuItem.Enabled = anySelected;
         propertiesMenuItem.Enabled = oneSelected;
     }
 
@@ -773,7 +773,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadList.PauseSelections(false);
     }
 
-    private void OnExtraMenuClick(object? sender, System.EventArgs e)
+    private void OnPauseAllClick(object? sender, System.EventArgs e)
     {
         downloadList.PauseAll();
     }
@@ -783,7 +783,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadList.RemoveSelectedDownloads();
     }
 
-    private void OnEditSecondClick(object? sender, System.EventArgs e)
+    private void OnRemoveCompletedClick(object? sender, System.EventArgs e)
     {
         downloadList.RemoveCompleted();
     }
@@ -1119,12 +1119,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadList.AddUrlFromDialog();
     }
 
-    private void OnSixthActionClick(object? sender, System.EventArgs e)
+    private void OnMoveUpClick(object? sender, System.EventArgs e)
     {
         downloadList.MoveSelectedUp();
     }
 
-    private void OnSeventhActionClick(object? sender, System.EventArgs e)
+    private void OnMoveDownClick(object? sender, System.EventArgs e)
     {
         downloadList.MoveSelectedDown();
     }
@@ -1273,8 +1273,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 formatPanelLocation = formatPanel.Location;
                 batchTextSize = batchTextBox.Size;
                 columnEightSize = columnLabelEight.Size;
-                pictureButtonSixLocation = pictureButtonSix.Location;
-                pictureButtonSevenLocation = pictureButtonSeven.Location;
+                moveUpButtonLocation = moveUpButton.Location;
+                moveDownButtonLocation = moveDownButton.Location;
                 columnSevenLocation = columnLabelSeven.Location;
                 columnEightLocation = columnLabelEight.Location;
                 columnSixSize = columnLabelSix.Size;
@@ -1423,26 +1423,26 @@ public sealed partial class MainForm : FormBase, IAppWindow
             browseButton.Location = newBrowseButtonLocation;
         }
 
-        System.Drawing.Point newPictureButtonSixLocation = pictureButtonSixLocation;
-        newPictureButtonSixLocation.X += Size.Width - initialFormSize.Width;
-        if (newPictureButtonSixLocation.X <= pictureButtonSixLocation.X)
+        System.Drawing.Point newMoveUpButtonLocation = moveUpButtonLocation;
+        newMoveUpButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newMoveUpButtonLocation.X <= moveUpButtonLocation.X)
         {
-            pictureButtonSix.Location = pictureButtonSixLocation;
+            moveUpButton.Location = moveUpButtonLocation;
         }
         else
         {
-            pictureButtonSix.Location = newPictureButtonSixLocation;
+            moveUpButton.Location = newMoveUpButtonLocation;
         }
 
-        System.Drawing.Point newPictureButtonSevenLocation = pictureButtonSevenLocation;
-        newPictureButtonSevenLocation.X += Size.Width - initialFormSize.Width;
-        if (newPictureButtonSevenLocation.X <= pictureButtonSevenLocation.X)
+        System.Drawing.Point newMoveDownButtonLocation = moveDownButtonLocation;
+        newMoveDownButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newMoveDownButtonLocation.X <= moveDownButtonLocation.X)
         {
-            pictureButtonSeven.Location = pictureButtonSevenLocation;
+            moveDownButton.Location = moveDownButtonLocation;
         }
         else
         {
-            pictureButtonSeven.Location = newPictureButtonSevenLocation;
+            moveDownButton.Location = newMoveDownButtonLocation;
         }
 
         System.Drawing.Point newDownloadButtonLocation = downloadButtonLocation;
@@ -1610,37 +1610,37 @@ public sealed partial class MainForm : FormBase, IAppWindow
         }
     }
 
-    private void OnPictureButtonSixClick(object? sender, System.EventArgs e)
+    private void OnMoveUpButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.MoveSelectedUp();
     }
 
-    private void OnPictureButtonSevenClick(object? sender, System.EventArgs e)
+    private void OnMoveDownButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.MoveSelectedDown();
     }
 
-    private void OnPictureButtonThreeClick(object? sender, System.EventArgs e)
+    private void OnRemoveButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.RemoveSelectedDownloads();
     }
 
-    private void OnPictureButtonFiveClick(object? sender, System.EventArgs e)
+    private void OnRemoveCompletedButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.RemoveCompleted();
     }
 
-    private void OnPictureButtonFourClick(object? sender, System.EventArgs e)
+    private void OnSelectAllButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.SelectAllItems();
     }
 
-    private void OnPictureButtonTwoClick(object? sender, System.EventArgs e)
+    private void OnPauseButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.PauseSelections(true);
     }
 
-    private void OnPictureButtonOneClick(object? sender, System.EventArgs e)
+    private void OnStartButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.StartSelections();
     }
@@ -1997,7 +1997,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         showHideMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         spareSeparatorFour = new System.Windows.Forms.ToolStripSeparator();
         spareSeparatorOne = new System.Windows.Forms.ToolStripSeparator();
-        extraMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        pauseAllMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         spareSeparatorTwo = new System.Windows.Forms.ToolStripSeparator();
         aboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         newDownloadMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -2010,7 +2010,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         fileExitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         editMenu = new System.Windows.Forms.ToolStripMenuItem();
         deleteMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        editSecondMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        removeCompletedMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         editSeparatorOne = new System.Windows.Forms.ToolStripSeparator();
         selectAllMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         propertiesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -2055,13 +2055,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
         columnLabelThree = new System.Windows.Forms.Label();
         columnLabelTwo = new System.Windows.Forms.Label();
         columnLabelOne = new System.Windows.Forms.Label();
-        pictureButtonSeven = new ImageButton();
-        pictureButtonSix = new ImageButton();
-        pictureButtonFive = new ImageButton();
-        pictureButtonFour = new ImageButton();
-        pictureButtonThree = new ImageButton();
-        pictureButtonTwo = new ImageButton();
-        pictureButtonOne = new ImageButton();
+        moveDownButton = new ImageButton();
+        moveUpButton = new ImageButton();
+        removeCompletedButton = new ImageButton();
+        selectAllButton = new ImageButton();
+        removeButton = new ImageButton();
+        pauseButton = new ImageButton();
+        startButton = new ImageButton();
         downloadList = new DownloadListView();
         spareTabStrip = new FarsiLibrary.Win.FATabStrip();
         spareTabItemTwo = new FarsiLibrary.Win.FATabStripItem();
@@ -2169,10 +2169,10 @@ public sealed partial class MainForm : FormBase, IAppWindow
         spareSeparatorFour.Size = new System.Drawing.Size(194, 6);
         spareSeparatorOne.Name = StringResources.LookupString(1477054639);
         spareSeparatorOne.Size = new System.Drawing.Size(194, 6);
-        extraMenuItem.Name = StringResources.LookupString(1477058378);
-        extraMenuItem.Size = new System.Drawing.Size(197, 22);
-        extraMenuItem.Text = StringResources.LookupString(1477058410);
-        extraMenuItem.Click += OnExtraMenuClick;
+        pauseAllMenuItem.Name = StringResources.LookupString(1477058378);
+        pauseAllMenuItem.Size = new System.Drawing.Size(197, 22);
+        pauseAllMenuItem.Text = StringResources.LookupString(1477058410);
+        pauseAllMenuItem.Click += OnPauseAllClick;
         spareSeparatorTwo.Name = StringResources.LookupString(1477058426);
         spareSeparatorTwo.Size = new System.Drawing.Size(194, 6);
         aboutMenuItem.Name = StringResources.LookupString(1477058309);
@@ -2215,7 +2215,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         fileExitMenuItem.Size = new System.Drawing.Size(272, 22);
         fileExitMenuItem.Text = StringResources.LookupString(1477054586);
         fileExitMenuItem.Click += OnExitClick;
-        editMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[7] { deleteMenuItem, editSecondMenuItem, editSeparatorOne, selectAllMenuItem, propertiesMenuItem, editSeparatorTwo, editAboutMenuItem });
+        editMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[7] { deleteMenuItem, removeCompletedMenuItem, editSeparatorOne, selectAllMenuItem, propertiesMenuItem, editSeparatorTwo, editAboutMenuItem });
         editMenu.Name = StringResources.LookupString(1477058274);
         editMenu.Size = new System.Drawing.Size(39, 20);
         editMenu.Text = StringResources.LookupString(1477058190);
@@ -2224,11 +2224,11 @@ public sealed partial class MainForm : FormBase, IAppWindow
         deleteMenuItem.Size = new System.Drawing.Size(235, 22);
         deleteMenuItem.Text = StringResources.LookupString(1477054165);
         deleteMenuItem.Click += OnDeleteClick;
-        editSecondMenuItem.Name = StringResources.LookupString(1477058201);
-        editSecondMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Delete | System.Windows.Forms.Keys.Shift;
-        editSecondMenuItem.Size = new System.Drawing.Size(235, 22);
-        editSecondMenuItem.Text = StringResources.LookupString(1477058224);
-        editSecondMenuItem.Click += OnEditSecondClick;
+        removeCompletedMenuItem.Name = StringResources.LookupString(1477058201);
+        removeCompletedMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Delete | System.Windows.Forms.Keys.Shift;
+        removeCompletedMenuItem.Size = new System.Drawing.Size(235, 22);
+        removeCompletedMenuItem.Text = StringResources.LookupString(1477058224);
+        removeCompletedMenuItem.Click += OnRemoveCompletedClick;
         editSeparatorOne.Name = StringResources.LookupString(1477053997);
         editSeparatorOne.Size = new System.Drawing.Size(232, 6);
         selectAllMenuItem.Name = StringResources.LookupString(1477057863);
@@ -2415,13 +2415,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadsSplit.Panel1.Controls.Add(columnLabelThree);
         downloadsSplit.Panel1.Controls.Add(columnLabelTwo);
         downloadsSplit.Panel1.Controls.Add(columnLabelOne);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonSeven);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonSix);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonFive);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonFour);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonThree);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonTwo);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonOne);
+        downloadsSplit.Panel1.Controls.Add(moveDownButton);
+        downloadsSplit.Panel1.Controls.Add(moveUpButton);
+        downloadsSplit.Panel1.Controls.Add(removeCompletedButton);
+        downloadsSplit.Panel1.Controls.Add(selectAllButton);
+        downloadsSplit.Panel1.Controls.Add(removeButton);
+        downloadsSplit.Panel1.Controls.Add(pauseButton);
+        downloadsSplit.Panel1.Controls.Add(startButton);
         downloadsSplit.Panel2.Controls.Add(downloadList);
         downloadsSplit.Size = new System.Drawing.Size(579, 269);
         downloadsSplit.SplitterDistance = 75;
@@ -2504,97 +2504,97 @@ public sealed partial class MainForm : FormBase, IAppWindow
         columnLabelOne.TabIndex = 8;
         columnLabelOne.Text = StringResources.LookupString(1477054072);
         columnLabelOne.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-        pictureButtonSeven.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056610)!)!);
-        pictureButtonSeven.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonSeven.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonSeven.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056519)!)!);
-        pictureButtonSeven.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056570)!)!);
-        pictureButtonSeven.SetChecked(false);
-        pictureButtonSeven.Location = new System.Drawing.Point(480, 2);
-        pictureButtonSeven.Name = StringResources.LookupString(1477056730);
-        pictureButtonSeven.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056751)!)!);
-        pictureButtonSeven.Size = new System.Drawing.Size(61, 54);
-        pictureButtonSeven.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonSeven.TabIndex = 6;
-        pictureButtonSeven.Click += OnPictureButtonSevenClick;
-        pictureButtonSix.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056641)!)!);
-        pictureButtonSix.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonSix.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonSix.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056678)!)!);
-        pictureButtonSix.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076825)!)!);
-        pictureButtonSix.SetChecked(false);
-        pictureButtonSix.Location = new System.Drawing.Point(416, 3);
-        pictureButtonSix.Name = StringResources.LookupString(1477076857);
-        pictureButtonSix.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076750)!)!);
-        pictureButtonSix.Size = new System.Drawing.Size(61, 54);
-        pictureButtonSix.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonSix.TabIndex = 5;
-        pictureButtonSix.Click += OnPictureButtonSixClick;
-        pictureButtonFive.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076768)!)!);
-        pictureButtonFive.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonFive.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonFive.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076933)!)!);
-        pictureButtonFive.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076984)!)!);
-        pictureButtonFive.SetChecked(false);
-        pictureButtonFive.Location = new System.Drawing.Point(252, 3);
-        pictureButtonFive.Name = StringResources.LookupString(1477076888);
-        pictureButtonFive.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076909)!)!);
-        pictureButtonFive.Size = new System.Drawing.Size(61, 54);
-        pictureButtonFive.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonFive.TabIndex = 4;
-        pictureButtonFive.Click += OnPictureButtonFiveClick;
-        pictureButtonFour.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076559)!)!);
-        pictureButtonFour.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonFour.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonFour.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076580)!)!);
-        pictureButtonFour.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076487)!)!);
-        pictureButtonFour.SetChecked(false);
-        pictureButtonFour.Location = new System.Drawing.Point(191, 3);
-        pictureButtonFour.Name = StringResources.LookupString(1477076519);
-        pictureButtonFour.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076684)!)!);
-        pictureButtonFour.Size = new System.Drawing.Size(61, 54);
-        pictureButtonFour.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonFour.TabIndex = 3;
-        pictureButtonFour.Click += OnPictureButtonFourClick;
-        pictureButtonThree.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076718)!)!);
-        pictureButtonThree.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonThree.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonThree.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076611)!)!);
-        pictureButtonThree.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076646)!)!);
-        pictureButtonThree.SetChecked(false);
-        pictureButtonThree.Location = new System.Drawing.Point(130, 3);
-        pictureButtonThree.Name = StringResources.LookupString(1477076294);
-        pictureButtonThree.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076331)!)!);
-        pictureButtonThree.Size = new System.Drawing.Size(61, 54);
-        pictureButtonThree.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonThree.TabIndex = 2;
-        pictureButtonThree.Click += OnPictureButtonThreeClick;
-        pictureButtonTwo.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076237)!)!);
-        pictureButtonTwo.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonTwo.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonTwo.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076258)!)!);
-        pictureButtonTwo.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076421)!)!);
-        pictureButtonTwo.SetChecked(false);
-        pictureButtonTwo.Location = new System.Drawing.Point(69, 3);
-        pictureButtonTwo.Name = StringResources.LookupString(1477076453);
-        pictureButtonTwo.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076362)!)!);
-        pictureButtonTwo.Size = new System.Drawing.Size(61, 54);
-        pictureButtonTwo.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonTwo.TabIndex = 1;
-        pictureButtonTwo.Click += OnPictureButtonTwoClick;
-        pictureButtonOne.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076396)!)!);
-        pictureButtonOne.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonOne.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonOne.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076033)!)!);
-        pictureButtonOne.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076068)!)!);
-        pictureButtonOne.SetChecked(false);
-        pictureButtonOne.Location = new System.Drawing.Point(5, 3);
-        pictureButtonOne.Name = StringResources.LookupString(1477075972);
-        pictureButtonOne.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076009)!)!);
-        pictureButtonOne.Size = new System.Drawing.Size(61, 54);
-        pictureButtonOne.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonOne.TabIndex = 16;
-        pictureButtonOne.Click += OnPictureButtonOneClick;
+        moveDownButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056610)!)!);
+        moveDownButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        moveDownButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        moveDownButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056519)!)!);
+        moveDownButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056570)!)!);
+        moveDownButton.SetChecked(false);
+        moveDownButton.Location = new System.Drawing.Point(480, 2);
+        moveDownButton.Name = StringResources.LookupString(1477056730);
+        moveDownButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056751)!)!);
+        moveDownButton.Size = new System.Drawing.Size(61, 54);
+        moveDownButton.SetSize(new System.Drawing.Size(61, 54));
+        moveDownButton.TabIndex = 6;
+        moveDownButton.Click += OnMoveDownButtonClick;
+        moveUpButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056641)!)!);
+        moveUpButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        moveUpButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        moveUpButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056678)!)!);
+        moveUpButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076825)!)!);
+        moveUpButton.SetChecked(false);
+        moveUpButton.Location = new System.Drawing.Point(416, 3);
+        moveUpButton.Name = StringResources.LookupString(1477076857);
+        moveUpButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076750)!)!);
+        moveUpButton.Size = new System.Drawing.Size(61, 54);
+        moveUpButton.SetSize(new System.Drawing.Size(61, 54));
+        moveUpButton.TabIndex = 5;
+        moveUpButton.Click += OnMoveUpButtonClick;
+        removeCompletedButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076768)!)!);
+        removeCompletedButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        removeCompletedButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        removeCompletedButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076933)!)!);
+        removeCompletedButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076984)!)!);
+        removeCompletedButton.SetChecked(false);
+        removeCompletedButton.Location = new System.Drawing.Point(252, 3);
+        removeCompletedButton.Name = StringResources.LookupString(1477076888);
+        removeCompletedButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076909)!)!);
+        removeCompletedButton.Size = new System.Drawing.Size(61, 54);
+        removeCompletedButton.SetSize(new System.Drawing.Size(61, 54));
+        removeCompletedButton.TabIndex = 4;
+        removeCompletedButton.Click += OnRemoveCompletedButtonClick;
+        selectAllButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076559)!)!);
+        selectAllButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        selectAllButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        selectAllButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076580)!)!);
+        selectAllButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076487)!)!);
+        selectAllButton.SetChecked(false);
+        selectAllButton.Location = new System.Drawing.Point(191, 3);
+        selectAllButton.Name = StringResources.LookupString(1477076519);
+        selectAllButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076684)!)!);
+        selectAllButton.Size = new System.Drawing.Size(61, 54);
+        selectAllButton.SetSize(new System.Drawing.Size(61, 54));
+        selectAllButton.TabIndex = 3;
+        selectAllButton.Click += OnSelectAllButtonClick;
+        removeButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076718)!)!);
+        removeButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        removeButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        removeButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076611)!)!);
+        removeButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076646)!)!);
+        removeButton.SetChecked(false);
+        removeButton.Location = new System.Drawing.Point(130, 3);
+        removeButton.Name = StringResources.LookupString(1477076294);
+        removeButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076331)!)!);
+        removeButton.Size = new System.Drawing.Size(61, 54);
+        removeButton.SetSize(new System.Drawing.Size(61, 54));
+        removeButton.TabIndex = 2;
+        removeButton.Click += OnRemoveButtonClick;
+        pauseButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076237)!)!);
+        pauseButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        pauseButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        pauseButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076258)!)!);
+        pauseButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076421)!)!);
+        pauseButton.SetChecked(false);
+        pauseButton.Location = new System.Drawing.Point(69, 3);
+        pauseButton.Name = StringResources.LookupString(1477076453);
+        pauseButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076362)!)!);
+        pauseButton.Size = new System.Drawing.Size(61, 54);
+        pauseButton.SetSize(new System.Drawing.Size(61, 54));
+        pauseButton.TabIndex = 1;
+        pauseButton.Click += OnPauseButtonClick;
+        startButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076396)!)!);
+        startButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        startButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        startButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076033)!)!);
+        startButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076068)!)!);
+        startButton.SetChecked(false);
+        startButton.Location = new System.Drawing.Point(5, 3);
+        startButton.Name = StringResources.LookupString(1477075972);
+        startButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076009)!)!);
+        startButton.Size = new System.Drawing.Size(61, 54);
+        startButton.SetSize(new System.Drawing.Size(61, 54));
+        startButton.TabIndex = 16;
+        startButton.Click += OnStartButtonClick;
         downloadList.SetClipboardMonitoringEnabled(false);
         downloadList.Dock = System.Windows.Forms.DockStyle.Fill;
         downloadList.Location = new System.Drawing.Point(0, 0);
