@@ -664,7 +664,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         }
 
         formatComboBox.SelectedIndex = int.Parse(SettingsStore.GetInstance().GetShortcut());
-        if ((decimal)int.Parse(SettingsStore.GetInstance().GetMode()) > downloadThreadsUpDown.Maximum)
+        if (int.Parse(SettingsStore.GetInstance().GetMode()) > downloadThreadsUpDown.Maximum)
         {
             SettingsStore.GetInstance().SetMode(downloadThreadsUpDown.Maximum.ToString());
             SettingsStore.GetInstance().Refresh();
@@ -760,7 +760,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnNewDownloadClick(object? sender, System.EventArgs e)
     {
-        downloadList.OpenLinkWindow((string)null, true);
+        downloadList.OpenLinkWindow(null, true);
     }
 
     private void OnStartListClick(object? sender, System.EventArgs e)
@@ -990,7 +990,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
         SettingsStore.GetInstance().SetMode(ToIntSafe(downloadThreadsUpDown.Value).ToString());
         SettingsStore.GetInstance().SetSkin(saveFolderTextBox.Text);
-        SettingsStore.GetInstance().SetShortcut(ToIntSafe((decimal)formatComboBox.SelectedIndex).ToString());
+        SettingsStore.GetInstance().SetShortcut(ToIntSafe(formatComboBox.SelectedIndex).ToString());
         StreamResolver.SetFinished();
         StreamResolver.StopRunning();
         SettingsStore.GetInstance().Refresh();
@@ -2789,18 +2789,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
         portsPanel.Size = new System.Drawing.Size(192, 56);
         portsPanel.TabIndex = 44;
         portsUpDown.Location = new System.Drawing.Point(6, 28);
-        System.Windows.Forms.NumericUpDown numericUpDown = portsUpDown;
-        int[] array = new int[4] { 30, 0, 0, 0 };
-        numericUpDown.Maximum = new decimal(array);
-        System.Windows.Forms.NumericUpDown numericUpDown2 = portsUpDown;
-        array = new int[4] { 2, 0, 0, 0 };
-        numericUpDown2.Minimum = new decimal(array);
+        portsUpDown.Maximum = new decimal(new int[4] { 30, 0, 0, 0 });
+        portsUpDown.Minimum = new decimal(new int[4] { 2, 0, 0, 0 });
         portsUpDown.Name = StringResources.LookupString(1477075496);
         portsUpDown.Size = new System.Drawing.Size(75, 24);
         portsUpDown.TabIndex = 39;
-        System.Windows.Forms.NumericUpDown numericUpDown3 = portsUpDown;
-        array = new int[4] { 2, 0, 0, 0 };
-        numericUpDown3.Value = new decimal(array);
+        portsUpDown.Value = new decimal(new int[4] { 2, 0, 0, 0 });
         portsUpDown.ValueChanged += OnPortsChanged;
         portsLabel.AutoSize = true;
         portsLabel.Font = new System.Drawing.Font(StringResources.LookupString(1477059588), 10f, System.Drawing.FontStyle.Bold);
@@ -2817,18 +2811,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
         connectionsPanel.Size = new System.Drawing.Size(213, 56);
         connectionsPanel.TabIndex = 44;
         connectionsUpDown.Location = new System.Drawing.Point(6, 28);
-        System.Windows.Forms.NumericUpDown numericUpDown4 = connectionsUpDown;
-        int[] array2 = new int[4] { 30, 0, 0, 0 };
-        numericUpDown4.Maximum = new decimal(array2);
-        System.Windows.Forms.NumericUpDown numericUpDown5 = connectionsUpDown;
-        array2 = new int[4] { 1, 0, 0, 0 };
-        numericUpDown5.Minimum = new decimal(array2);
+        connectionsUpDown.Maximum = new decimal(new int[4] { 30, 0, 0, 0 });
+        connectionsUpDown.Minimum = new decimal(new int[4] { 1, 0, 0, 0 });
         connectionsUpDown.Name = StringResources.LookupString(1477075683);
         connectionsUpDown.Size = new System.Drawing.Size(75, 24);
         connectionsUpDown.TabIndex = 39;
-        System.Windows.Forms.NumericUpDown numericUpDown6 = connectionsUpDown;
-        array2 = new int[4] { 2, 0, 0, 0 };
-        numericUpDown6.Value = new decimal(array2);
+        connectionsUpDown.Value = new decimal(new int[4] { 2, 0, 0, 0 });
         connectionsUpDown.ValueChanged += OnConnectionsChanged;
         connectionsLabel.AutoSize = true;
         connectionsLabel.Font = new System.Drawing.Font(StringResources.LookupString(1477059588), 10f, System.Drawing.FontStyle.Bold);
@@ -2864,18 +2852,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadThreadsPanel.Size = new System.Drawing.Size(88, 56);
         downloadThreadsPanel.TabIndex = 43;
         downloadThreadsUpDown.Location = new System.Drawing.Point(6, 28);
-        System.Windows.Forms.NumericUpDown numericUpDown7 = downloadThreadsUpDown;
-        int[] array3 = new int[4] { 5, 0, 0, 0 };
-        numericUpDown7.Maximum = new decimal(array3);
-        System.Windows.Forms.NumericUpDown numericUpDown8 = downloadThreadsUpDown;
-        array3 = new int[4] { 1, 0, 0, 0 };
-        numericUpDown8.Minimum = new decimal(array3);
+        downloadThreadsUpDown.Maximum = new decimal(new int[4] { 5, 0, 0, 0 });
+        downloadThreadsUpDown.Minimum = new decimal(new int[4] { 1, 0, 0, 0 });
         downloadThreadsUpDown.Name = StringResources.LookupString(1477051851);
         downloadThreadsUpDown.Size = new System.Drawing.Size(75, 24);
         downloadThreadsUpDown.TabIndex = 39;
-        System.Windows.Forms.NumericUpDown numericUpDown9 = downloadThreadsUpDown;
-        array3 = new int[4] { 2, 0, 0, 0 };
-        numericUpDown9.Value = new decimal(array3);
+        downloadThreadsUpDown.Value = new decimal(new int[4] { 2, 0, 0, 0 });
         downloadThreadsLabel.AutoSize = true;
         downloadThreadsLabel.Font = new System.Drawing.Font(StringResources.LookupString(1477059588), 10f, System.Drawing.FontStyle.Bold);
         downloadThreadsLabel.Location = new System.Drawing.Point(3, 3);
@@ -3378,7 +3360,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void AddDownload(bool startImmediately, bool queued, string format, bool withList, string? fileName)
     {
-        DownloadTask task = DownloadManager.GetInstance().AddDownload(BuildResourceLocation(), (MyDownloader.Core.ResourceLocation[])null, GetSavePath(), GetThreadCount(), false, startImmediately ? queued : GetUseProxy(), (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower(), handlerType, string.Empty, startImmediately, queued, withList ? new System.Collections.Generic.List<string>() : null, fileName);
+        DownloadTask task = DownloadManager.GetInstance().AddDownload(BuildResourceLocation(), null, GetSavePath(), GetThreadCount(), false, startImmediately ? queued : GetUseProxy(), (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower(), handlerType, string.Empty, startImmediately, queued, withList ? new System.Collections.Generic.List<string>() : null, fileName);
         DownloadQueue.SetFormat(task, (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower());
     }
 

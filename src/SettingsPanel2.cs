@@ -23,7 +23,7 @@ public sealed class SettingsPanel2 : UserControl
 
         // NumericUpDown.Value throws unless the stored number lies between Minimum and Maximum.
         // The seed ratio box keeps the default range 0 to 100.
-        mDownloadSeedRatioUpDown.Value = (decimal) SettingsStore.GetInstance().GetOffset();
+        mDownloadSeedRatioUpDown.Value = SettingsStore.GetInstance().GetOffset();
         mDownloadForceAllowedSpeedUpDown.Value = SettingsStore.GetInstance().GetTimestamp();
         mDownloadMaximumConnectionUpDown.Value = SettingsStore.GetInstance().GetDepth();
         mDownloadPortUpDown.Value = SettingsStore.GetInstance().GetIndex();
@@ -56,7 +56,7 @@ public sealed class SettingsPanel2 : UserControl
     private void mDownloadForceAllowedSpeedUpDown_ValueChanged(object sender, EventArgs e)
     {
         // Maximum is int.MaxValue, so the int cast stays in range.
-        mDownloadForceAllowedSpeedLabel2.Text = SizeFormatter.ToSize((long) (int) mDownloadForceAllowedSpeedUpDown.Value);
+        mDownloadForceAllowedSpeedLabel2.Text = SizeFormatter.ToSize((int) mDownloadForceAllowedSpeedUpDown.Value);
     }
     
     protected override void Dispose(bool disposing)
