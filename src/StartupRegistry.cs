@@ -18,17 +18,13 @@ internal sealed class StartupRegistry
 
     private static string GetAppName()
     {
-        string name = Path.GetFileNameWithoutExtension(Application.ExecutablePath);
-
-        return name;
+        return Path.GetFileNameWithoutExtension(Application.ExecutablePath);
     }
 
     private static string GetStartupCommand()
     {
 
-        string command = string.Format(StringResources.LookupString(1477074363), Application.ExecutablePath);
-
-        return command;
+        return string.Format(StringResources.LookupString(1477074363), Application.ExecutablePath);
     }
 
     /// <summary>
@@ -38,12 +34,10 @@ internal sealed class StartupRegistry
     private static RegistryKey OpenRunKey()
     {
         string identity = Environment.UserDomainName + StringResources.LookupString(1477062295) + Environment.UserName;
-        RegistrySecurity rs = new RegistrySecurity();
+        RegistrySecurity security = new RegistrySecurity();
         RegistryAccessRule rule = new RegistryAccessRule(identity, RegistryRights.FullControl, InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow);
-        rs.AddAccessRule(rule);
-        RegistryKey hklm = Registry.CurrentUser.CreateSubKey(StringResources.LookupString(1477073995), RegistryKeyPermissionCheck.ReadWriteSubTree, rs);
-
-        return hklm;
+        security.AddAccessRule(rule);
+        return Registry.CurrentUser.CreateSubKey(StringResources.LookupString(1477073995), RegistryKeyPermissionCheck.ReadWriteSubTree, security);
     }
 
     public static bool IsStartupEnabled()
