@@ -132,7 +132,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private System.Windows.Forms.ToolStripMenuItem helpMenu;
 
-    private System.Windows.Forms.ToolStripMenuItem fileStopMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem fileImportMenuItem;
 
     private System.Windows.Forms.Label urlLabel;
 
@@ -994,7 +994,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         StreamResolver.SetFinished();
         StreamResolver.StopRunning();
         SettingsStore.GetInstance().Refresh();
-        SettingsStore.GetInstance().SetSuffix(NotEmptyStub(this));
+        SettingsStore.GetInstance().SetSuffix(FormatWindowBounds(this));
         SettingsStore.GetInstance().Refresh();
         Dispose();
         try
@@ -1023,7 +1023,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         }
     }
 
-    public static string NotEmptyStub(System.Windows.Forms.Form form)
+    public static string FormatWindowBounds(System.Windows.Forms.Form form)
     {
         return form.Location.X + StringResources.LookupString(1477055689) + form.Location.Y + StringResources.LookupString(1477055689) + form.Size.Width + StringResources.LookupString(1477055689) + form.Size.Height + StringResources.LookupString(1477055689) + form.WindowState;
     }
@@ -1114,7 +1114,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadList.ShowVideoDialog();
     }
 
-    private void OnFileStopClick(object? sender, System.EventArgs e)
+    private void OnFileImportClick(object? sender, System.EventArgs e)
     {
         downloadList.AddUrlFromDialog();
     }
@@ -2005,7 +2005,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         fileMenu = new System.Windows.Forms.ToolStripMenuItem();
         fileNewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         fileNewBatchMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        fileStopMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        fileImportMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         fileSeparator = new System.Windows.Forms.ToolStripSeparator();
         fileExitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         editMenu = new System.Windows.Forms.ToolStripMenuItem();
@@ -2190,7 +2190,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         mainMenu.Text = StringResources.LookupString(1477058557);
         mainMenu.Visible = false;
         mainMenu.ItemClicked += OnMainMenuItemClicked;
-        fileMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { fileNewMenuItem, fileNewBatchMenuItem, fileStopMenuItem, fileSeparator, fileExitMenuItem });
+        fileMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { fileNewMenuItem, fileNewBatchMenuItem, fileImportMenuItem, fileSeparator, fileExitMenuItem });
         fileMenu.Name = StringResources.LookupString(1477058446);
         fileMenu.Size = new System.Drawing.Size(37, 20);
         fileMenu.Text = StringResources.LookupString(1477053501);
@@ -2205,10 +2205,10 @@ public sealed partial class MainForm : FormBase, IAppWindow
         fileNewBatchMenuItem.Size = new System.Drawing.Size(272, 22);
         fileNewBatchMenuItem.Text = StringResources.LookupString(1477058150);
         fileNewBatchMenuItem.Click += OnNewBatchClick;
-        fileStopMenuItem.Name = StringResources.LookupString(1477058050);
-        fileStopMenuItem.Size = new System.Drawing.Size(272, 22);
-        fileStopMenuItem.Text = StringResources.LookupString(1477058108);
-        fileStopMenuItem.Click += OnFileStopClick;
+        fileImportMenuItem.Name = StringResources.LookupString(1477058050);
+        fileImportMenuItem.Size = new System.Drawing.Size(272, 22);
+        fileImportMenuItem.Text = StringResources.LookupString(1477058108);
+        fileImportMenuItem.Click += OnFileImportClick;
         fileSeparator.Name = StringResources.LookupString(1477053944);
         fileSeparator.Size = new System.Drawing.Size(269, 6);
         fileExitMenuItem.Name = StringResources.LookupString(1477058246);
