@@ -46,17 +46,17 @@ public sealed class WeeklySchedule
             // for the same slot overwrites an earlier one.
             if (is_weekday_time_mode.Length == 3) // DayOfWeek, Time, EnableMode
             {
-                int dw = int.Parse(is_weekday_time_mode[0]);
-                int ti = int.Parse(is_weekday_time_mode[1]);
-                MyDownloader.Extension.AutoDownloads.EnableMode md =
+                int day = int.Parse(is_weekday_time_mode[0]);
+                int hour = int.Parse(is_weekday_time_mode[1]);
+                MyDownloader.Extension.AutoDownloads.EnableMode mode =
                     (MyDownloader.Extension.AutoDownloads.EnableMode)int.Parse(is_weekday_time_mode[2]);
-                SetMode((DayOfWeek)dw, ti, md);
+                SetMode((DayOfWeek)day, hour, mode);
             }
         }
     }
 
     // Return schedule mode
-    // Output the corresponding dw,ti mode
+    // Output the mode at the given day and hour
     public MyDownloader.Extension.AutoDownloads.EnableMode GetMode(DayOfWeek day, int hour)
     {
         // day must be 0 to 6 and hour 0 to 23; other values throw IndexOutOfRangeException.
@@ -64,7 +64,7 @@ public sealed class WeeklySchedule
     }
 
     //Set the schedule mode
-    //Set the schedule mode at the corresponding dw,ti
+    //Set the schedule mode at the given day and hour
     public void SetMode(DayOfWeek day, int hour, MyDownloader.Extension.AutoDownloads.EnableMode mode)
     {
         modes[(int)day, hour] = mode;
