@@ -298,8 +298,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                                 Image source = icon;
                                 source.RotateFlip(RotateFlipType.Rotate180FlipNone);
                                 source.RotateFlip(RotateFlipType.Rotate180FlipNone);
-                                int height = 16;
-                                icon = source.GetThumbnailImage(16, height, null, IntPtr.Zero);
+                                icon = source.GetThumbnailImage(16, 16, null, IntPtr.Zero);
                             }
                         }
 
