@@ -58,7 +58,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     public System.Collections.Generic.List<PendingDownload> pendingAdds = new System.Collections.Generic.List<PendingDownload>();
 
-    public System.Collections.Generic.List<PendingDownload> pendingAddsSafe = new System.Collections.Generic.List<PendingDownload>();
+    public System.Collections.Generic.List<PendingDownload> pendingReports = new System.Collections.Generic.List<PendingDownload>();
 
     private static int hiddenFormCount = 0;
 
@@ -308,7 +308,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     public int portCount;
 
-    public int threadCount;
+    public int connectionCount;
 
     public string? fileNameOverride = string.Empty;
 
@@ -646,7 +646,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadList.MainWindow = this;
         Focus();
         connectionsUpDown.Value = System.Convert.ToDecimal(int.Parse(SettingsStore.GetInstance().GetPrefix()));
-        threadCount = System.Convert.ToInt32(connectionsUpDown.Value);
+        connectionCount = System.Convert.ToInt32(connectionsUpDown.Value);
         portsUpDown.Value = System.Convert.ToDecimal(int.Parse(SettingsStore.GetInstance().GetTemplate()));
         portCount = System.Convert.ToInt32(portsUpDown.Value);
         monitorCheckBox.Checked = downloadList.IsClipboardMonitoringEnabled();
@@ -768,7 +768,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadList.StartSelections();
     }
 
-    private void OnStopListClick(object? sender, System.EventArgs e)
+    private void OnPauseListClick(object? sender, System.EventArgs e)
     {
         downloadList.PauseSelections(false);
     }
@@ -1574,7 +1574,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     private void OnConnectionsChanged(object? sender, System.EventArgs e)
     {
         SettingsStore.GetInstance().SetPrefix(System.Convert.ToInt32(connectionsUpDown.Value).ToString());
-        threadCount = System.Convert.ToInt32(connectionsUpDown.Value);
+        connectionCount = System.Convert.ToInt32(connectionsUpDown.Value);
         SettingsStore.GetInstance().Refresh();
     }
 
@@ -3124,7 +3124,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         {
             PendingDownload item = default(PendingDownload);
             item.Url = url;
-            pendingAddsSafe.Add(item);
+            pendingReports.Add(item);
         }
     }
 
@@ -3142,8 +3142,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
             System.Collections.Generic.List<PendingDownload>? reports = null;
             lock (SharedLocks.ue)
             {
-                reports = pendingAddsSafe.GetRange(0, pendingAddsSafe.Count);
-                pendingAddsSafe.Clear();
+                reports = pendingReports.GetRange(0, pendingReports.Count);
+                pendingReports.Clear();
             }
 
             foreach (PendingDownload report in reports)
@@ -3177,7 +3177,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                     {
                         download.Url,
                         download.FileName,
-                        download.SaveFolder,
+                        download.Format,
                         false,
                         false,
                         download.StartImmediately,
@@ -3264,7 +3264,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                         item.Queued = (queued ? true : hidden);
                         item.StartImmediately = startImmediately;
                         item.Url = url;
-                        item.SaveFolder = format;
+                        item.Format = format;
                         item.IsHidden = hidden;
                         item.FileName = fileName;
                         pendingAdds.Add(item);
@@ -3383,7 +3383,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
         public bool StartImmediately;
 
-        public string SaveFolder;
+        public string Format;
 
         public bool IsHidden;
     }
