@@ -383,27 +383,27 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnStatusTimerTick(object? sender, System.EventArgs e)
     {
-        string text;
-        bool flag = false;
+        string speedText;
+        bool limited = false;
         try
         {
-            flag = speedLimit != null && speedLimit.CurrentEnabled;
+            limited = speedLimit != null && speedLimit.CurrentEnabled;
         }
         catch
         {
         }
 
-        if (flag)
+        if (limited)
         {
-            text = string.Format(StringResources.LookupString(1477056254), speedLimit.CurrentMaxRate / 1024.0, DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
+            speedText = string.Format(StringResources.LookupString(1477056254), speedLimit.CurrentMaxRate / 1024.0, DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
         }
         else
         {
-            text = string.Format(StringResources.LookupString(1477056146), DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
+            speedText = string.Format(StringResources.LookupString(1477056146), DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
         }
 
-        speedLabel.Text = text;
-        trayIcon!.Text = Text + StringResources.LookupString(1477056166) + statusLabel.Text + StringResources.LookupString(1477056190) + text;
+        speedLabel.Text = speedText;
+        trayIcon!.Text = Text + StringResources.LookupString(1477056166) + statusLabel.Text + StringResources.LookupString(1477056190) + speedText;
         downloadList.UpdateAllRows();
     }
 
@@ -936,12 +936,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
             return;
         }
 
-        string[] array = bounds.Split('|');
-        string text = array[4];
-        if (text == StringResources.LookupString(1477055532))
+        string[] parts = bounds.Split('|');
+        string state = parts[4];
+        if (state == StringResources.LookupString(1477055532))
         {
-            System.Drawing.Point point = new System.Drawing.Point(int.Parse(array[0]), int.Parse(array[1]));
-            System.Drawing.Size size = new System.Drawing.Size(int.Parse(array[2]), int.Parse(array[3]));
+            System.Drawing.Point point = new System.Drawing.Point(int.Parse(parts[0]), int.Parse(parts[1]));
+            System.Drawing.Size size = new System.Drawing.Size(int.Parse(parts[2]), int.Parse(parts[3]));
             bool fitsAt = FitsScreenAt(point, size);
             bool fits = FitsScreen(size);
             if (fitsAt && fits)
@@ -959,7 +959,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 return;
             }
         }
-        else if (text == StringResources.LookupString(1477055545))
+        else if (state == StringResources.LookupString(1477055545))
         {
             form.Location = new System.Drawing.Point(100, 100);
             form.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
@@ -1290,8 +1290,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
         buyLinkLabel.Update();
         int width = urlPanelSize.Width;
         int height = urlPanelSize.Height;
-        int num = Size.Width - initialFormSize.Width;
-        width += num;
+        int growth = Size.Width - initialFormSize.Width;
+        width += growth;
         System.Drawing.Size size = new System.Drawing.Size(width, height);
         if (size.Width <= urlPanelSize.Width)
         {
@@ -1490,11 +1490,10 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnBatchDownload(object? sender, System.EventArgs e)
     {
-        string? text = batchTextBox.Text;
-        string[]? array = ExtractUrls(text);
-        if (array != null && array.Length > 0)
+        string[]? urls = ExtractUrls(batchTextBox.Text);
+        if (urls != null && urls.Length > 0)
         {
-            foreach (string url in array)
+            foreach (string url in urls)
             {
                 QueueDownload(url, string.Empty, string.Empty, true, batchProxyCheckBox.Checked, false);
             }
@@ -1537,8 +1536,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnBatchTextChanged(object? sender, System.EventArgs e)
     {
-        string[]? array = ExtractUrls(batchTextBox.Text);
-        if (array != null && array.Length > 0)
+        string[]? urls = ExtractUrls(batchTextBox.Text);
+        if (urls != null && urls.Length > 0)
         {
             batchDownloadButton.Enabled = true;
         }
