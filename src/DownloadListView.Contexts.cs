@@ -71,7 +71,7 @@ public sealed partial class DownloadListView
         }
     }
 
-    private sealed partial class PauseContext
+    private sealed partial class ToggleContext
     {
         /// <summary>
         /// Pauses the download. Flag is true for the Pause command and false when a row's own

@@ -650,7 +650,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
     public void PauseSelections(bool flag)
     {
-        PauseContext context = new PauseContext();
+        ToggleContext context = new ToggleContext();
         context.Flag = flag;
 
         ForEachSelected(new DownloadItemAction(context.Run));
@@ -2433,7 +2433,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         public MessageKind Kind;
     }
 
-    private sealed partial class PauseContext
+    private sealed partial class ToggleContext
     {
         public bool Flag;
     }
