@@ -298,8 +298,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                                 Image source = icon;
                                 source.RotateFlip(RotateFlipType.Rotate180FlipNone);
                                 source.RotateFlip(RotateFlipType.Rotate180FlipNone);
-                                int height = 16;
-                                icon = source.GetThumbnailImage(16, height, null, IntPtr.Zero);
+                                icon = source.GetThumbnailImage(16, 16, null, IntPtr.Zero);
                             }
                         }
 
@@ -644,12 +643,12 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         return autoDownloads.Active;
     }
 
-    public void RunCachedAction()
+    public void StartSelections()
     {
         ForEachSelected(new DownloadItemAction(StartItem));
     }
 
-    public void ApplyToggleToSelected(bool flag)
+    public void PauseSelections(bool flag)
     {
         ToggleContext context = new ToggleContext();
         context.Flag = flag;
@@ -657,7 +656,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         ForEachSelected(new DownloadItemAction(context.Run));
     }
 
-    public void ResetDownloadsView()
+    public void PauseAll()
     {
         DownloadManager.GetInstance().PauseAll(true);
         UpdateAllRows();
@@ -723,7 +722,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
             Console.WriteLine(new StackTrace(new StackFrame(true)).GetFrame(0).GetMethod().Name + StringResources.LookupString(1477050711));
     }
 
-    public void RebuildDownloadList()
+    public void RemoveCompleted()
     {
         downloadsList.BeginUpdate();
         try
@@ -838,12 +837,12 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                 {
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonFour.SetChecked(false);
+                        MainWindow.selectAllButton.SetChecked(false);
 
                         hasEnded = false;
 
-                        // The fifth button is enabled as soon as any row has Ended. The loop stops
-                        // at the first one.
+                        // The remove-completed button is enabled as soon as any row has Ended. The
+                        // loop stops at the first one.
                         foreach (CustomListItem item in downloadsList.Items)
                         {
                             if ((DownloadTask)itemDownloads[item] != null)
@@ -853,13 +852,13 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                                 break;
                         }
 
-                        MainWindow.pictureButtonFive.SetChecked(!hasEnded);
+                        MainWindow.removeCompletedButton.SetChecked(!hasEnded);
                     }
                 }
                 else if (MainWindow != null)
                 {
-                    MainWindow.pictureButtonFour.SetChecked(true);
-                    MainWindow.pictureButtonFive.SetChecked(true);
+                    MainWindow.selectAllButton.SetChecked(true);
+                    MainWindow.removeCompletedButton.SetChecked(true);
                 }
 
                 if (downloadsList.SelectedItems.Count > 0)
@@ -881,10 +880,10 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonTwo.SetChecked(!canAct);
-                        MainWindow.pictureButtonThree.SetChecked(false);
-                        MainWindow.pictureButtonSix.SetChecked(false);
-                        MainWindow.pictureButtonSeven.SetChecked(false);
+                        MainWindow.pauseButton.SetChecked(!canAct);
+                        MainWindow.removeButton.SetChecked(false);
+                        MainWindow.moveUpButton.SetChecked(false);
+                        MainWindow.moveDownButton.SetChecked(false);
                     }
 
                     foreach (CustomListItem item in downloadsList.SelectedItems)
@@ -902,7 +901,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                     startMenuItem.Enabled = canAct;
 
                     if (MainWindow != null)
-                        MainWindow.pictureButtonOne.SetChecked(!canAct);
+                        MainWindow.startButton.SetChecked(!canAct);
 
                     isSelected = downloadsList.SelectedItems.Count == 1;
 
@@ -917,11 +916,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonOne.SetChecked(true);
-                        MainWindow.pictureButtonTwo.SetChecked(true);
-                        MainWindow.pictureButtonThree.SetChecked(true);
-                        MainWindow.pictureButtonSix.SetChecked(true);
-                        MainWindow.pictureButtonSeven.SetChecked(true);
+                        MainWindow.startButton.SetChecked(true);
+                        MainWindow.pauseButton.SetChecked(true);
+                        MainWindow.removeButton.SetChecked(true);
+                        MainWindow.moveUpButton.SetChecked(true);
+                        MainWindow.moveDownButton.SetChecked(true);
                     }
 
                     isSelected = downloadsList.SelectedItems.Count == 1;
@@ -971,9 +970,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     {
         // The watcher is paused around the copy so that this control's own clipboard write is not
         // picked up as a new link.
-        SetWindowHookEnabled(false);
+        SetClipboardMonitoringEnabled(false);
         Clipboard.SetText(GetSelectedDownloads()[0].GetResourceLocation().URL);
-        SetWindowHookEnabled(true);
+        SetClipboardMonitoringEnabled(true);
     }
 
     private void ShowInFolderMenuItem_Click(object sender, EventArgs e)
@@ -1025,11 +1024,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     /// </summary>
     private void OnDownloadRemoved(object sender, DownloadEventArgs e)
     {
-        CustomListItem li = downloadItems[e.GetDownload()] as CustomListItem;
+        CustomListItem item = downloadItems[e.GetDownload()] as CustomListItem;
 
-        if(li != null)
+        if(item != null)
         {
-            if (li.Selected)
+            if (item.Selected)
             {
                 segmentsItem = null;
 
@@ -1038,9 +1037,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
             downloadItems[e.GetDownload()] = null;
 
-            itemDownloads[li] = null;
+            itemDownloads[item] = null;
 
-            li.Remove();
+            item.Remove();
         }
 
         AutoSizeColumns(false);
@@ -1090,9 +1089,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     {
         ClickableSubItem clicked = (ClickableSubItem)sender;
 
-        foreach (CustomListItem li in downloadsList.Items)
+        foreach (CustomListItem row in downloadsList.Items)
         {
-            li.Selected = false;
+            row.Selected = false;
         }
 
         downloadsList.Select();
@@ -1103,11 +1102,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
         if (clicked.IsStopped())
         {
-            RunCachedAction();
+            StartSelections();
             return;
         }
 
-        ApplyToggleToSelected(false);
+        PauseSelections(false);
     }
 
     public void OnIdle(object state)
@@ -1173,9 +1172,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
     public void OnProgressBarClicked(object sender, EventArgs e)
     {
-        foreach (CustomListItem li in downloadsList.Items)
+        foreach (CustomListItem row in downloadsList.Items)
         {
-            li.Selected = false;
+            row.Selected = false;
         }
 
         CustomListItem item = (CustomListItem)((ProgressBar)sender).Tag;
@@ -1203,22 +1202,22 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     {
         try
         {
-            CustomListItem li = (CustomListItem)((ComboBox)sender).Tag;
+            CustomListItem item = (CustomListItem)((ComboBox)sender).Tag;
 
-            DownloadTask fh = (DownloadTask)itemDownloads[li];
+            DownloadTask download = (DownloadTask)itemDownloads[item];
 
             string selectedName = ((ComboBox)sender).Items[((ComboBox)sender).SelectedIndex].ToString().ToLower();
 
-            fh.Extension          = selectedName;
-            fh.ExtensionLocalFile = Path.ChangeExtension(fh.GetLocalFile(), selectedName);
+            download.Extension          = selectedName;
+            download.ExtensionLocalFile = Path.ChangeExtension(download.GetLocalFile(), selectedName);
 
-            DownloadQueue.SetFormat(fh, selectedName);
+            DownloadQueue.SetFormat(download, selectedName);
 
-            fh.NotifyExtensionChanged();
+            download.NotifyExtensionChanged();
         }
-        catch(Exception er)
+        catch(Exception ex)
         {
-            StreamResolver.WriteLog(er.ToString());
+            StreamResolver.WriteLog(ex.ToString());
         }
     }
 
@@ -1802,12 +1801,12 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
     private void StartMenuItem_Click(object sender, EventArgs e)
     {
-        RunCachedAction();
+        StartSelections();
     }
 
     private void PauseMenuItem_Click(object sender, EventArgs e)
     {
-        ApplyToggleToSelected(true);
+        PauseSelections(true);
     }
 
     private void RemoveMenuItem_Click(object sender, EventArgs e)
@@ -1934,13 +1933,13 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         }
     }
 
-    public void SetWindowHookEnabled(bool enabled)
+    public void SetClipboardMonitoringEnabled(bool enabled)
     {
         if (clipboardWatcher != null)
             clipboardWatcher.SetEnabled(enabled);
     }
 
-    public bool IsWindowHookEnabled()
+    public bool IsClipboardMonitoringEnabled()
     {
         return clipboardWatcher != null && clipboardWatcher.IsEnabled();
     }
@@ -2336,9 +2335,9 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
     {
         LinkLabel link = (LinkLabel)sender;
 
-        foreach (CustomListItem li in downloadsList.Items)
+        foreach (CustomListItem row in downloadsList.Items)
         {
-            li.Selected = false;
+            row.Selected = false;
         }
 
         downloadsList.Select();
@@ -2350,11 +2349,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         if (link.Text == StringResources.LookupString(1477053969))
         {
             link.Text = StringResources.LookupString(1477054072);
-            ApplyToggleToSelected(false);
+            PauseSelections(false);
             return;
         }
 
-        RunCachedAction();
+        StartSelections();
 
         ((LinkLabel)sender).Text = StringResources.LookupString(1477053969);
     }

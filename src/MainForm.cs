@@ -34,9 +34,9 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private System.Drawing.Point batchButtonLocation;
 
-    private System.Drawing.Point pictureButtonSixLocation;
+    private System.Drawing.Point moveUpButtonLocation;
 
-    private System.Drawing.Point pictureButtonSevenLocation;
+    private System.Drawing.Point moveDownButtonLocation;
 
     private System.Drawing.Point columnSevenLocation;
 
@@ -58,7 +58,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     public System.Collections.Generic.List<PendingDownload> pendingAdds = new System.Collections.Generic.List<PendingDownload>();
 
-    public System.Collections.Generic.List<PendingDownload> pendingAddsSafe = new System.Collections.Generic.List<PendingDownload>();
+    public System.Collections.Generic.List<PendingDownload> pendingReports = new System.Collections.Generic.List<PendingDownload>();
 
     private static int hiddenFormCount = 0;
 
@@ -132,7 +132,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private System.Windows.Forms.ToolStripMenuItem helpMenu;
 
-    private System.Windows.Forms.ToolStripMenuItem fileStopMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem fileImportMenuItem;
 
     private System.Windows.Forms.Label urlLabel;
 
@@ -206,23 +206,23 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private System.Windows.Forms.Panel batchPanel;
 
-    private System.Windows.Forms.ToolStripMenuItem extraMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem pauseAllMenuItem;
 
-    public ImageButton pictureButtonOne;
+    public ImageButton startButton;
 
-    public ImageButton pictureButtonTwo;
+    public ImageButton pauseButton;
 
-    public ImageButton pictureButtonThree;
+    public ImageButton removeButton;
 
-    public ImageButton pictureButtonFour;
+    public ImageButton selectAllButton;
 
-    public ImageButton pictureButtonFive;
+    public ImageButton removeCompletedButton;
 
-    public ImageButton pictureButtonSix;
+    public ImageButton moveUpButton;
 
-    public ImageButton pictureButtonSeven;
+    public ImageButton moveDownButton;
 
-    private System.Windows.Forms.ToolStripMenuItem editSecondMenuItem;
+    private System.Windows.Forms.ToolStripMenuItem removeCompletedMenuItem;
 
     private System.Windows.Forms.ToolStripMenuItem deleteMenuItem;
 
@@ -308,7 +308,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     public int portCount;
 
-    public int threadCount;
+    public int connectionCount;
 
     public string? fileNameOverride = string.Empty;
 
@@ -373,44 +373,44 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnListSelectionChanged(object? sender, System.EventArgs e)
     {
-        int num = downloadList.GetSelectedCount();
-        bool flag = num > 0;
-        bool enabled = num == 1;
-        deleteMenuItem.Enabled = flag;
-        editSecondMenuItem.Enabled = flag;
-        propertiesMenuItem.Enabled = enabled;
+        int count = downloadList.GetSelectedCount();
+        bool anySelected = count > 0;
+        bool oneSelected = count == 1;
+        deleteMenuItem.Enabled = anySelected;
+        removeCompletedMenuItem.Enabled = anySelected;
+        propertiesMenuItem.Enabled = oneSelected;
     }
 
     private void OnStatusTimerTick(object? sender, System.EventArgs e)
     {
-        string text;
-        bool flag = false;
+        string speedText;
+        bool limited = false;
         try
         {
-            flag = speedLimit != null && speedLimit.CurrentEnabled;
+            limited = speedLimit != null && speedLimit.CurrentEnabled;
         }
         catch
         {
         }
 
-        if (flag)
+        if (limited)
         {
-            text = string.Format(StringResources.LookupString(1477056254), speedLimit.CurrentMaxRate / 1024.0, DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
+            speedText = string.Format(StringResources.LookupString(1477056254), speedLimit.CurrentMaxRate / 1024.0, DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
         }
         else
         {
-            text = string.Format(StringResources.LookupString(1477056146), DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
+            speedText = string.Format(StringResources.LookupString(1477056146), DownloadManager.GetInstance().GetTotalSpeed() / 1024.0);
         }
 
-        speedLabel.Text = text;
-        trayIcon!.Text = Text + StringResources.LookupString(1477056166) + statusLabel.Text + StringResources.LookupString(1477056190) + text;
+        speedLabel.Text = speedText;
+        trayIcon!.Text = Text + StringResources.LookupString(1477056166) + statusLabel.Text + StringResources.LookupString(1477056190) + speedText;
         downloadList.UpdateAllRows();
     }
 
     public bool TryReadIntSetting(out int value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        string text = settingsFile.bas(StringResources.LookupString(1477055815), StringResources.LookupString(1477055830));
+        string text = settingsFile.ReadValue(StringResources.LookupString(1477055815), StringResources.LookupString(1477055830));
         if (int.TryParse(text, out value))
         {
             return true;
@@ -422,13 +422,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
     public void WriteIntSetting(int value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        settingsFile.bas(StringResources.LookupString(1477055815), StringResources.LookupString(1477055830), value.ToString());
+        settingsFile.WriteValue(StringResources.LookupString(1477055815), StringResources.LookupString(1477055830), value.ToString());
     }
 
     public bool TryReadSecondIntSetting(out int value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        string text = settingsFile.bas(StringResources.LookupString(1477065410), StringResources.LookupString(1477055830));
+        string text = settingsFile.ReadValue(StringResources.LookupString(1477065410), StringResources.LookupString(1477055830));
         if (int.TryParse(text, out value))
         {
             return true;
@@ -440,13 +440,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
     public void WriteSecondIntSetting(int value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        settingsFile.bas(StringResources.LookupString(1477065410), StringResources.LookupString(1477055830), value.ToString());
+        settingsFile.WriteValue(StringResources.LookupString(1477065410), StringResources.LookupString(1477055830), value.ToString());
     }
 
     public bool TryReadTextSetting(out string? value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        value = settingsFile.bas(StringResources.LookupString(1477062300), StringResources.LookupString(1477055830));
+        value = settingsFile.ReadValue(StringResources.LookupString(1477062300), StringResources.LookupString(1477055830));
         if (value.Length > 0)
         {
             return true;
@@ -458,7 +458,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     public void WriteTextSetting(string? value)
     {
         SettingsFile settingsFile = new SettingsFile(StringResources.LookupString(1477056182));
-        settingsFile.bas(StringResources.LookupString(1477062300), StringResources.LookupString(1477055830), value);
+        settingsFile.WriteValue(StringResources.LookupString(1477062300), StringResources.LookupString(1477055830), value);
     }
 
     private void OnBrowseFolder(object? sender, System.EventArgs e)
@@ -646,10 +646,10 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadList.MainWindow = this;
         Focus();
         connectionsUpDown.Value = System.Convert.ToDecimal(int.Parse(SettingsStore.GetInstance().GetPrefix()));
-        threadCount = System.Convert.ToInt32(connectionsUpDown.Value);
+        connectionCount = System.Convert.ToInt32(connectionsUpDown.Value);
         portsUpDown.Value = System.Convert.ToDecimal(int.Parse(SettingsStore.GetInstance().GetTemplate()));
         portCount = System.Convert.ToInt32(portsUpDown.Value);
-        monitorCheckBox.Checked = downloadList.IsWindowHookEnabled();
+        monitorCheckBox.Checked = downloadList.IsClipboardMonitoringEnabled();
         System.Threading.TimerCallback timerCallback = OnRefreshTimer;
         System.TimeSpan timeSpan = System.TimeSpan.FromMilliseconds(500.0);
         RefreshTimer = new System.Threading.Timer(timerCallback, null, new System.TimeSpan(-1L), timeSpan);
@@ -664,7 +664,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         }
 
         formatComboBox.SelectedIndex = int.Parse(SettingsStore.GetInstance().GetShortcut());
-        if ((decimal)int.Parse(SettingsStore.GetInstance().GetMode()) > downloadThreadsUpDown.Maximum)
+        if (int.Parse(SettingsStore.GetInstance().GetMode()) > downloadThreadsUpDown.Maximum)
         {
             SettingsStore.GetInstance().SetMode(downloadThreadsUpDown.Maximum.ToString());
             SettingsStore.GetInstance().Refresh();
@@ -687,30 +687,30 @@ public sealed partial class MainForm : FormBase, IAppWindow
         {
             if (((System.Windows.Forms.Control)mainTabStrip.Items[0]).Name != StringResources.LookupString(1477055989) || ((System.Windows.Forms.Control)mainTabStrip.Items[1]).Name != StringResources.LookupString(1477055899) || ((System.Windows.Forms.Control)mainTabStrip.Items[2]).Name != StringResources.LookupString(1477055905))
             {
-                FarsiLibrary.Win.FATabStripItem e2 = null;
-                bool flag2 = FindTabItem(mainTabStrip, ref e2, StringResources.LookupString(1477055989)!);
-                if (!flag2 || e2 == null)
+                FarsiLibrary.Win.FATabStripItem firstItem = null;
+                bool found = FindTabItem(mainTabStrip, ref firstItem, StringResources.LookupString(1477055989)!);
+                if (!found || firstItem == null)
                 {
                     System.Windows.Forms.MessageBox.Show(StringResources.LookupString(1477055927));
                 }
 
-                FarsiLibrary.Win.FATabStripItem e3 = null;
-                flag2 = FindTabItem(mainTabStrip, ref e3, StringResources.LookupString(1477055899)!);
-                if (!flag2 || e3 == null)
+                FarsiLibrary.Win.FATabStripItem secondItem = null;
+                found = FindTabItem(mainTabStrip, ref secondItem, StringResources.LookupString(1477055899)!);
+                if (!found || secondItem == null)
                 {
                     System.Windows.Forms.MessageBox.Show(StringResources.LookupString(1477055927));
                 }
 
-                FarsiLibrary.Win.FATabStripItem e4 = null;
-                flag2 = FindTabItem(mainTabStrip, ref e4, StringResources.LookupString(1477055905)!);
-                if (!flag2 || e4 == null)
+                FarsiLibrary.Win.FATabStripItem thirdItem = null;
+                found = FindTabItem(mainTabStrip, ref thirdItem, StringResources.LookupString(1477055905)!);
+                if (!found || thirdItem == null)
                 {
                     System.Windows.Forms.MessageBox.Show(StringResources.LookupString(1477055927));
                 }
 
-                mainTabStrip.Items[0] = e2;
-                mainTabStrip.Items[1] = e3;
-                mainTabStrip.Items[2] = e4;
+                mainTabStrip.Items[0] = firstItem;
+                mainTabStrip.Items[1] = secondItem;
+                mainTabStrip.Items[2] = thirdItem;
             }
         }
         else
@@ -721,7 +721,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         mainTabStrip.SelectedItem = singleTabItem;
         downloadButton.Click += OnDownloadClick;
         RefreshListView();
-        trayIcon.Icon = cfm();
+        trayIcon.Icon = GetIcon();
         trayIcon.Text = Text;
         try
         {
@@ -760,22 +760,22 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnNewDownloadClick(object? sender, System.EventArgs e)
     {
-        downloadList.OpenLinkWindow((string)null, true);
+        downloadList.OpenLinkWindow(null, true);
     }
 
     private void OnStartListClick(object? sender, System.EventArgs e)
     {
-        downloadList.RunCachedAction();
+        downloadList.StartSelections();
     }
 
-    private void OnStopListClick(object? sender, System.EventArgs e)
+    private void OnPauseListClick(object? sender, System.EventArgs e)
     {
-        downloadList.ApplyToggleToSelected(false);
+        downloadList.PauseSelections(false);
     }
 
-    private void OnExtraMenuClick(object? sender, System.EventArgs e)
+    private void OnPauseAllClick(object? sender, System.EventArgs e)
     {
-        downloadList.ResetDownloadsView();
+        downloadList.PauseAll();
     }
 
     private void OnDeleteClick(object? sender, System.EventArgs e)
@@ -783,9 +783,9 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadList.RemoveSelectedDownloads();
     }
 
-    private void OnEditSecondClick(object? sender, System.EventArgs e)
+    private void OnRemoveCompletedClick(object? sender, System.EventArgs e)
     {
-        downloadList.RebuildDownloadList();
+        downloadList.RemoveCompleted();
     }
 
     private void OnAboutClick(object? sender, System.EventArgs e)
@@ -812,7 +812,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
             {
                 if (invoker == null)
                 {
-                    invoker = new System.Windows.Forms.MethodInvoker(args.azd);
+                    invoker = new System.Windows.Forms.MethodInvoker(args.AddUrl);
                 }
 
                 BeginInvoke(invoker);
@@ -936,15 +936,15 @@ public sealed partial class MainForm : FormBase, IAppWindow
             return;
         }
 
-        string[] array = bounds.Split('|');
-        string text = array[4];
-        if (text == StringResources.LookupString(1477055532))
+        string[] parts = bounds.Split('|');
+        string state = parts[4];
+        if (state == StringResources.LookupString(1477055532))
         {
-            System.Drawing.Point point = new System.Drawing.Point(int.Parse(array[0]), int.Parse(array[1]));
-            System.Drawing.Size size = new System.Drawing.Size(int.Parse(array[2]), int.Parse(array[3]));
-            bool flag = FitsScreenAt(point, size);
-            bool flag2 = FitsScreen(size);
-            if (flag && flag2)
+            System.Drawing.Point point = new System.Drawing.Point(int.Parse(parts[0]), int.Parse(parts[1]));
+            System.Drawing.Size size = new System.Drawing.Size(int.Parse(parts[2]), int.Parse(parts[3]));
+            bool fitsAt = FitsScreenAt(point, size);
+            bool fits = FitsScreen(size);
+            if (fitsAt && fits)
             {
                 form.Location = point;
                 form.Size = size;
@@ -953,13 +953,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 return;
             }
 
-            if (flag2)
+            if (fits)
             {
                 form.Size = size;
                 return;
             }
         }
-        else if (text == StringResources.LookupString(1477055545))
+        else if (state == StringResources.LookupString(1477055545))
         {
             form.Location = new System.Drawing.Point(100, 100);
             form.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
@@ -990,11 +990,11 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
         SettingsStore.GetInstance().SetMode(ToIntSafe(downloadThreadsUpDown.Value).ToString());
         SettingsStore.GetInstance().SetSkin(saveFolderTextBox.Text);
-        SettingsStore.GetInstance().SetShortcut(ToIntSafe((decimal)formatComboBox.SelectedIndex).ToString());
+        SettingsStore.GetInstance().SetShortcut(ToIntSafe(formatComboBox.SelectedIndex).ToString());
         StreamResolver.SetFinished();
         StreamResolver.StopRunning();
         SettingsStore.GetInstance().Refresh();
-        SettingsStore.GetInstance().SetSuffix(NotEmptyStub(this));
+        SettingsStore.GetInstance().SetSuffix(FormatWindowBounds(this));
         SettingsStore.GetInstance().Refresh();
         Dispose();
         try
@@ -1023,7 +1023,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         }
     }
 
-    public static string NotEmptyStub(System.Windows.Forms.Form form)
+    public static string FormatWindowBounds(System.Windows.Forms.Form form)
     {
         return form.Location.X + StringResources.LookupString(1477055689) + form.Location.Y + StringResources.LookupString(1477055689) + form.Size.Width + StringResources.LookupString(1477055689) + form.Size.Height + StringResources.LookupString(1477055689) + form.WindowState;
     }
@@ -1114,17 +1114,17 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadList.ShowVideoDialog();
     }
 
-    private void OnFileStopClick(object? sender, System.EventArgs e)
+    private void OnFileImportClick(object? sender, System.EventArgs e)
     {
         downloadList.AddUrlFromDialog();
     }
 
-    private void OnSixthActionClick(object? sender, System.EventArgs e)
+    private void OnMoveUpClick(object? sender, System.EventArgs e)
     {
         downloadList.MoveSelectedUp();
     }
 
-    private void OnSeventhActionClick(object? sender, System.EventArgs e)
+    private void OnMoveDownClick(object? sender, System.EventArgs e)
     {
         downloadList.MoveSelectedDown();
     }
@@ -1152,13 +1152,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
     private void OnMonitorMenuClick(object? sender, System.EventArgs e)
     {
         monitorCheckBox.Checked = monitorMenuItem.Checked;
-        downloadList.SetWindowHookEnabled(monitorMenuItem.Checked);
+        downloadList.SetClipboardMonitoringEnabled(monitorMenuItem.Checked);
     }
 
     private void OnTrayMenuOpening(object? sender, System.ComponentModel.CancelEventArgs e)
     {
-        monitorMenuItem.Checked = downloadList.IsWindowHookEnabled();
-        monitorCheckBox.Checked = downloadList.IsWindowHookEnabled();
+        monitorMenuItem.Checked = downloadList.IsClipboardMonitoringEnabled();
+        monitorCheckBox.Checked = downloadList.IsClipboardMonitoringEnabled();
     }
 
     private void OnDownloadListLoad(object? sender, System.EventArgs e)
@@ -1273,8 +1273,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
                 formatPanelLocation = formatPanel.Location;
                 batchTextSize = batchTextBox.Size;
                 columnEightSize = columnLabelEight.Size;
-                pictureButtonSixLocation = pictureButtonSix.Location;
-                pictureButtonSevenLocation = pictureButtonSeven.Location;
+                moveUpButtonLocation = moveUpButton.Location;
+                moveDownButtonLocation = moveDownButton.Location;
                 columnSevenLocation = columnLabelSeven.Location;
                 columnEightLocation = columnLabelEight.Location;
                 columnSixSize = columnLabelSix.Size;
@@ -1290,8 +1290,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
         buyLinkLabel.Update();
         int width = urlPanelSize.Width;
         int height = urlPanelSize.Height;
-        int num = Size.Width - initialFormSize.Width;
-        width += num;
+        int growth = Size.Width - initialFormSize.Width;
+        width += growth;
         System.Drawing.Size size = new System.Drawing.Size(width, height);
         if (size.Width <= urlPanelSize.Width)
         {
@@ -1313,158 +1313,158 @@ public sealed partial class MainForm : FormBase, IAppWindow
             formatPanel.Location = point;
         }
 
-        System.Drawing.Point point2 = columnSevenLocation;
-        point2.X += Size.Width - initialFormSize.Width;
-        if (point2.X <= columnSevenLocation.X)
+        System.Drawing.Point newColumnSevenLocation = columnSevenLocation;
+        newColumnSevenLocation.X += Size.Width - initialFormSize.Width;
+        if (newColumnSevenLocation.X <= columnSevenLocation.X)
         {
             columnLabelSeven.Location = columnSevenLocation;
         }
         else
         {
-            columnLabelSeven.Location = point2;
+            columnLabelSeven.Location = newColumnSevenLocation;
         }
 
-        System.Drawing.Point point3 = buyLinkLocation;
-        point3.X += Size.Width - initialFormSize.Width;
-        if (point3.X <= buyLinkLocation.X)
+        System.Drawing.Point newBuyLinkLocation = buyLinkLocation;
+        newBuyLinkLocation.X += Size.Width - initialFormSize.Width;
+        if (newBuyLinkLocation.X <= buyLinkLocation.X)
         {
             buyLinkLabel.Location = buyLinkLocation;
         }
         else
         {
-            buyLinkLabel.Location = point3;
+            buyLinkLabel.Location = newBuyLinkLocation;
         }
 
-        System.Drawing.Point point4 = trialCounterLocation;
-        point4.X += Size.Width - initialFormSize.Width;
-        if (point4.X <= trialCounterLocation.X)
+        System.Drawing.Point newTrialCounterLocation = trialCounterLocation;
+        newTrialCounterLocation.X += Size.Width - initialFormSize.Width;
+        if (newTrialCounterLocation.X <= trialCounterLocation.X)
         {
             trialCounterLabel.Location = trialCounterLocation;
         }
         else
         {
-            trialCounterLabel.Location = point4;
+            trialCounterLabel.Location = newTrialCounterLocation;
         }
 
-        System.Drawing.Point point5 = columnEightLocation;
-        point5.X += Size.Width - initialFormSize.Width;
-        if (point5.X <= columnEightLocation.X)
+        System.Drawing.Point newColumnEightLocation = columnEightLocation;
+        newColumnEightLocation.X += Size.Width - initialFormSize.Width;
+        if (newColumnEightLocation.X <= columnEightLocation.X)
         {
             columnLabelEight.Location = columnEightLocation;
         }
         else
         {
-            columnLabelEight.Location = point5;
+            columnLabelEight.Location = newColumnEightLocation;
         }
 
-        System.Drawing.Size size2 = saveFolderTextSize;
-        size2.Width += Size.Width - initialFormSize.Width;
-        if (size2.Width <= saveFolderTextSize.Width)
+        System.Drawing.Size newSaveFolderTextSize = saveFolderTextSize;
+        newSaveFolderTextSize.Width += Size.Width - initialFormSize.Width;
+        if (newSaveFolderTextSize.Width <= saveFolderTextSize.Width)
         {
             saveFolderTextBox.Size = saveFolderTextSize;
         }
         else
         {
-            saveFolderTextBox.Size = size2;
+            saveFolderTextBox.Size = newSaveFolderTextSize;
         }
 
-        System.Drawing.Size size3 = columnSixSize;
-        size3.Width += Size.Width - initialFormSize.Width;
-        if (size3.Width <= columnSixSize.Width)
+        System.Drawing.Size newColumnSixSize = columnSixSize;
+        newColumnSixSize.Width += Size.Width - initialFormSize.Width;
+        if (newColumnSixSize.Width <= columnSixSize.Width)
         {
             columnLabelSix.Size = columnSixSize;
         }
         else
         {
-            columnLabelSix.Size = size3;
+            columnLabelSix.Size = newColumnSixSize;
         }
 
-        System.Drawing.Size size4 = urlTextSize;
-        size4.Width += Size.Width - initialFormSize.Width;
-        if (size4.Width <= urlTextSize.Width)
+        System.Drawing.Size newUrlTextSize = urlTextSize;
+        newUrlTextSize.Width += Size.Width - initialFormSize.Width;
+        if (newUrlTextSize.Width <= urlTextSize.Width)
         {
             urlTextBox.Size = urlTextSize;
         }
         else
         {
-            urlTextBox.Size = size4;
+            urlTextBox.Size = newUrlTextSize;
         }
 
-        System.Drawing.Size size5 = batchTextSize;
-        size5.Width += Size.Width - initialFormSize.Width;
-        if (size5.Width <= batchTextSize.Width)
+        System.Drawing.Size newBatchTextSize = batchTextSize;
+        newBatchTextSize.Width += Size.Width - initialFormSize.Width;
+        if (newBatchTextSize.Width <= batchTextSize.Width)
         {
             batchTextBox.Size = batchTextSize;
         }
         else
         {
-            batchTextBox.Size = size5;
+            batchTextBox.Size = newBatchTextSize;
         }
 
-        System.Drawing.Size size7 = columnEightSize;
-        size7.Width += Size.Width - initialFormSize.Width;
-        if (size7.Width <= columnEightSize.Width)
+        System.Drawing.Size newColumnEightSize = columnEightSize;
+        newColumnEightSize.Width += Size.Width - initialFormSize.Width;
+        if (newColumnEightSize.Width <= columnEightSize.Width)
         {
             columnLabelEight.Size = columnEightSize;
         }
         else
         {
-            columnLabelEight.Size = size7;
+            columnLabelEight.Size = newColumnEightSize;
         }
 
-        System.Drawing.Point point6 = browseButtonLocation;
-        point6.X += Size.Width - initialFormSize.Width;
-        if (point6.X <= browseButtonLocation.X)
+        System.Drawing.Point newBrowseButtonLocation = browseButtonLocation;
+        newBrowseButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newBrowseButtonLocation.X <= browseButtonLocation.X)
         {
             browseButton.Location = browseButtonLocation;
         }
         else
         {
-            browseButton.Location = point6;
+            browseButton.Location = newBrowseButtonLocation;
         }
 
-        System.Drawing.Point point7 = pictureButtonSixLocation;
-        point7.X += Size.Width - initialFormSize.Width;
-        if (point7.X <= pictureButtonSixLocation.X)
+        System.Drawing.Point newMoveUpButtonLocation = moveUpButtonLocation;
+        newMoveUpButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newMoveUpButtonLocation.X <= moveUpButtonLocation.X)
         {
-            pictureButtonSix.Location = pictureButtonSixLocation;
+            moveUpButton.Location = moveUpButtonLocation;
         }
         else
         {
-            pictureButtonSix.Location = point7;
+            moveUpButton.Location = newMoveUpButtonLocation;
         }
 
-        System.Drawing.Point point8 = pictureButtonSevenLocation;
-        point8.X += Size.Width - initialFormSize.Width;
-        if (point8.X <= pictureButtonSevenLocation.X)
+        System.Drawing.Point newMoveDownButtonLocation = moveDownButtonLocation;
+        newMoveDownButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newMoveDownButtonLocation.X <= moveDownButtonLocation.X)
         {
-            pictureButtonSeven.Location = pictureButtonSevenLocation;
+            moveDownButton.Location = moveDownButtonLocation;
         }
         else
         {
-            pictureButtonSeven.Location = point8;
+            moveDownButton.Location = newMoveDownButtonLocation;
         }
 
-        System.Drawing.Point point9 = downloadButtonLocation;
-        point9.X += Size.Width - initialFormSize.Width;
-        if (point9.X <= downloadButtonLocation.X)
+        System.Drawing.Point newDownloadButtonLocation = downloadButtonLocation;
+        newDownloadButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newDownloadButtonLocation.X <= downloadButtonLocation.X)
         {
             downloadButton.Location = downloadButtonLocation;
         }
         else
         {
-            downloadButton.Location = point9;
+            downloadButton.Location = newDownloadButtonLocation;
         }
 
-        System.Drawing.Point point10 = batchButtonLocation;
-        point10.X += Size.Width - initialFormSize.Width;
-        if (point10.X <= batchButtonLocation.X)
+        System.Drawing.Point newBatchButtonLocation = batchButtonLocation;
+        newBatchButtonLocation.X += Size.Width - initialFormSize.Width;
+        if (newBatchButtonLocation.X <= batchButtonLocation.X)
         {
             batchDownloadButton.Location = batchButtonLocation;
         }
         else
         {
-            batchDownloadButton.Location = point10;
+            batchDownloadButton.Location = newBatchButtonLocation;
         }
     }
 
@@ -1490,11 +1490,10 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnBatchDownload(object? sender, System.EventArgs e)
     {
-        string? text = batchTextBox.Text;
-        string[]? array = ExtractUrls(text);
-        if (array != null && array.Length > 0)
+        string[]? urls = ExtractUrls(batchTextBox.Text);
+        if (urls != null && urls.Length > 0)
         {
-            foreach (string url in array)
+            foreach (string url in urls)
             {
                 QueueDownload(url, string.Empty, string.Empty, true, batchProxyCheckBox.Checked, false);
             }
@@ -1537,8 +1536,8 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void OnBatchTextChanged(object? sender, System.EventArgs e)
     {
-        string[]? array = ExtractUrls(batchTextBox.Text);
-        if (array != null && array.Length > 0)
+        string[]? urls = ExtractUrls(batchTextBox.Text);
+        if (urls != null && urls.Length > 0)
         {
             batchDownloadButton.Enabled = true;
         }
@@ -1547,7 +1546,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     private void OnMonitorCheckBoxClick(object? sender, System.EventArgs e)
     {
         monitorMenuItem.Checked = monitorCheckBox.Checked;
-        downloadList.SetWindowHookEnabled(monitorMenuItem.Checked);
+        downloadList.SetClipboardMonitoringEnabled(monitorMenuItem.Checked);
     }
 
     private void OnProxyCheckedChanged(object? sender, System.EventArgs e)
@@ -1574,7 +1573,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
     private void OnConnectionsChanged(object? sender, System.EventArgs e)
     {
         SettingsStore.GetInstance().SetPrefix(System.Convert.ToInt32(connectionsUpDown.Value).ToString());
-        threadCount = System.Convert.ToInt32(connectionsUpDown.Value);
+        connectionCount = System.Convert.ToInt32(connectionsUpDown.Value);
         SettingsStore.GetInstance().Refresh();
     }
 
@@ -1610,39 +1609,39 @@ public sealed partial class MainForm : FormBase, IAppWindow
         }
     }
 
-    private void OnPictureButtonSixClick(object? sender, System.EventArgs e)
+    private void OnMoveUpButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.MoveSelectedUp();
     }
 
-    private void OnPictureButtonSevenClick(object? sender, System.EventArgs e)
+    private void OnMoveDownButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.MoveSelectedDown();
     }
 
-    private void OnPictureButtonThreeClick(object? sender, System.EventArgs e)
+    private void OnRemoveButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.RemoveSelectedDownloads();
     }
 
-    private void OnPictureButtonFiveClick(object? sender, System.EventArgs e)
+    private void OnRemoveCompletedButtonClick(object? sender, System.EventArgs e)
     {
-        downloadList.RebuildDownloadList();
+        downloadList.RemoveCompleted();
     }
 
-    private void OnPictureButtonFourClick(object? sender, System.EventArgs e)
+    private void OnSelectAllButtonClick(object? sender, System.EventArgs e)
     {
         downloadList.SelectAllItems();
     }
 
-    private void OnPictureButtonTwoClick(object? sender, System.EventArgs e)
+    private void OnPauseButtonClick(object? sender, System.EventArgs e)
     {
-        downloadList.ApplyToggleToSelected(true);
+        downloadList.PauseSelections(true);
     }
 
-    private void OnPictureButtonOneClick(object? sender, System.EventArgs e)
+    private void OnStartButtonClick(object? sender, System.EventArgs e)
     {
-        downloadList.RunCachedAction();
+        downloadList.StartSelections();
     }
 
     public void OnHandleCreated(object? sender, System.EventArgs e)
@@ -1997,7 +1996,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         showHideMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         spareSeparatorFour = new System.Windows.Forms.ToolStripSeparator();
         spareSeparatorOne = new System.Windows.Forms.ToolStripSeparator();
-        extraMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        pauseAllMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         spareSeparatorTwo = new System.Windows.Forms.ToolStripSeparator();
         aboutMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         newDownloadMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -2005,12 +2004,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
         fileMenu = new System.Windows.Forms.ToolStripMenuItem();
         fileNewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         fileNewBatchMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        fileStopMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        fileImportMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         fileSeparator = new System.Windows.Forms.ToolStripSeparator();
         fileExitMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         editMenu = new System.Windows.Forms.ToolStripMenuItem();
         deleteMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-        editSecondMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+        removeCompletedMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         editSeparatorOne = new System.Windows.Forms.ToolStripSeparator();
         selectAllMenuItem = new System.Windows.Forms.ToolStripMenuItem();
         propertiesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -2055,13 +2054,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
         columnLabelThree = new System.Windows.Forms.Label();
         columnLabelTwo = new System.Windows.Forms.Label();
         columnLabelOne = new System.Windows.Forms.Label();
-        pictureButtonSeven = new ImageButton();
-        pictureButtonSix = new ImageButton();
-        pictureButtonFive = new ImageButton();
-        pictureButtonFour = new ImageButton();
-        pictureButtonThree = new ImageButton();
-        pictureButtonTwo = new ImageButton();
-        pictureButtonOne = new ImageButton();
+        moveDownButton = new ImageButton();
+        moveUpButton = new ImageButton();
+        removeCompletedButton = new ImageButton();
+        selectAllButton = new ImageButton();
+        removeButton = new ImageButton();
+        pauseButton = new ImageButton();
+        startButton = new ImageButton();
         downloadList = new DownloadListView();
         spareTabStrip = new FarsiLibrary.Win.FATabStrip();
         spareTabItemTwo = new FarsiLibrary.Win.FATabStripItem();
@@ -2169,10 +2168,10 @@ public sealed partial class MainForm : FormBase, IAppWindow
         spareSeparatorFour.Size = new System.Drawing.Size(194, 6);
         spareSeparatorOne.Name = StringResources.LookupString(1477054639);
         spareSeparatorOne.Size = new System.Drawing.Size(194, 6);
-        extraMenuItem.Name = StringResources.LookupString(1477058378);
-        extraMenuItem.Size = new System.Drawing.Size(197, 22);
-        extraMenuItem.Text = StringResources.LookupString(1477058410);
-        extraMenuItem.Click += OnExtraMenuClick;
+        pauseAllMenuItem.Name = StringResources.LookupString(1477058378);
+        pauseAllMenuItem.Size = new System.Drawing.Size(197, 22);
+        pauseAllMenuItem.Text = StringResources.LookupString(1477058410);
+        pauseAllMenuItem.Click += OnPauseAllClick;
         spareSeparatorTwo.Name = StringResources.LookupString(1477058426);
         spareSeparatorTwo.Size = new System.Drawing.Size(194, 6);
         aboutMenuItem.Name = StringResources.LookupString(1477058309);
@@ -2190,7 +2189,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         mainMenu.Text = StringResources.LookupString(1477058557);
         mainMenu.Visible = false;
         mainMenu.ItemClicked += OnMainMenuItemClicked;
-        fileMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { fileNewMenuItem, fileNewBatchMenuItem, fileStopMenuItem, fileSeparator, fileExitMenuItem });
+        fileMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { fileNewMenuItem, fileNewBatchMenuItem, fileImportMenuItem, fileSeparator, fileExitMenuItem });
         fileMenu.Name = StringResources.LookupString(1477058446);
         fileMenu.Size = new System.Drawing.Size(37, 20);
         fileMenu.Text = StringResources.LookupString(1477053501);
@@ -2205,17 +2204,17 @@ public sealed partial class MainForm : FormBase, IAppWindow
         fileNewBatchMenuItem.Size = new System.Drawing.Size(272, 22);
         fileNewBatchMenuItem.Text = StringResources.LookupString(1477058150);
         fileNewBatchMenuItem.Click += OnNewBatchClick;
-        fileStopMenuItem.Name = StringResources.LookupString(1477058050);
-        fileStopMenuItem.Size = new System.Drawing.Size(272, 22);
-        fileStopMenuItem.Text = StringResources.LookupString(1477058108);
-        fileStopMenuItem.Click += OnFileStopClick;
+        fileImportMenuItem.Name = StringResources.LookupString(1477058050);
+        fileImportMenuItem.Size = new System.Drawing.Size(272, 22);
+        fileImportMenuItem.Text = StringResources.LookupString(1477058108);
+        fileImportMenuItem.Click += OnFileImportClick;
         fileSeparator.Name = StringResources.LookupString(1477053944);
         fileSeparator.Size = new System.Drawing.Size(269, 6);
         fileExitMenuItem.Name = StringResources.LookupString(1477058246);
         fileExitMenuItem.Size = new System.Drawing.Size(272, 22);
         fileExitMenuItem.Text = StringResources.LookupString(1477054586);
         fileExitMenuItem.Click += OnExitClick;
-        editMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[7] { deleteMenuItem, editSecondMenuItem, editSeparatorOne, selectAllMenuItem, propertiesMenuItem, editSeparatorTwo, editAboutMenuItem });
+        editMenu.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[7] { deleteMenuItem, removeCompletedMenuItem, editSeparatorOne, selectAllMenuItem, propertiesMenuItem, editSeparatorTwo, editAboutMenuItem });
         editMenu.Name = StringResources.LookupString(1477058274);
         editMenu.Size = new System.Drawing.Size(39, 20);
         editMenu.Text = StringResources.LookupString(1477058190);
@@ -2224,11 +2223,11 @@ public sealed partial class MainForm : FormBase, IAppWindow
         deleteMenuItem.Size = new System.Drawing.Size(235, 22);
         deleteMenuItem.Text = StringResources.LookupString(1477054165);
         deleteMenuItem.Click += OnDeleteClick;
-        editSecondMenuItem.Name = StringResources.LookupString(1477058201);
-        editSecondMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Delete | System.Windows.Forms.Keys.Shift;
-        editSecondMenuItem.Size = new System.Drawing.Size(235, 22);
-        editSecondMenuItem.Text = StringResources.LookupString(1477058224);
-        editSecondMenuItem.Click += OnEditSecondClick;
+        removeCompletedMenuItem.Name = StringResources.LookupString(1477058201);
+        removeCompletedMenuItem.ShortcutKeys = System.Windows.Forms.Keys.Delete | System.Windows.Forms.Keys.Shift;
+        removeCompletedMenuItem.Size = new System.Drawing.Size(235, 22);
+        removeCompletedMenuItem.Text = StringResources.LookupString(1477058224);
+        removeCompletedMenuItem.Click += OnRemoveCompletedClick;
         editSeparatorOne.Name = StringResources.LookupString(1477053997);
         editSeparatorOne.Size = new System.Drawing.Size(232, 6);
         selectAllMenuItem.Name = StringResources.LookupString(1477057863);
@@ -2415,13 +2414,13 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadsSplit.Panel1.Controls.Add(columnLabelThree);
         downloadsSplit.Panel1.Controls.Add(columnLabelTwo);
         downloadsSplit.Panel1.Controls.Add(columnLabelOne);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonSeven);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonSix);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonFive);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonFour);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonThree);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonTwo);
-        downloadsSplit.Panel1.Controls.Add(pictureButtonOne);
+        downloadsSplit.Panel1.Controls.Add(moveDownButton);
+        downloadsSplit.Panel1.Controls.Add(moveUpButton);
+        downloadsSplit.Panel1.Controls.Add(removeCompletedButton);
+        downloadsSplit.Panel1.Controls.Add(selectAllButton);
+        downloadsSplit.Panel1.Controls.Add(removeButton);
+        downloadsSplit.Panel1.Controls.Add(pauseButton);
+        downloadsSplit.Panel1.Controls.Add(startButton);
         downloadsSplit.Panel2.Controls.Add(downloadList);
         downloadsSplit.Size = new System.Drawing.Size(579, 269);
         downloadsSplit.SplitterDistance = 75;
@@ -2504,98 +2503,98 @@ public sealed partial class MainForm : FormBase, IAppWindow
         columnLabelOne.TabIndex = 8;
         columnLabelOne.Text = StringResources.LookupString(1477054072);
         columnLabelOne.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-        pictureButtonSeven.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056610)!)!);
-        pictureButtonSeven.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonSeven.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonSeven.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056519)!)!);
-        pictureButtonSeven.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056570)!)!);
-        pictureButtonSeven.SetChecked(false);
-        pictureButtonSeven.Location = new System.Drawing.Point(480, 2);
-        pictureButtonSeven.Name = StringResources.LookupString(1477056730);
-        pictureButtonSeven.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056751)!)!);
-        pictureButtonSeven.Size = new System.Drawing.Size(61, 54);
-        pictureButtonSeven.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonSeven.TabIndex = 6;
-        pictureButtonSeven.Click += OnPictureButtonSevenClick;
-        pictureButtonSix.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056641)!)!);
-        pictureButtonSix.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonSix.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonSix.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056678)!)!);
-        pictureButtonSix.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076825)!)!);
-        pictureButtonSix.SetChecked(false);
-        pictureButtonSix.Location = new System.Drawing.Point(416, 3);
-        pictureButtonSix.Name = StringResources.LookupString(1477076857);
-        pictureButtonSix.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076750)!)!);
-        pictureButtonSix.Size = new System.Drawing.Size(61, 54);
-        pictureButtonSix.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonSix.TabIndex = 5;
-        pictureButtonSix.Click += OnPictureButtonSixClick;
-        pictureButtonFive.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076768)!)!);
-        pictureButtonFive.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonFive.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonFive.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076933)!)!);
-        pictureButtonFive.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076984)!)!);
-        pictureButtonFive.SetChecked(false);
-        pictureButtonFive.Location = new System.Drawing.Point(252, 3);
-        pictureButtonFive.Name = StringResources.LookupString(1477076888);
-        pictureButtonFive.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076909)!)!);
-        pictureButtonFive.Size = new System.Drawing.Size(61, 54);
-        pictureButtonFive.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonFive.TabIndex = 4;
-        pictureButtonFive.Click += OnPictureButtonFiveClick;
-        pictureButtonFour.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076559)!)!);
-        pictureButtonFour.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonFour.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonFour.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076580)!)!);
-        pictureButtonFour.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076487)!)!);
-        pictureButtonFour.SetChecked(false);
-        pictureButtonFour.Location = new System.Drawing.Point(191, 3);
-        pictureButtonFour.Name = StringResources.LookupString(1477076519);
-        pictureButtonFour.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076684)!)!);
-        pictureButtonFour.Size = new System.Drawing.Size(61, 54);
-        pictureButtonFour.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonFour.TabIndex = 3;
-        pictureButtonFour.Click += OnPictureButtonFourClick;
-        pictureButtonThree.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076718)!)!);
-        pictureButtonThree.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonThree.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonThree.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076611)!)!);
-        pictureButtonThree.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076646)!)!);
-        pictureButtonThree.SetChecked(false);
-        pictureButtonThree.Location = new System.Drawing.Point(130, 3);
-        pictureButtonThree.Name = StringResources.LookupString(1477076294);
-        pictureButtonThree.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076331)!)!);
-        pictureButtonThree.Size = new System.Drawing.Size(61, 54);
-        pictureButtonThree.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonThree.TabIndex = 2;
-        pictureButtonThree.Click += OnPictureButtonThreeClick;
-        pictureButtonTwo.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076237)!)!);
-        pictureButtonTwo.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonTwo.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonTwo.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076258)!)!);
-        pictureButtonTwo.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076421)!)!);
-        pictureButtonTwo.SetChecked(false);
-        pictureButtonTwo.Location = new System.Drawing.Point(69, 3);
-        pictureButtonTwo.Name = StringResources.LookupString(1477076453);
-        pictureButtonTwo.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076362)!)!);
-        pictureButtonTwo.Size = new System.Drawing.Size(61, 54);
-        pictureButtonTwo.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonTwo.TabIndex = 1;
-        pictureButtonTwo.Click += OnPictureButtonTwoClick;
-        pictureButtonOne.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076396)!)!);
-        pictureButtonOne.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
-        pictureButtonOne.Cursor = System.Windows.Forms.Cursors.Hand;
-        pictureButtonOne.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076033)!)!);
-        pictureButtonOne.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076068)!)!);
-        pictureButtonOne.SetChecked(false);
-        pictureButtonOne.Location = new System.Drawing.Point(5, 3);
-        pictureButtonOne.Name = StringResources.LookupString(1477075972);
-        pictureButtonOne.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076009)!)!);
-        pictureButtonOne.Size = new System.Drawing.Size(61, 54);
-        pictureButtonOne.SetSize(new System.Drawing.Size(61, 54));
-        pictureButtonOne.TabIndex = 16;
-        pictureButtonOne.Click += OnPictureButtonOneClick;
-        downloadList.SetWindowHookEnabled(false);
+        moveDownButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056610)!)!);
+        moveDownButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        moveDownButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        moveDownButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056519)!)!);
+        moveDownButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056570)!)!);
+        moveDownButton.SetChecked(false);
+        moveDownButton.Location = new System.Drawing.Point(480, 2);
+        moveDownButton.Name = StringResources.LookupString(1477056730);
+        moveDownButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056751)!)!);
+        moveDownButton.Size = new System.Drawing.Size(61, 54);
+        moveDownButton.SetSize(new System.Drawing.Size(61, 54));
+        moveDownButton.TabIndex = 6;
+        moveDownButton.Click += OnMoveDownButtonClick;
+        moveUpButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056641)!)!);
+        moveUpButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        moveUpButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        moveUpButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056678)!)!);
+        moveUpButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076825)!)!);
+        moveUpButton.SetChecked(false);
+        moveUpButton.Location = new System.Drawing.Point(416, 3);
+        moveUpButton.Name = StringResources.LookupString(1477076857);
+        moveUpButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076750)!)!);
+        moveUpButton.Size = new System.Drawing.Size(61, 54);
+        moveUpButton.SetSize(new System.Drawing.Size(61, 54));
+        moveUpButton.TabIndex = 5;
+        moveUpButton.Click += OnMoveUpButtonClick;
+        removeCompletedButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076768)!)!);
+        removeCompletedButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        removeCompletedButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        removeCompletedButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076933)!)!);
+        removeCompletedButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076984)!)!);
+        removeCompletedButton.SetChecked(false);
+        removeCompletedButton.Location = new System.Drawing.Point(252, 3);
+        removeCompletedButton.Name = StringResources.LookupString(1477076888);
+        removeCompletedButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076909)!)!);
+        removeCompletedButton.Size = new System.Drawing.Size(61, 54);
+        removeCompletedButton.SetSize(new System.Drawing.Size(61, 54));
+        removeCompletedButton.TabIndex = 4;
+        removeCompletedButton.Click += OnRemoveCompletedButtonClick;
+        selectAllButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076559)!)!);
+        selectAllButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        selectAllButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        selectAllButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076580)!)!);
+        selectAllButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076487)!)!);
+        selectAllButton.SetChecked(false);
+        selectAllButton.Location = new System.Drawing.Point(191, 3);
+        selectAllButton.Name = StringResources.LookupString(1477076519);
+        selectAllButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076684)!)!);
+        selectAllButton.Size = new System.Drawing.Size(61, 54);
+        selectAllButton.SetSize(new System.Drawing.Size(61, 54));
+        selectAllButton.TabIndex = 3;
+        selectAllButton.Click += OnSelectAllButtonClick;
+        removeButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076718)!)!);
+        removeButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        removeButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        removeButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076611)!)!);
+        removeButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076646)!)!);
+        removeButton.SetChecked(false);
+        removeButton.Location = new System.Drawing.Point(130, 3);
+        removeButton.Name = StringResources.LookupString(1477076294);
+        removeButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076331)!)!);
+        removeButton.Size = new System.Drawing.Size(61, 54);
+        removeButton.SetSize(new System.Drawing.Size(61, 54));
+        removeButton.TabIndex = 2;
+        removeButton.Click += OnRemoveButtonClick;
+        pauseButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076237)!)!);
+        pauseButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        pauseButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        pauseButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076258)!)!);
+        pauseButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076421)!)!);
+        pauseButton.SetChecked(false);
+        pauseButton.Location = new System.Drawing.Point(69, 3);
+        pauseButton.Name = StringResources.LookupString(1477076453);
+        pauseButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076362)!)!);
+        pauseButton.Size = new System.Drawing.Size(61, 54);
+        pauseButton.SetSize(new System.Drawing.Size(61, 54));
+        pauseButton.TabIndex = 1;
+        pauseButton.Click += OnPauseButtonClick;
+        startButton.SetScaledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076396)!)!);
+        startButton.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
+        startButton.Cursor = System.Windows.Forms.Cursors.Hand;
+        startButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076033)!)!);
+        startButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076068)!)!);
+        startButton.SetChecked(false);
+        startButton.Location = new System.Drawing.Point(5, 3);
+        startButton.Name = StringResources.LookupString(1477075972);
+        startButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076009)!)!);
+        startButton.Size = new System.Drawing.Size(61, 54);
+        startButton.SetSize(new System.Drawing.Size(61, 54));
+        startButton.TabIndex = 16;
+        startButton.Click += OnStartButtonClick;
+        downloadList.SetClipboardMonitoringEnabled(false);
         downloadList.Dock = System.Windows.Forms.DockStyle.Fill;
         downloadList.Location = new System.Drawing.Point(0, 0);
         downloadList.Name = StringResources.LookupString(1477076171);
@@ -2789,18 +2788,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
         portsPanel.Size = new System.Drawing.Size(192, 56);
         portsPanel.TabIndex = 44;
         portsUpDown.Location = new System.Drawing.Point(6, 28);
-        System.Windows.Forms.NumericUpDown numericUpDown = portsUpDown;
-        int[] array = new int[4] { 30, 0, 0, 0 };
-        numericUpDown.Maximum = new decimal(array);
-        System.Windows.Forms.NumericUpDown numericUpDown2 = portsUpDown;
-        array = new int[4] { 2, 0, 0, 0 };
-        numericUpDown2.Minimum = new decimal(array);
+        portsUpDown.Maximum = new decimal(new int[4] { 30, 0, 0, 0 });
+        portsUpDown.Minimum = new decimal(new int[4] { 2, 0, 0, 0 });
         portsUpDown.Name = StringResources.LookupString(1477075496);
         portsUpDown.Size = new System.Drawing.Size(75, 24);
         portsUpDown.TabIndex = 39;
-        System.Windows.Forms.NumericUpDown numericUpDown3 = portsUpDown;
-        array = new int[4] { 2, 0, 0, 0 };
-        numericUpDown3.Value = new decimal(array);
+        portsUpDown.Value = new decimal(new int[4] { 2, 0, 0, 0 });
         portsUpDown.ValueChanged += OnPortsChanged;
         portsLabel.AutoSize = true;
         portsLabel.Font = new System.Drawing.Font(StringResources.LookupString(1477059588), 10f, System.Drawing.FontStyle.Bold);
@@ -2817,18 +2810,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
         connectionsPanel.Size = new System.Drawing.Size(213, 56);
         connectionsPanel.TabIndex = 44;
         connectionsUpDown.Location = new System.Drawing.Point(6, 28);
-        System.Windows.Forms.NumericUpDown numericUpDown4 = connectionsUpDown;
-        int[] array2 = new int[4] { 30, 0, 0, 0 };
-        numericUpDown4.Maximum = new decimal(array2);
-        System.Windows.Forms.NumericUpDown numericUpDown5 = connectionsUpDown;
-        array2 = new int[4] { 1, 0, 0, 0 };
-        numericUpDown5.Minimum = new decimal(array2);
+        connectionsUpDown.Maximum = new decimal(new int[4] { 30, 0, 0, 0 });
+        connectionsUpDown.Minimum = new decimal(new int[4] { 1, 0, 0, 0 });
         connectionsUpDown.Name = StringResources.LookupString(1477075683);
         connectionsUpDown.Size = new System.Drawing.Size(75, 24);
         connectionsUpDown.TabIndex = 39;
-        System.Windows.Forms.NumericUpDown numericUpDown6 = connectionsUpDown;
-        array2 = new int[4] { 2, 0, 0, 0 };
-        numericUpDown6.Value = new decimal(array2);
+        connectionsUpDown.Value = new decimal(new int[4] { 2, 0, 0, 0 });
         connectionsUpDown.ValueChanged += OnConnectionsChanged;
         connectionsLabel.AutoSize = true;
         connectionsLabel.Font = new System.Drawing.Font(StringResources.LookupString(1477059588), 10f, System.Drawing.FontStyle.Bold);
@@ -2864,18 +2851,12 @@ public sealed partial class MainForm : FormBase, IAppWindow
         downloadThreadsPanel.Size = new System.Drawing.Size(88, 56);
         downloadThreadsPanel.TabIndex = 43;
         downloadThreadsUpDown.Location = new System.Drawing.Point(6, 28);
-        System.Windows.Forms.NumericUpDown numericUpDown7 = downloadThreadsUpDown;
-        int[] array3 = new int[4] { 5, 0, 0, 0 };
-        numericUpDown7.Maximum = new decimal(array3);
-        System.Windows.Forms.NumericUpDown numericUpDown8 = downloadThreadsUpDown;
-        array3 = new int[4] { 1, 0, 0, 0 };
-        numericUpDown8.Minimum = new decimal(array3);
+        downloadThreadsUpDown.Maximum = new decimal(new int[4] { 5, 0, 0, 0 });
+        downloadThreadsUpDown.Minimum = new decimal(new int[4] { 1, 0, 0, 0 });
         downloadThreadsUpDown.Name = StringResources.LookupString(1477051851);
         downloadThreadsUpDown.Size = new System.Drawing.Size(75, 24);
         downloadThreadsUpDown.TabIndex = 39;
-        System.Windows.Forms.NumericUpDown numericUpDown9 = downloadThreadsUpDown;
-        array3 = new int[4] { 2, 0, 0, 0 };
-        numericUpDown9.Value = new decimal(array3);
+        downloadThreadsUpDown.Value = new decimal(new int[4] { 2, 0, 0, 0 });
         downloadThreadsLabel.AutoSize = true;
         downloadThreadsLabel.Font = new System.Drawing.Font(StringResources.LookupString(1477059588), 10f, System.Drawing.FontStyle.Bold);
         downloadThreadsLabel.Location = new System.Drawing.Point(3, 3);
@@ -2961,10 +2942,10 @@ public sealed partial class MainForm : FormBase, IAppWindow
         base.Controls.Add(mainMenu);
         DoubleBuffered = true;
         base.FormBorderStyle = System.Windows.Forms.FormBorderStyle.SizableToolWindow;
-        nf((System.Drawing.Icon)componentResourceManager.GetObject(StringResources.LookupString(1477052972)!)!);
+        SetIcon((System.Drawing.Icon)componentResourceManager.GetObject(StringResources.LookupString(1477052972)!)!);
         base.MainMenuStrip = mainMenu;
-        ng(false);
-        nh(false);
+        SetMaximizeBox(false);
+        SetMinimizeBox(false);
         MinimumSize = new System.Drawing.Size(587, 315);
         base.Name = StringResources.LookupString(1477075058);
         base.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
@@ -3142,7 +3123,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         {
             PendingDownload item = default(PendingDownload);
             item.Url = url;
-            pendingAddsSafe.Add(item);
+            pendingReports.Add(item);
         }
     }
 
@@ -3150,39 +3131,39 @@ public sealed partial class MainForm : FormBase, IAppWindow
     {
         try
         {
-            System.Collections.Generic.List<PendingDownload>? list = null;
+            System.Collections.Generic.List<PendingDownload>? downloads = null;
             lock (SharedLocks.SyncRoot)
             {
-                list = pendingAdds.GetRange(0, pendingAdds.Count);
+                downloads = pendingAdds.GetRange(0, pendingAdds.Count);
                 pendingAdds.Clear();
             }
 
-            System.Collections.Generic.List<PendingDownload>? list2 = null;
+            System.Collections.Generic.List<PendingDownload>? reports = null;
             lock (SharedLocks.SyncRoot)
             {
-                list2 = pendingAddsSafe.GetRange(0, pendingAddsSafe.Count);
-                pendingAddsSafe.Clear();
+                reports = pendingReports.GetRange(0, pendingReports.Count);
+                pendingReports.Clear();
             }
 
-            foreach (PendingDownload item in list2)
+            foreach (PendingDownload report in reports)
             {
                 try
                 {
-                    StreamResolver.DownloadHelpers.GetPageContent(StringResources.LookupString(1477061081) + StreamResolver.ProxyBaseUrl + StringResources.LookupString(1477074974) + System.Web.HttpUtility.UrlEncode(item.Url), string.Empty, false);
+                    StreamResolver.DownloadHelpers.GetPageContent(StringResources.LookupString(1477061081) + StreamResolver.ProxyBaseUrl + StringResources.LookupString(1477074974) + System.Web.HttpUtility.UrlEncode(report.Url), string.Empty, false);
                 }
                 catch
                 {
                 }
             }
 
-            foreach (PendingDownload item2 in list)
+            foreach (PendingDownload download in downloads)
             {
-                if (!item2.IsHidden)
+                if (!download.IsHidden)
                 {
-                    string text = StreamResolver.DownloadHelpers.GetPageContent(item2.Url, string.Empty, false).ToLower();
+                    string text = StreamResolver.DownloadHelpers.GetPageContent(download.Url, string.Empty, false).ToLower();
                     System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(text, StringResources.LookupString(1477075003), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
-                    System.Text.RegularExpressions.Match match2 = System.Text.RegularExpressions.Regex.Match(text, StringResources.LookupString(1477075137), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
-                    if (!match.Success && !match2.Success)
+                    System.Text.RegularExpressions.Match secondMatch = System.Text.RegularExpressions.Regex.Match(text, StringResources.LookupString(1477075137), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
+                    if (!match.Success && !secondMatch.Success)
                     {
                         continue;
                     }
@@ -3193,15 +3174,15 @@ public sealed partial class MainForm : FormBase, IAppWindow
                     DownloadRequestHandler handler = StartDownloadCore;
                     object[] args = new object[9]
                     {
-                        item2.Url,
-                        item2.FileName,
-                        item2.SaveFolder,
+                        download.Url,
+                        download.FileName,
+                        download.Format,
                         false,
                         false,
-                        item2.StartImmediately,
-                        item2.Queued,
+                        download.StartImmediately,
+                        download.Queued,
                         false,
-                        item2.IsHidden
+                        download.IsHidden
                     };
                     BeginInvoke(handler, args);
                 }
@@ -3282,7 +3263,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
                         item.Queued = (queued ? true : hidden);
                         item.StartImmediately = startImmediately;
                         item.Url = url;
-                        item.SaveFolder = format;
+                        item.Format = format;
                         item.IsHidden = hidden;
                         item.FileName = fileName;
                         pendingAdds.Add(item);
@@ -3378,7 +3359,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
     private void AddDownload(bool startImmediately, bool queued, string format, bool withList, string? fileName)
     {
-        DownloadTask task = DownloadManager.GetInstance().AddDownload(BuildResourceLocation(), (MyDownloader.Core.ResourceLocation[])null, GetSavePath(), GetThreadCount(), false, startImmediately ? queued : GetUseProxy(), (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower(), handlerType, string.Empty, startImmediately, queued, withList ? new System.Collections.Generic.List<string>() : null, fileName);
+        DownloadTask task = DownloadManager.GetInstance().AddDownload(BuildResourceLocation(), null, GetSavePath(), GetThreadCount(), false, startImmediately ? queued : GetUseProxy(), (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower(), handlerType, string.Empty, startImmediately, queued, withList ? new System.Collections.Generic.List<string>() : null, fileName);
         DownloadQueue.SetFormat(task, (format.Length <= 0) ? formatComboBox.Items[formatComboBox.SelectedIndex].ToString()!.ToLower() : format.ToLower());
     }
 
@@ -3401,7 +3382,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
 
         public bool StartImmediately;
 
-        public string SaveFolder;
+        public string Format;
 
         public bool IsHidden;
     }

@@ -30,8 +30,7 @@ public sealed class RoundRobinLocationPicker : LocationProvider
 
     public ResourceLocation GetNextLocation()
     {
-        // With no alternate locations, every call returns the main location from
-        // GetResourceLocation.
+        // With no alternate locations, every call returns the main location from GetResourceLocation.
         if (downloadTask.GetMirrors() == null || downloadTask.GetMirrors().Count == 0)
         {
             return downloadTask.GetResourceLocation();

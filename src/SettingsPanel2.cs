@@ -23,7 +23,7 @@ public sealed class SettingsPanel2 : UserControl
 
         // NumericUpDown.Value throws unless the stored number lies between Minimum and Maximum.
         // The seed ratio box keeps the default range 0 to 100.
-        mDownloadSeedRatioUpDown.Value = (decimal) SettingsStore.GetInstance().GetOffset();
+        mDownloadSeedRatioUpDown.Value = SettingsStore.GetInstance().GetOffset();
         mDownloadForceAllowedSpeedUpDown.Value = SettingsStore.GetInstance().GetTimestamp();
         mDownloadMaximumConnectionUpDown.Value = SettingsStore.GetInstance().GetDepth();
         mDownloadPortUpDown.Value = SettingsStore.GetInstance().GetIndex();
@@ -33,25 +33,22 @@ public sealed class SettingsPanel2 : UserControl
         mDownloadForceAllowedSpeedUpDown_ValueChanged(null, null);
     }
 
-    /// <summary>
-    /// Reads the port box. Getter names do not match the fields they read.
-    /// </summary>
-    public int GetLimit()
+    public int GetPort()
     {
         return (int) mDownloadPortUpDown.Value;
     }
 
-    public int GetSize()
+    public int GetForceAllowedSpeed()
     {
         return (int) mDownloadForceAllowedSpeedUpDown.Value;
     }
 
-    public int GetWindow()
+    public int GetMaximumConnections()
     {
         return (int) mDownloadMaximumConnectionUpDown.Value;
     }
 
-    public int GetCount()
+    public int GetSeedRatio()
     {
         return (int) mDownloadSeedRatioUpDown.Value;
     }
@@ -59,7 +56,7 @@ public sealed class SettingsPanel2 : UserControl
     private void mDownloadForceAllowedSpeedUpDown_ValueChanged(object sender, EventArgs e)
     {
         // Maximum is int.MaxValue, so the int cast stays in range.
-        mDownloadForceAllowedSpeedLabel2.Text = SizeFormatter.ToSize((long) (int) mDownloadForceAllowedSpeedUpDown.Value);
+        mDownloadForceAllowedSpeedLabel2.Text = SizeFormatter.ToSize((int) mDownloadForceAllowedSpeedUpDown.Value);
     }
     
     protected override void Dispose(bool disposing)
