@@ -838,7 +838,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                 {
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonFour.SetChecked(false);
+                        MainWindow.pictureButtonFour.SetGrayed(false);
 
                         hasEnded = false;
 
@@ -853,13 +853,13 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                                 break;
                         }
 
-                        MainWindow.pictureButtonFive.SetChecked(!hasEnded);
+                        MainWindow.pictureButtonFive.SetGrayed(!hasEnded);
                     }
                 }
                 else if (MainWindow != null)
                 {
-                    MainWindow.pictureButtonFour.SetChecked(true);
-                    MainWindow.pictureButtonFive.SetChecked(true);
+                    MainWindow.pictureButtonFour.SetGrayed(true);
+                    MainWindow.pictureButtonFive.SetGrayed(true);
                 }
 
                 if (downloadsList.SelectedItems.Count > 0)
@@ -881,10 +881,10 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonTwo.SetChecked(!canAct);
-                        MainWindow.pictureButtonThree.SetChecked(false);
-                        MainWindow.pictureButtonSix.SetChecked(false);
-                        MainWindow.pictureButtonSeven.SetChecked(false);
+                        MainWindow.pictureButtonTwo.SetGrayed(!canAct);
+                        MainWindow.pictureButtonThree.SetGrayed(false);
+                        MainWindow.pictureButtonSix.SetGrayed(false);
+                        MainWindow.pictureButtonSeven.SetGrayed(false);
                     }
 
                     foreach (CustomListItem item in downloadsList.SelectedItems)
@@ -902,7 +902,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                     startMenuItem.Enabled = canAct;
 
                     if (MainWindow != null)
-                        MainWindow.pictureButtonOne.SetChecked(!canAct);
+                        MainWindow.pictureButtonOne.SetGrayed(!canAct);
 
                     isSelected = downloadsList.SelectedItems.Count == 1;
 
@@ -917,11 +917,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.pictureButtonOne.SetChecked(true);
-                        MainWindow.pictureButtonTwo.SetChecked(true);
-                        MainWindow.pictureButtonThree.SetChecked(true);
-                        MainWindow.pictureButtonSix.SetChecked(true);
-                        MainWindow.pictureButtonSeven.SetChecked(true);
+                        MainWindow.pictureButtonOne.SetGrayed(true);
+                        MainWindow.pictureButtonTwo.SetGrayed(true);
+                        MainWindow.pictureButtonThree.SetGrayed(true);
+                        MainWindow.pictureButtonSix.SetGrayed(true);
+                        MainWindow.pictureButtonSeven.SetGrayed(true);
                     }
 
                     isSelected = downloadsList.SelectedItems.Count == 1;

@@ -13,9 +13,9 @@ public sealed class ImageButton : Control
 
     public bool isHovered;
 
-    public bool isChecked;
+    public bool isGrayed;
 
-    public bool checkedChanged;
+    public bool grayedChanged;
 
     private object m_objet = new object();
 
@@ -28,20 +28,20 @@ public sealed class ImageButton : Control
 
     #region Méthodes
 
-    public bool GetChecked()
+    public bool IsGrayed()
     {
-        return isChecked;
+        return isGrayed;
     }
 
     /// <summary>
-    /// This class never resets checkedChanged. Refresh repaints immediately instead of waiting for
+    /// This class never resets grayedChanged. Refresh repaints immediately instead of waiting for
     /// the next paint cycle.
     /// </summary>
-    public void SetChecked(bool Value)
+    public void SetGrayed(bool Value)
     {
-        checkedChanged = true;
+        grayedChanged = true;
 
-        isChecked = Value;
+        isGrayed = Value;
 
         Refresh();
     }
@@ -177,11 +177,11 @@ public sealed class ImageButton : Control
     }
 
     /// <summary>
-    /// While checked, Click is swallowed, so a checked button raises no Click event.
+    /// While grayed, Click is swallowed, so a grayed button raises no Click event.
     /// </summary>
     protected override void OnClick(EventArgs e)
     {
-        if (!GetChecked())
+        if (!IsGrayed())
         {
             base.OnClick(e);
         }
@@ -271,16 +271,16 @@ public sealed class ImageButton : Control
         Width = _hoverImage.Width + LeftImageBase;
         Height = _hoverImage.Height + TopImageBase;
 
-        if ((isHovered) && (!GetChecked()))
+        if ((isHovered) && (!IsGrayed()))
         {
             Image M_Image = null;
-            if (_normalImage != null && !GetChecked())
+            if (_normalImage != null && !IsGrayed())
             {
                 M_Image = _normalImage;
             }
             else
             {
-                if ((GetChecked()) && (GetDisabledImage() != null))
+                if ((IsGrayed()) && (GetDisabledImage() != null))
                 {
                     M_Image = GetDisabledImage();
                 }
@@ -298,13 +298,13 @@ public sealed class ImageButton : Control
         }
         else
         {
-            if (_normalImage != null && !GetChecked())
+            if (_normalImage != null && !IsGrayed())
             {
                 e.Graphics.DrawImage(_normalImage, LeftImageBase * 2 + 3, TopImageBase * 2 - 2);
             }
             else
             {
-                if ((GetChecked()) && (GetDisabledImage() != null))
+                if ((IsGrayed()) && (GetDisabledImage() != null))
                 {
                     e.Graphics.DrawImage(GetDisabledImage(), LeftImageBase * 2 + 3, TopImageBase * 2 - 2);
                 }

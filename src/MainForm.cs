@@ -2509,7 +2509,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pictureButtonSeven.Cursor = System.Windows.Forms.Cursors.Hand;
         pictureButtonSeven.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056519)!)!);
         pictureButtonSeven.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056570)!)!);
-        pictureButtonSeven.SetChecked(false);
+        pictureButtonSeven.SetGrayed(false);
         pictureButtonSeven.Location = new System.Drawing.Point(480, 2);
         pictureButtonSeven.Name = StringResources.LookupString(1477056730);
         pictureButtonSeven.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056751)!)!);
@@ -2522,7 +2522,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pictureButtonSix.Cursor = System.Windows.Forms.Cursors.Hand;
         pictureButtonSix.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056678)!)!);
         pictureButtonSix.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076825)!)!);
-        pictureButtonSix.SetChecked(false);
+        pictureButtonSix.SetGrayed(false);
         pictureButtonSix.Location = new System.Drawing.Point(416, 3);
         pictureButtonSix.Name = StringResources.LookupString(1477076857);
         pictureButtonSix.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076750)!)!);
@@ -2535,7 +2535,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pictureButtonFive.Cursor = System.Windows.Forms.Cursors.Hand;
         pictureButtonFive.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076933)!)!);
         pictureButtonFive.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076984)!)!);
-        pictureButtonFive.SetChecked(false);
+        pictureButtonFive.SetGrayed(false);
         pictureButtonFive.Location = new System.Drawing.Point(252, 3);
         pictureButtonFive.Name = StringResources.LookupString(1477076888);
         pictureButtonFive.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076909)!)!);
@@ -2548,7 +2548,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pictureButtonFour.Cursor = System.Windows.Forms.Cursors.Hand;
         pictureButtonFour.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076580)!)!);
         pictureButtonFour.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076487)!)!);
-        pictureButtonFour.SetChecked(false);
+        pictureButtonFour.SetGrayed(false);
         pictureButtonFour.Location = new System.Drawing.Point(191, 3);
         pictureButtonFour.Name = StringResources.LookupString(1477076519);
         pictureButtonFour.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076684)!)!);
@@ -2561,7 +2561,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pictureButtonThree.Cursor = System.Windows.Forms.Cursors.Hand;
         pictureButtonThree.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076611)!)!);
         pictureButtonThree.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076646)!)!);
-        pictureButtonThree.SetChecked(false);
+        pictureButtonThree.SetGrayed(false);
         pictureButtonThree.Location = new System.Drawing.Point(130, 3);
         pictureButtonThree.Name = StringResources.LookupString(1477076294);
         pictureButtonThree.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076331)!)!);
@@ -2574,7 +2574,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pictureButtonTwo.Cursor = System.Windows.Forms.Cursors.Hand;
         pictureButtonTwo.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076258)!)!);
         pictureButtonTwo.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076421)!)!);
-        pictureButtonTwo.SetChecked(false);
+        pictureButtonTwo.SetGrayed(false);
         pictureButtonTwo.Location = new System.Drawing.Point(69, 3);
         pictureButtonTwo.Name = StringResources.LookupString(1477076453);
         pictureButtonTwo.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076362)!)!);
@@ -2587,7 +2587,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pictureButtonOne.Cursor = System.Windows.Forms.Cursors.Hand;
         pictureButtonOne.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076033)!)!);
         pictureButtonOne.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076068)!)!);
-        pictureButtonOne.SetChecked(false);
+        pictureButtonOne.SetGrayed(false);
         pictureButtonOne.Location = new System.Drawing.Point(5, 3);
         pictureButtonOne.Name = StringResources.LookupString(1477075972);
         pictureButtonOne.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076009)!)!);
