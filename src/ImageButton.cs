@@ -17,7 +17,7 @@ public sealed class ImageButton : Control
 
     public bool grayedChanged;
 
-    private object m_objet = new object();
+    private object resizeLock = new object();
 
     private bool m_EnableResizeManager = true;
 
@@ -225,7 +225,7 @@ public sealed class ImageButton : Control
     /// </summary>
     protected override void OnPaint(PaintEventArgs e)
     {
-        lock (m_objet)
+        lock (resizeLock)
         {
             if (m_EnableResizeManager)
             {
@@ -248,10 +248,9 @@ public sealed class ImageButton : Control
 
         if (_normalImage != null)
         {
-            Size ss = Size;
             // The image is shrunk to one pixel below the control size whenever it is not already
             // smaller in both directions.
-            if ((ss.Width <= _normalImage.Width) || (_normalImage.Height >= Size.Height))
+            if ((Size.Width <= _normalImage.Width) || (_normalImage.Height >= Size.Height))
             {
                 _normalImage = ResizeBitmap((Bitmap)_normalImage, Size.Width - 1, Size.Height - 1);
             }
@@ -259,8 +258,7 @@ public sealed class ImageButton : Control
 
         if (_disabledImage != null)
         {
-            Size ss = Size;
-            if ((ss.Width <= _disabledImage.Width) || (_disabledImage.Height >= Size.Height))
+            if ((Size.Width <= _disabledImage.Width) || (_disabledImage.Height >= Size.Height))
             {
                 _disabledImage = ResizeBitmap((Bitmap)_disabledImage, Size.Width - 1, Size.Height - 1);
             }
@@ -273,25 +271,25 @@ public sealed class ImageButton : Control
 
         if ((isHovered) && (!IsGrayed()))
         {
-            Image M_Image = null;
+            Image baseImage = null;
             if (_normalImage != null && !IsGrayed())
             {
-                M_Image = _normalImage;
+                baseImage = _normalImage;
             }
             else
             {
                 if ((IsGrayed()) && (GetDisabledImage() != null))
                 {
-                    M_Image = GetDisabledImage();
+                    baseImage = GetDisabledImage();
                 }
             }
-            if (M_Image != null && _hoverImage != null)
+            if (baseImage != null && _hoverImage != null)
             {
                 // The base image is composited directly into _hoverImage, then the combined bitmap
                 // is painted.
                 using (Graphics Gr = Graphics.FromImage(_hoverImage))
                 {
-                    Gr.DrawImage(M_Image, LeftImageBase + 3, TopImageBase - 2);
+                    Gr.DrawImage(baseImage, LeftImageBase + 3, TopImageBase - 2);
                 }
                 e.Graphics.DrawImage(_hoverImage, LeftImageBase, TopImageBase);
             }
