@@ -43,21 +43,21 @@ public sealed class UrlRangeDialog : Form
     /// Works on a clone, so the shared template keeps its "*" for the next number. Every "*" is
     /// replaced. Padding only widens: i=7 with pad 2 gives "07", but i=123 with pad 2 stays "123".
     /// </summary>
-    private static ResourceLocation OnTextChanged(ResourceLocation res, int i, int padlength)
+    private static ResourceLocation ReplaceWildcard(ResourceLocation template, int i, int padlength)
     {
-        ResourceLocation res2 = res.Clone();
-        res2.URL = res.URL.Replace("*", i.ToString().PadLeft(padlength, '0'));
-        return res2;
+        ResourceLocation location = template.Clone();
+        location.URL = template.URL.Replace("*", i.ToString().PadLeft(padlength, '0'));
+        return location;
     }
 
     /// <summary>
     /// Same as the numeric overload but inserts the text as given, with no padding.
     /// </summary>
-    private ResourceLocation OnTextChanged(ResourceLocation res, string i)
+    private ResourceLocation ReplaceWildcard(ResourceLocation template, string value)
     {
-        ResourceLocation res2 = res.Clone();
-        res2.URL = res.URL.Replace("*", i);
-        return res2;
+        ResourceLocation location = template.Clone();
+        location.URL = template.URL.Replace("*", value);
+        return location;
     }
 
     public string GetSourceText()
@@ -93,7 +93,7 @@ public sealed class UrlRangeDialog : Form
                 int count = 0;
                 for (int i = min; i <= max; i++)
                 {
-                    urls[count] = OnTextChanged(resourceBase, i, padding);
+                    urls[count] = ReplaceWildcard(resourceBase, i, padding);
                     count++;
                 }                                        
             }
@@ -101,8 +101,8 @@ public sealed class UrlRangeDialog : Form
             {
                 // Sinon on ajoute juste les 2 bornes
                 urls = new ResourceLocation[2];
-                urls[0] = OnTextChanged(resourceBase, min, padding);
-                urls[1] = OnTextChanged(resourceBase, max, padding);                    
+                urls[0] = ReplaceWildcard(resourceBase, min, padding);
+                urls[1] = ReplaceWildcard(resourceBase, max, padding);                    
             }
         }
         else
@@ -113,12 +113,12 @@ public sealed class UrlRangeDialog : Form
             if (string.IsNullOrEmpty(wildMax) && !string.IsNullOrEmpty(wildMin))
             {
                 urls = new ResourceLocation[1];
-                urls[0] = OnTextChanged(resourceBase, wildMin);
+                urls[0] = ReplaceWildcard(resourceBase, wildMin);
             }
             else if (!string.IsNullOrEmpty(wildMax) && string.IsNullOrEmpty(wildMin))
             {
                 urls = new ResourceLocation[1];
-                urls[0] = OnTextChanged(resourceBase, wildMax);
+                urls[0] = ReplaceWildcard(resourceBase, wildMax);
             }
             else if (!string.IsNullOrEmpty(wildMax) && !string.IsNullOrEmpty(wildMin))
             {
@@ -131,15 +131,15 @@ public sealed class UrlRangeDialog : Form
                     int index = 0;
                     for (char i = wildMinChar; i <= wildMaxChar; i++)
                     {
-                        urls[index++] = OnTextChanged(resourceBase, i.ToString());
+                        urls[index++] = ReplaceWildcard(resourceBase, i.ToString());
                     }
                 }
                 else
                 {
                     // Sinon on ajoute juste les 2 bornes
                     urls = new ResourceLocation[2];
-                    urls[0] = OnTextChanged(resourceBase, wildMin);
-                    urls[1] = OnTextChanged(resourceBase, wildMax);
+                    urls[0] = ReplaceWildcard(resourceBase, wildMin);
+                    urls[1] = ReplaceWildcard(resourceBase, wildMax);
                 }
             }                
         }

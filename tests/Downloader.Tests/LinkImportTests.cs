@@ -15,7 +15,7 @@ namespace Downloader.Tests
         [Fact]
         public void PatternNumberReplacesEveryWildcardWithPadding()
         {
-            MethodInfo fill = typeof(UrlRangeDialog).GetMethod("OnTextChanged", Private, null, new[] { typeof(ResourceLocation), typeof(int), typeof(int) }, null);
+            MethodInfo fill = typeof(UrlRangeDialog).GetMethod("ReplaceWildcard", Private, null, new[] { typeof(ResourceLocation), typeof(int), typeof(int) }, null);
             ResourceLocation template = new ResourceLocation { URL = "http://h/*/clip*.flv", ProtocolProviderType = "p" };
 
             ResourceLocation seven = (ResourceLocation)fill.Invoke(null, new object[] { template, 7, 2 });
