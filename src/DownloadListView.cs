@@ -438,8 +438,8 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         {
             if (form.ShowDialog() == DialogResult.OK)
             {
-                AddDownloads(form.GetResourceLocations(), 1, form.GetUrlText(), 0);
-                form.ApplySettings();
+                AddDownloads(form.GetResourceLocations(), 1, form.GetFolder(), 0);
+                form.RefreshQueue();
             }
         }
     }
@@ -450,7 +450,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         {
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                AddDownloads(dialog.BuildLocations(), dialog.GetRepeatCount(), dialog.GetSourceText(), 0);
+                AddDownloads(dialog.BuildLocations(), dialog.GetSegmentCount(), dialog.GetFolder(), 0);
                 dialog.RefreshQueue();
             }
         }

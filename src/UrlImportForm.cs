@@ -179,7 +179,7 @@ public sealed class UrlImportForm : Form
         base.PerformLayout();
     }
 
-    public string GetUrlText()
+    public string GetFolder()
     {
         return this.folderPicker.GetNormalizedPath();
     }
@@ -236,7 +236,7 @@ public sealed class UrlImportForm : Form
         }
     }
 
-    public void ApplySettings()
+    public void RefreshQueue()
     {
         this.downloadQueueControl.LimpiarCombo();
     }

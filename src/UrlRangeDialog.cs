@@ -60,12 +60,12 @@ public sealed class UrlRangeDialog : Form
         return location;
     }
 
-    public string GetSourceText()
+    public string GetFolder()
     {
         return saveToControl.GetNormalizedPath();
     }
 
-    public int GetRepeatCount()
+    public int GetSegmentCount()
     {
         return (int)numericUpDownParts.Value;
     }
