@@ -192,16 +192,16 @@ public sealed class UrlImportForm : Form
         List<ResourceLocation> list = new List<ResourceLocation>();
         if (this.archivoToggle.Checked)
         {
-            this.ArchivoBoton(list);
+            this.AddLinksFromFile(list);
         }
         else
         {
-            this.EstaticoBoton(list);
+            this.AddStaticLinks(list);
         }
         return list.ToArray();
     }
 
-    private void EstaticoBoton(List<ResourceLocation> links)
+    private void AddStaticLinks(List<ResourceLocation> links)
     {
         using (File.OpenRead(this.fichero.Text))
         {
@@ -212,7 +212,7 @@ public sealed class UrlImportForm : Form
     /// Trims each line and keeps only non-blank lines that ResourceLocation accepts as URLs. Other
     /// lines are skipped silently. A missing file throws, so callers check it first.
     /// </summary>
-    private void ArchivoBoton(List<ResourceLocation> links)
+    private void AddLinksFromFile(List<ResourceLocation> links)
     {
         string[] array = File.ReadAllLines(fichero.Text);
 
@@ -222,15 +222,14 @@ public sealed class UrlImportForm : Form
 
             if (!string.IsNullOrEmpty(linkNormalizado) && ResourceLocation.IsURL(linkNormalizado))
             {
-                links.Add(ResourceLocation.FromURL(linkNormalizado, (DownloadTask)null));
+                links.Add(ResourceLocation.FromURL(linkNormalizado, null));
             }
         }
     }
 
     private void browse_Click(object sender, EventArgs e)
     {
-        DialogResult dialogResult = this.openFileDialog.ShowDialog();
-        if (dialogResult == DialogResult.OK)
+        if (this.openFileDialog.ShowDialog() == DialogResult.OK)
         {
             this.fichero.Text = this.openFileDialog.FileName;
         }

@@ -36,7 +36,7 @@ namespace Downloader.Tests
             typeof(UrlImportForm).GetField("fichero", Private).SetValue(form, new TextBox { Text = file });
             List<ResourceLocation> links = new List<ResourceLocation>();
 
-            typeof(UrlImportForm).GetMethod("ArchivoBoton", Private).Invoke(form, new object[] { links });
+            typeof(UrlImportForm).GetMethod("AddLinksFromFile", Private).Invoke(form, new object[] { links });
 
             Assert.Equal(new[] { "http://a/1.flv", "ftp://b/2.zip" }, links.ConvertAll(l => l.URL));
             Assert.Contains("FtpProtocolProvider", links[1].ProtocolProviderType);
