@@ -145,17 +145,15 @@ public sealed class StatusForm : Form
     {
         try
         {
-            Size size = this.LangPB.Size;
-            int width = size.Width - 5;
-            size = this.LangPB.Size;
-            int num = size.Height - 5;
-            Bitmap bitmap = new Bitmap(width, num);
+            int width = this.LangPB.Size.Width - 5;
+            int height = this.LangPB.Size.Height - 5;
+            Bitmap bitmap = new Bitmap(width, height);
             using (Graphics graphics = Graphics.FromImage(bitmap))
             {
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
                 graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                graphics.DrawImage(img, new Rectangle(0, 0, width, num));
+                graphics.DrawImage(img, new Rectangle(0, 0, width, height));
             }
             
             img = bitmap;
@@ -228,10 +226,10 @@ public sealed class StatusForm : Form
         
         // With all three items present, the designer size (358x289) and button positions stay in
         // effect.
-        int num = (this.HasItemOne ? 1 : 0) + (this.HasItemTwo ? 1 : 0) + (this.HasItemThree ? 1 : 0);
-        if (num != 3)
+        int itemCount = (this.HasItemOne ? 1 : 0) + (this.HasItemTwo ? 1 : 0) + (this.HasItemThree ? 1 : 0);
+        if (itemCount != 3)
         {
-            if (num == 2)
+            if (itemCount == 2)
             {
                 // For two items the window is fixed at 367x223 and the buttons are moved up to 123
                 // and 156.
@@ -245,10 +243,10 @@ public sealed class StatusForm : Form
             }
             // For zero or one item the window is fixed at 367x156 and the buttons are moved to 58
             // and 89.
-            Size size2 = new Size(367, 156);
-            this.MinimumSize = size2;
-            this.MaximumSize = size2;
-            this.Size = size2;
+            Size smallSize = new Size(367, 156);
+            this.MinimumSize = smallSize;
+            this.MaximumSize = smallSize;
+            this.Size = smallSize;
             this.SkipB.Location = new Point(260, 58);
             this.UpdateB.Location = new Point(260, 89);
         }
