@@ -44,9 +44,9 @@ public sealed class StatusForm : Form
 
     private Button UpdateB;
 
-    private Panel P1;
+    private Panel AppP;
 
-    private Panel P2;
+    private Panel LangP;
 
     private Label LangLBL;
 
@@ -56,7 +56,7 @@ public sealed class StatusForm : Form
 
     private Label LinksText;
 
-    private PictureBox PB;
+    private PictureBox LinksPB;
 
     public StatusForm()
     {
@@ -180,23 +180,23 @@ public sealed class StatusForm : Form
         if (this.ThirdImage != null)
         {
             this.resizeImage(ref this.ThirdImage);
-            this.PB.Image = this.ThirdImage;
+            this.LinksPB.Image = this.ThirdImage;
         }
         
         // Each branch moves the shown panels up into the slots of the hidden ones, so no gap is
         // left where an item is missing.
         if (!this.HasItemOne && this.HasItemTwo && this.HasItemThree)
         {
-            Point location = this.P2.Location;
-            this.P2.Location = this.P1.Location;
+            Point location = this.LangP.Location;
+            this.LangP.Location = this.AppP.Location;
             this.LinksP.Location = location;
-            this.P1.Visible = false;
+            this.AppP.Visible = false;
         }
 
         if (this.HasItemOne && !this.HasItemTwo && this.HasItemThree)
         {
-            this.LinksP.Location = this.P2.Location;
-            this.P2.Visible = false;
+            this.LinksP.Location = this.LangP.Location;
+            this.LangP.Visible = false;
         }
         
         if (this.HasItemOne && this.HasItemTwo && !this.HasItemThree)
@@ -206,21 +206,21 @@ public sealed class StatusForm : Form
         
         if (!this.HasItemOne && this.HasItemTwo && !this.HasItemThree)
         {
-            this.P2.Location = this.P1.Location;
-            this.P1.Visible = false;
+            this.LangP.Location = this.AppP.Location;
+            this.AppP.Visible = false;
             this.LinksP.Visible = false;
         }
 
         if (!this.HasItemOne && !this.HasItemTwo && this.HasItemThree)
         {
-            this.LinksP.Location = this.P1.Location;
-            this.P1.Visible = false;
-            this.P2.Visible = false;
+            this.LinksP.Location = this.AppP.Location;
+            this.AppP.Visible = false;
+            this.LangP.Visible = false;
         }
         
         if (this.HasItemOne && !this.HasItemTwo && !this.HasItemThree)
         {
-            this.P2.Visible = false;
+            this.LangP.Visible = false;
             this.LinksP.Visible = false;
         }
         
@@ -270,19 +270,19 @@ public sealed class StatusForm : Form
         this.AppT = new Label();
         this.SkipB = new Button();
         this.UpdateB = new Button();
-        this.P1 = new Panel();
-        this.P2 = new Panel();
+        this.AppP = new Panel();
+        this.LangP = new Panel();
         this.LangLBL = new Label();
         this.LangPB = new PictureBox();
         this.LinksP = new Panel();
         this.LinksText = new Label();
-        this.PB = new PictureBox();
+        this.LinksPB = new PictureBox();
         ((ISupportInitialize)this.AppPB).BeginInit();
-        this.P1.SuspendLayout();
-        this.P2.SuspendLayout();
+        this.AppP.SuspendLayout();
+        this.LangP.SuspendLayout();
         ((ISupportInitialize)this.LangPB).BeginInit();
         this.LinksP.SuspendLayout();
-        ((ISupportInitialize)this.PB).BeginInit();
+        ((ISupportInitialize)this.LinksPB).BeginInit();
         base.SuspendLayout();
         this.Label1.AutoSize = true;
         this.Label1.Font = new Font("Microsoft Sans Serif", 10.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
@@ -328,18 +328,18 @@ public sealed class StatusForm : Form
         this.UpdateB.Text = "Actualizar";
         this.UpdateB.UseVisualStyleBackColor = true;
         this.UpdateB.Click += this.ButtonUpdate_Click;
-        this.P1.Controls.Add(this.AppT);
-        this.P1.Controls.Add(this.AppPB);
-        this.P1.Location = new Point(15, 55);
-        this.P1.Name = "P1";
-        this.P1.Size = new Size(184, 59);
-        this.P1.TabIndex = 10;
-        this.P2.Controls.Add(this.LangLBL);
-        this.P2.Controls.Add(this.LangPB);
-        this.P2.Location = new Point(15, 120);
-        this.P2.Name = "P2";
-        this.P2.Size = new Size(202, 59);
-        this.P2.TabIndex = 11;
+        this.AppP.Controls.Add(this.AppT);
+        this.AppP.Controls.Add(this.AppPB);
+        this.AppP.Location = new Point(15, 55);
+        this.AppP.Name = "P1";
+        this.AppP.Size = new Size(184, 59);
+        this.AppP.TabIndex = 10;
+        this.LangP.Controls.Add(this.LangLBL);
+        this.LangP.Controls.Add(this.LangPB);
+        this.LangP.Location = new Point(15, 120);
+        this.LangP.Name = "P2";
+        this.LangP.Size = new Size(202, 59);
+        this.LangP.TabIndex = 11;
         this.LangLBL.AutoSize = true;
         this.LangLBL.Font = new Font("Microsoft Sans Serif", 10.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
         this.LangLBL.ForeColor = Color.DodgerBlue;
@@ -355,7 +355,7 @@ public sealed class StatusForm : Form
         this.LangPB.TabIndex = 2;
         this.LangPB.TabStop = false;
         this.LinksP.Controls.Add(this.LinksText);
-        this.LinksP.Controls.Add(this.PB);
+        this.LinksP.Controls.Add(this.LinksPB);
         this.LinksP.Location = new Point(15, 185);
         this.LinksP.Name = "LinksP";
         this.LinksP.Size = new Size(202, 59);
@@ -369,18 +369,18 @@ public sealed class StatusForm : Form
         this.LinksText.TabIndex = 5;
         this.LinksText.Text = "Links actualizados";
         this.LinksText.TextAlign = ContentAlignment.MiddleCenter;
-        this.PB.Location = new Point(3, 3);
-        this.PB.Name = "PB";
-        this.PB.Size = new Size(58, 50);
-        this.PB.TabIndex = 2;
-        this.PB.TabStop = false;
+        this.LinksPB.Location = new Point(3, 3);
+        this.LinksPB.Name = "PB";
+        this.LinksPB.Size = new Size(58, 50);
+        this.LinksPB.TabIndex = 2;
+        this.LinksPB.TabStop = false;
         base.AutoScaleDimensions = new SizeF(6f, 13f);
         base.AutoScaleMode = AutoScaleMode.Font;
         this.BackColor = Color.White;
         base.ClientSize = new Size(342, 251);
         base.Controls.Add(this.LinksP);
-        base.Controls.Add(this.P2);
-        base.Controls.Add(this.P1);
+        base.Controls.Add(this.LangP);
+        base.Controls.Add(this.AppP);
         base.Controls.Add(this.UpdateB);
         base.Controls.Add(this.SkipB);
         base.Controls.Add(this.Label2);
@@ -396,14 +396,14 @@ public sealed class StatusForm : Form
         base.Load += this.StatusForm_Load;
         base.FormClosing += this.StatusForm_FormClosing;
         ((ISupportInitialize)this.AppPB).EndInit();
-        this.P1.ResumeLayout(false);
-        this.P1.PerformLayout();
-        this.P2.ResumeLayout(false);
-        this.P2.PerformLayout();
+        this.AppP.ResumeLayout(false);
+        this.AppP.PerformLayout();
+        this.LangP.ResumeLayout(false);
+        this.LangP.PerformLayout();
         ((ISupportInitialize)this.LangPB).EndInit();
         this.LinksP.ResumeLayout(false);
         this.LinksP.PerformLayout();
-        ((ISupportInitialize)this.PB).EndInit();
+        ((ISupportInitialize)this.LinksPB).EndInit();
         base.ResumeLayout(false);
         base.PerformLayout();
     }
