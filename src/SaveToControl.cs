@@ -237,11 +237,11 @@ public sealed class ImageSubItem : CustomSubItem
         AddSubItem(text);
     }
 
-    public ImageSubItem(string text, System.Drawing.Image img, string text2)
+    public ImageSubItem(string text, System.Drawing.Image img, string sortValue)
     {
         Text = text;
         _preview = img;
-        AddSubItem(text2);
+        AddSubItem(sortValue);
     }
 
     public System.Drawing.Image GetImage()
@@ -264,8 +264,8 @@ public sealed class ImageSubItem : CustomSubItem
         if (GetImage() != null)
         {
             System.Drawing.Image preview = GetImage();
-            int cy = e.Bounds.Y + (e.Bounds.Height / 2) - (preview.Height / 2);
-            e.Graphics.DrawImage(preview, new System.Drawing.Rectangle(startx, cy, preview.Width, preview.Height));
+            int imageY = e.Bounds.Y + (e.Bounds.Height / 2) - (preview.Height / 2);
+            e.Graphics.DrawImage(preview, new System.Drawing.Rectangle(startx, imageY, preview.Width, preview.Height));
             startx += preview.Width + 2;
         }
         return startx;
