@@ -1,4 +1,3 @@
-// A small stand-in for the FarsiLibrary.Win tab strip control.
 using System;
 using FarsiLibrary.Win;
 
