@@ -381,8 +381,8 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         downloadsList.MouseMove += new MouseEventHandler(OnListMouseMove);
 
         ImageList images = new ImageList();
-        images.Images.Add(StringResources.LookupString(1477050974), ImageResources2.GetFirstImage());
-        images.Images.Add(StringResources.LookupString(1477050985), ImageResources2.GetSecondImage());
+        images.Images.Add(StringResources.LookupString(1477050974), ImageResources2.GetSortDescendingImage());
+        images.Images.Add(StringResources.LookupString(1477050985), ImageResources2.GetSortAscendingImage());
         images.ColorDepth = ColorDepth.Depth32Bit;
         // The image height sets the row height. A combo box height plus 10 leaves room for the
         // format combo embedded in each row.

@@ -11,7 +11,7 @@ internal static class ImageResources2
     /// <summary>
     /// Arrow pointing down, for a descending sort.
     /// </summary>
-    internal static Image GetFirstImage()
+    internal static Image GetSortDescendingImage()
     {
         return DrawArrow(new Point[] { new Point(4, 6), new Point(12, 6), new Point(8, 11) });
     }
@@ -19,7 +19,7 @@ internal static class ImageResources2
     /// <summary>
     /// Arrow pointing up, for an ascending sort.
     /// </summary>
-    internal static Image GetSecondImage()
+    internal static Image GetSortAscendingImage()
     {
         return DrawArrow(new Point[] { new Point(4, 11), new Point(12, 11), new Point(8, 6) });
     }
