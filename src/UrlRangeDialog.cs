@@ -23,10 +23,10 @@ public sealed class UrlRangeDialog : Form
     private Button buttonCancel;
     private Button buttonOK;
     private Label labelWildcardRange;
-    private NumericUpDown numericUpDownWildcardMaximum;
+    private NumericUpDown numericUpDownWildcardLength;
     private Label labelTo;
     private NumericUpDown numericUpDownWildcardMinimum;
-    private NumericUpDown numericUpDownWildcardMaxStrLength;
+    private NumericUpDown numericUpDownWildcardMaxValue;
 
     private SourceListControl uRLControl;
     private FolderPickerPanel saveToControl;
@@ -71,9 +71,9 @@ public sealed class UrlRangeDialog : Form
     }
 
     /// <summary>
-    /// Builds one location per wildcard value from the current template. In range mode the upper
-    /// bound is read from numericUpDownWildcardMaxStrLength and the pad width from
-    /// numericUpDownWildcardMaximum: min 1, max 3, pad 2 gives *=01, 02, 03. If the lower bound is
+    /// Builds one location per wildcard value from the current template. In range mode the bounds
+    /// are numericUpDownWildcardMinimum and numericUpDownWildcardMaxValue and the pad width is
+    /// numericUpDownWildcardLength: min 1, max 3, pad 2 gives *=01, 02, 03. If the lower bound is
     /// above the upper, only the two bounds are returned, in the order entered. The result is empty
     /// when list mode has both boxes empty.
     /// </summary>
@@ -84,8 +84,8 @@ public sealed class UrlRangeDialog : Form
         if (radioButtonRange.Checked)
         {
             int min = (int)numericUpDownWildcardMinimum.Value;
-            int max = (int)numericUpDownWildcardMaxStrLength.Value;
-            int padding = (int)numericUpDownWildcardMaximum.Value;
+            int max = (int)numericUpDownWildcardMaxValue.Value;
+            int padding = (int)numericUpDownWildcardLength.Value;
             if (min <= max)
             {
                 // On sait combien on a d'url                    
@@ -172,8 +172,8 @@ public sealed class UrlRangeDialog : Form
     private void ActiveGroup()
     {
         numericUpDownWildcardMinimum.Enabled = radioButtonRange.Checked;
-        numericUpDownWildcardMaximum.Enabled = radioButtonRange.Checked;
-        numericUpDownWildcardMaxStrLength.Enabled = radioButtonRange.Checked;
+        numericUpDownWildcardLength.Enabled = radioButtonRange.Checked;
+        numericUpDownWildcardMaxValue.Enabled = radioButtonRange.Checked;
         textboxRange1.Enabled = radioButtonUrlsList.Checked;
         textboxRange2.Enabled = radioButtonUrlsList.Checked;
     }
@@ -237,17 +237,17 @@ public sealed class UrlRangeDialog : Form
         this.buttonCancel = new System.Windows.Forms.Button();
         this.buttonOK = new System.Windows.Forms.Button();
         this.labelWildcardRange = new System.Windows.Forms.Label();
-        this.numericUpDownWildcardMaximum = new System.Windows.Forms.NumericUpDown();
+        this.numericUpDownWildcardLength = new System.Windows.Forms.NumericUpDown();
         this.labelTo = new System.Windows.Forms.Label();
         this.numericUpDownWildcardMinimum = new System.Windows.Forms.NumericUpDown();
-        this.numericUpDownWildcardMaxStrLength = new System.Windows.Forms.NumericUpDown();
+        this.numericUpDownWildcardMaxValue = new System.Windows.Forms.NumericUpDown();
         this.saveToControl = new FolderPickerPanel();
         this.uRLControl = new SourceListControl();
         this.captchaControl = new DownloadQueueControl();
         ((System.ComponentModel.ISupportInitialize)(this.numericUpDownParts)).BeginInit();
-        ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardMaximum)).BeginInit();
+        ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardLength)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardMinimum)).BeginInit();
-        ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardMaxStrLength)).BeginInit();
+        ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardMaxValue)).BeginInit();
         this.SuspendLayout();
         // 
         // numericUpDownParts
@@ -379,18 +379,18 @@ public sealed class UrlRangeDialog : Form
         this.labelWildcardRange.TabIndex = 5;
         this.labelWildcardRange.Text = "longueur maximale";
         // 
-        // numericUpDownWildcardMaximum
+        // numericUpDownWildcardLength
         // 
-        this.numericUpDownWildcardMaximum.Location = new System.Drawing.Point(300, 94);
-        this.numericUpDownWildcardMaximum.Name = "numericUpDownWildcardMaximum";
-        this.numericUpDownWildcardMaximum.Size = new System.Drawing.Size(75, 20);
-        this.numericUpDownWildcardMaximum.TabIndex = 6;
-        this.numericUpDownWildcardMaximum.Value = new decimal(new int[] {
+        this.numericUpDownWildcardLength.Location = new System.Drawing.Point(300, 94);
+        this.numericUpDownWildcardLength.Name = "numericUpDownWildcardMaximum";
+        this.numericUpDownWildcardLength.Size = new System.Drawing.Size(75, 20);
+        this.numericUpDownWildcardLength.TabIndex = 6;
+        this.numericUpDownWildcardLength.Value = new decimal(new int[] {
         2,
         0,
         0,
         0});
-        this.numericUpDownWildcardMaximum.ValueChanged += new System.EventHandler(this.txbxTxtChange);
+        this.numericUpDownWildcardLength.ValueChanged += new System.EventHandler(this.txbxTxtChange);
         // 
         // labelTo
         // 
@@ -409,18 +409,18 @@ public sealed class UrlRangeDialog : Form
         this.numericUpDownWildcardMinimum.TabIndex = 2;
         this.numericUpDownWildcardMinimum.ValueChanged += new System.EventHandler(this.txbxTxtChange);
         // 
-        // numericUpDownWildcardMaxStrLength
+        // numericUpDownWildcardMaxValue
         // 
-        this.numericUpDownWildcardMaxStrLength.Location = new System.Drawing.Point(139, 94);
-        this.numericUpDownWildcardMaxStrLength.Maximum = new decimal(new int[] {
+        this.numericUpDownWildcardMaxValue.Location = new System.Drawing.Point(139, 94);
+        this.numericUpDownWildcardMaxValue.Maximum = new decimal(new int[] {
         100000,
         0,
         0,
         0});
-        this.numericUpDownWildcardMaxStrLength.Name = "numericUpDownWildcardMaxStrLength";
-        this.numericUpDownWildcardMaxStrLength.Size = new System.Drawing.Size(52, 20);
-        this.numericUpDownWildcardMaxStrLength.TabIndex = 4;
-        this.numericUpDownWildcardMaxStrLength.ValueChanged += new System.EventHandler(this.txbxTxtChange);
+        this.numericUpDownWildcardMaxValue.Name = "numericUpDownWildcardMaxStrLength";
+        this.numericUpDownWildcardMaxValue.Size = new System.Drawing.Size(52, 20);
+        this.numericUpDownWildcardMaxValue.TabIndex = 4;
+        this.numericUpDownWildcardMaxValue.ValueChanged += new System.EventHandler(this.txbxTxtChange);
         // 
         // saveToControl
         // 
@@ -455,10 +455,10 @@ public sealed class UrlRangeDialog : Form
         this.Controls.Add(this.captchaControl);
         this.Controls.Add(this.saveToControl);
         this.Controls.Add(this.uRLControl);
-        this.Controls.Add(this.numericUpDownWildcardMaxStrLength);
+        this.Controls.Add(this.numericUpDownWildcardMaxValue);
         this.Controls.Add(this.numericUpDownWildcardMinimum);
         this.Controls.Add(this.labelTo);
-        this.Controls.Add(this.numericUpDownWildcardMaximum);
+        this.Controls.Add(this.numericUpDownWildcardLength);
         this.Controls.Add(this.labelWildcardRange);
         this.Controls.Add(this.buttonCancel);
         this.Controls.Add(this.buttonOK);
@@ -482,9 +482,9 @@ public sealed class UrlRangeDialog : Form
         this.Text = "Add Download";
         this.Load += new System.EventHandler(this.DownloadDialog_Load);
         ((System.ComponentModel.ISupportInitialize)(this.numericUpDownParts)).EndInit();
-        ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardMaximum)).EndInit();
+        ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardLength)).EndInit();
         ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardMinimum)).EndInit();
-        ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardMaxStrLength)).EndInit();
+        ((System.ComponentModel.ISupportInitialize)(this.numericUpDownWildcardMaxValue)).EndInit();
         this.ResumeLayout(false);
         this.PerformLayout();
 
