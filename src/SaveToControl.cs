@@ -23,8 +23,8 @@ public sealed class FileOptionsPanel : UserControl
         Text = "Enregistrer la vidéo sous";
         SetFileEnabled(SettingsStore.GetInstance().GetEnabled());
         SetFilePath(SettingsStore.GetInstance().GetLabel());
-        SetPrimary(SettingsStore.GetInstance().GetNotes());
-        SetSecondary(SettingsStore.GetInstance().GetComment());
+        SetHlsLink(SettingsStore.GetInstance().GetNotes());
+        SetFileName(SettingsStore.GetInstance().GetComment());
 
         RefreshState();
     }
@@ -49,22 +49,22 @@ public sealed class FileOptionsPanel : UserControl
         textBoxPath.Text = value;
     }
 
-    public string GetPrimary()
+    public string GetHlsLink()
     {
         return textBoxngsLink.Text;
     }
 
-    public void SetPrimary(string value)
+    public void SetHlsLink(string value)
     {
         textBoxngsLink.Text = value;
     }
 
-    public string GetSecondary()
+    public string GetFileName()
     {
         return textBoxArray.Text;
     }
 
-    public void SetSecondary(string value)
+    public void SetFileName(string value)
     {
         textBoxArray.Text = value;
     }
