@@ -214,9 +214,9 @@ public sealed class UrlImportForm : Form
     /// </summary>
     private void AddLinksFromFile(List<ResourceLocation> links)
     {
-        string[] array = File.ReadAllLines(fichero.Text);
+        string[] lines = File.ReadAllLines(fichero.Text);
 
-        foreach (var url in array)
+        foreach (var url in lines)
         {
             var linkNormalizado = url.Trim();
 
