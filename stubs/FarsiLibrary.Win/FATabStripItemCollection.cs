@@ -1,3 +1,4 @@
+// A small stand-in for the FarsiLibrary.Win tab strip control.
 using System.Collections;
 
 namespace FarsiLibrary.Win
