@@ -380,8 +380,8 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         downloadsList.MouseMove += new MouseEventHandler(OnListMouseMove);
 
         ImageList images = new ImageList();
-        images.Images.Add(StringResources.LookupString(1477050974), ImageResources2.GetFirstImage());
-        images.Images.Add(StringResources.LookupString(1477050985), ImageResources2.GetSecondImage());
+        images.Images.Add(StringResources.LookupString(1477050974), ImageResources2.GetSortDescendingImage());
+        images.Images.Add(StringResources.LookupString(1477050985), ImageResources2.GetSortAscendingImage());
         images.ColorDepth = ColorDepth.Depth32Bit;
         // The image height sets the row height. A combo box height plus 10 leaves room for the
         // format combo embedded in each row.
@@ -437,8 +437,8 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         {
             if (form.ShowDialog() == DialogResult.OK)
             {
-                AddDownloads(form.GetResourceLocations(), 1, form.GetUrlText(), 0);
-                form.ApplySettings();
+                AddDownloads(form.GetResourceLocations(), 1, form.GetFolder(), 0);
+                form.RefreshQueue();
             }
         }
     }
@@ -449,7 +449,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
         {
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                AddDownloads(dialog.BuildLocations(), dialog.GetRepeatCount(), dialog.GetSourceText(), 0);
+                AddDownloads(dialog.BuildLocations(), dialog.GetSegmentCount(), dialog.GetFolder(), 0);
                 dialog.RefreshQueue();
             }
         }
@@ -837,7 +837,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                 {
                     if (MainWindow != null)
                     {
-                        MainWindow.selectAllButton.SetChecked(false);
+                        MainWindow.selectAllButton.SetGrayed(false);
 
                         hasEnded = false;
 
@@ -852,13 +852,13 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                                 break;
                         }
 
-                        MainWindow.removeCompletedButton.SetChecked(!hasEnded);
+                        MainWindow.removeCompletedButton.SetGrayed(!hasEnded);
                     }
                 }
                 else if (MainWindow != null)
                 {
-                    MainWindow.selectAllButton.SetChecked(true);
-                    MainWindow.removeCompletedButton.SetChecked(true);
+                    MainWindow.selectAllButton.SetGrayed(true);
+                    MainWindow.removeCompletedButton.SetGrayed(true);
                 }
 
                 if (downloadsList.SelectedItems.Count > 0)
@@ -880,10 +880,10 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.pauseButton.SetChecked(!canAct);
-                        MainWindow.removeButton.SetChecked(false);
-                        MainWindow.moveUpButton.SetChecked(false);
-                        MainWindow.moveDownButton.SetChecked(false);
+                        MainWindow.pauseButton.SetGrayed(!canAct);
+                        MainWindow.removeButton.SetGrayed(false);
+                        MainWindow.moveUpButton.SetGrayed(false);
+                        MainWindow.moveDownButton.SetGrayed(false);
                     }
 
                     foreach (CustomListItem item in downloadsList.SelectedItems)
@@ -901,7 +901,7 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
                     startMenuItem.Enabled = canAct;
 
                     if (MainWindow != null)
-                        MainWindow.startButton.SetChecked(!canAct);
+                        MainWindow.startButton.SetGrayed(!canAct);
 
                     isSelected = downloadsList.SelectedItems.Count == 1;
 
@@ -916,11 +916,11 @@ public sealed partial class DownloadListView : UserControl, IDataDropHandler
 
                     if (MainWindow != null)
                     {
-                        MainWindow.startButton.SetChecked(true);
-                        MainWindow.pauseButton.SetChecked(true);
-                        MainWindow.removeButton.SetChecked(true);
-                        MainWindow.moveUpButton.SetChecked(true);
-                        MainWindow.moveDownButton.SetChecked(true);
+                        MainWindow.startButton.SetGrayed(true);
+                        MainWindow.pauseButton.SetGrayed(true);
+                        MainWindow.removeButton.SetGrayed(true);
+                        MainWindow.moveUpButton.SetGrayed(true);
+                        MainWindow.moveDownButton.SetGrayed(true);
                     }
 
                     isSelected = downloadsList.SelectedItems.Count == 1;

@@ -13,11 +13,11 @@ public sealed class ImageButton : Control
 
     public bool isHovered;
 
-    public bool isChecked;
+    public bool isGrayed;
 
-    public bool checkedChanged;
+    public bool grayedChanged;
 
-    private object m_objet = new object();
+    private object resizeLock = new object();
 
     private bool m_EnableResizeManager = true;
 
@@ -28,20 +28,20 @@ public sealed class ImageButton : Control
 
     #region Méthodes
 
-    public bool GetChecked()
+    public bool IsGrayed()
     {
-        return isChecked;
+        return isGrayed;
     }
 
     /// <summary>
-    /// This class never resets checkedChanged. Refresh repaints immediately instead of waiting for
+    /// This class never resets grayedChanged. Refresh repaints immediately instead of waiting for
     /// the next paint cycle.
     /// </summary>
-    public void SetChecked(bool Value)
+    public void SetGrayed(bool Value)
     {
-        checkedChanged = true;
+        grayedChanged = true;
 
-        isChecked = Value;
+        isGrayed = Value;
 
         Refresh();
     }
@@ -177,11 +177,11 @@ public sealed class ImageButton : Control
     }
 
     /// <summary>
-    /// While checked, Click is swallowed, so a checked button raises no Click event.
+    /// While grayed, Click is swallowed, so a grayed button raises no Click event.
     /// </summary>
     protected override void OnClick(EventArgs e)
     {
-        if (!GetChecked())
+        if (!IsGrayed())
         {
             base.OnClick(e);
         }
@@ -225,7 +225,7 @@ public sealed class ImageButton : Control
     /// </summary>
     protected override void OnPaint(PaintEventArgs e)
     {
-        lock (m_objet)
+        lock (resizeLock)
         {
             if (m_EnableResizeManager)
             {
@@ -248,10 +248,9 @@ public sealed class ImageButton : Control
 
         if (_normalImage != null)
         {
-            Size ss = Size;
             // The image is shrunk to one pixel below the control size whenever it is not already
             // smaller in both directions.
-            if ((ss.Width <= _normalImage.Width) || (_normalImage.Height >= Size.Height))
+            if ((Size.Width <= _normalImage.Width) || (_normalImage.Height >= Size.Height))
             {
                 _normalImage = ResizeBitmap((Bitmap)_normalImage, Size.Width - 1, Size.Height - 1);
             }
@@ -259,8 +258,7 @@ public sealed class ImageButton : Control
 
         if (_disabledImage != null)
         {
-            Size ss = Size;
-            if ((ss.Width <= _disabledImage.Width) || (_disabledImage.Height >= Size.Height))
+            if ((Size.Width <= _disabledImage.Width) || (_disabledImage.Height >= Size.Height))
             {
                 _disabledImage = ResizeBitmap((Bitmap)_disabledImage, Size.Width - 1, Size.Height - 1);
             }
@@ -271,40 +269,40 @@ public sealed class ImageButton : Control
         Width = _hoverImage.Width + LeftImageBase;
         Height = _hoverImage.Height + TopImageBase;
 
-        if ((isHovered) && (!GetChecked()))
+        if ((isHovered) && (!IsGrayed()))
         {
-            Image M_Image = null;
-            if (_normalImage != null && !GetChecked())
+            Image baseImage = null;
+            if (_normalImage != null && !IsGrayed())
             {
-                M_Image = _normalImage;
+                baseImage = _normalImage;
             }
             else
             {
-                if ((GetChecked()) && (GetDisabledImage() != null))
+                if ((IsGrayed()) && (GetDisabledImage() != null))
                 {
-                    M_Image = GetDisabledImage();
+                    baseImage = GetDisabledImage();
                 }
             }
-            if (M_Image != null && _hoverImage != null)
+            if (baseImage != null && _hoverImage != null)
             {
                 // The base image is composited directly into _hoverImage, then the combined bitmap
                 // is painted.
                 using (Graphics Gr = Graphics.FromImage(_hoverImage))
                 {
-                    Gr.DrawImage(M_Image, LeftImageBase + 3, TopImageBase - 2);
+                    Gr.DrawImage(baseImage, LeftImageBase + 3, TopImageBase - 2);
                 }
                 e.Graphics.DrawImage(_hoverImage, LeftImageBase, TopImageBase);
             }
         }
         else
         {
-            if (_normalImage != null && !GetChecked())
+            if (_normalImage != null && !IsGrayed())
             {
                 e.Graphics.DrawImage(_normalImage, LeftImageBase * 2 + 3, TopImageBase * 2 - 2);
             }
             else
             {
-                if ((GetChecked()) && (GetDisabledImage() != null))
+                if ((IsGrayed()) && (GetDisabledImage() != null))
                 {
                     e.Graphics.DrawImage(GetDisabledImage(), LeftImageBase * 2 + 3, TopImageBase * 2 - 2);
                 }

@@ -2508,7 +2508,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         moveDownButton.Cursor = System.Windows.Forms.Cursors.Hand;
         moveDownButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056519)!)!);
         moveDownButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056570)!)!);
-        moveDownButton.SetChecked(false);
+        moveDownButton.SetGrayed(false);
         moveDownButton.Location = new System.Drawing.Point(480, 2);
         moveDownButton.Name = StringResources.LookupString(1477056730);
         moveDownButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056751)!)!);
@@ -2521,7 +2521,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         moveUpButton.Cursor = System.Windows.Forms.Cursors.Hand;
         moveUpButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477056678)!)!);
         moveUpButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076825)!)!);
-        moveUpButton.SetChecked(false);
+        moveUpButton.SetGrayed(false);
         moveUpButton.Location = new System.Drawing.Point(416, 3);
         moveUpButton.Name = StringResources.LookupString(1477076857);
         moveUpButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076750)!)!);
@@ -2534,7 +2534,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         removeCompletedButton.Cursor = System.Windows.Forms.Cursors.Hand;
         removeCompletedButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076933)!)!);
         removeCompletedButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076984)!)!);
-        removeCompletedButton.SetChecked(false);
+        removeCompletedButton.SetGrayed(false);
         removeCompletedButton.Location = new System.Drawing.Point(252, 3);
         removeCompletedButton.Name = StringResources.LookupString(1477076888);
         removeCompletedButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076909)!)!);
@@ -2547,7 +2547,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         selectAllButton.Cursor = System.Windows.Forms.Cursors.Hand;
         selectAllButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076580)!)!);
         selectAllButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076487)!)!);
-        selectAllButton.SetChecked(false);
+        selectAllButton.SetGrayed(false);
         selectAllButton.Location = new System.Drawing.Point(191, 3);
         selectAllButton.Name = StringResources.LookupString(1477076519);
         selectAllButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076684)!)!);
@@ -2560,7 +2560,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         removeButton.Cursor = System.Windows.Forms.Cursors.Hand;
         removeButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076611)!)!);
         removeButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076646)!)!);
-        removeButton.SetChecked(false);
+        removeButton.SetGrayed(false);
         removeButton.Location = new System.Drawing.Point(130, 3);
         removeButton.Name = StringResources.LookupString(1477076294);
         removeButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076331)!)!);
@@ -2573,7 +2573,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         pauseButton.Cursor = System.Windows.Forms.Cursors.Hand;
         pauseButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076258)!)!);
         pauseButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076421)!)!);
-        pauseButton.SetChecked(false);
+        pauseButton.SetGrayed(false);
         pauseButton.Location = new System.Drawing.Point(69, 3);
         pauseButton.Name = StringResources.LookupString(1477076453);
         pauseButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076362)!)!);
@@ -2586,7 +2586,7 @@ public sealed partial class MainForm : FormBase, IAppWindow
         startButton.Cursor = System.Windows.Forms.Cursors.Hand;
         startButton.SetDisabledImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076033)!)!);
         startButton.SetHoverImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076068)!)!);
-        startButton.SetChecked(false);
+        startButton.SetGrayed(false);
         startButton.Location = new System.Drawing.Point(5, 3);
         startButton.Name = StringResources.LookupString(1477075972);
         startButton.SetNormalImage((System.Drawing.Image)componentResourceManager.GetObject(StringResources.LookupString(1477076009)!)!);

@@ -23,8 +23,8 @@ public sealed class FileOptionsPanel : UserControl
         Text = "Enregistrer la vidéo sous";
         SetFileEnabled(SettingsStore.GetInstance().GetEnabled());
         SetFilePath(SettingsStore.GetInstance().GetLabel());
-        SetPrimary(SettingsStore.GetInstance().GetNotes());
-        SetSecondary(SettingsStore.GetInstance().GetComment());
+        SetHlsLink(SettingsStore.GetInstance().GetNotes());
+        SetFileName(SettingsStore.GetInstance().GetComment());
 
         RefreshState();
     }
@@ -49,22 +49,22 @@ public sealed class FileOptionsPanel : UserControl
         textBoxPath.Text = value;
     }
 
-    public string GetPrimary()
+    public string GetHlsLink()
     {
         return textBoxngsLink.Text;
     }
 
-    public void SetPrimary(string value)
+    public void SetHlsLink(string value)
     {
         textBoxngsLink.Text = value;
     }
 
-    public string GetSecondary()
+    public string GetFileName()
     {
         return textBoxArray.Text;
     }
 
-    public void SetSecondary(string value)
+    public void SetFileName(string value)
     {
         textBoxArray.Text = value;
     }
@@ -237,11 +237,11 @@ public sealed class ImageSubItem : CustomSubItem
         AddSubItem(text);
     }
 
-    public ImageSubItem(string text, System.Drawing.Image img, string text2)
+    public ImageSubItem(string text, System.Drawing.Image img, string sortValue)
     {
         Text = text;
         _preview = img;
-        AddSubItem(text2);
+        AddSubItem(sortValue);
     }
 
     public System.Drawing.Image GetImage()
@@ -264,8 +264,8 @@ public sealed class ImageSubItem : CustomSubItem
         if (GetImage() != null)
         {
             System.Drawing.Image preview = GetImage();
-            int cy = e.Bounds.Y + (e.Bounds.Height / 2) - (preview.Height / 2);
-            e.Graphics.DrawImage(preview, new System.Drawing.Rectangle(startx, cy, preview.Width, preview.Height));
+            int imageY = e.Bounds.Y + (e.Bounds.Height / 2) - (preview.Height / 2);
+            e.Graphics.DrawImage(preview, new System.Drawing.Rectangle(startx, imageY, preview.Width, preview.Height));
             startx += preview.Width + 2;
         }
         return startx;
