@@ -1,15 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Text;
-using System.Diagnostics;
 using System.Windows.Forms;
-using System.IO;
-using System.Threading;
-using System.Drawing;
-using System.Reflection;
-using System.Runtime.CompilerServices;
-using System.ComponentModel;
-using MyDownloader.Core;
 using ResourceLocation = MyDownloader.Core.ResourceLocation;
 
 public static class ClipboardUrlReader

@@ -1,6 +1,4 @@
-using System;
 using System.Windows.Forms;
-using MyDownloader.Extension.Video;
 
 public sealed class DownloadWindowLauncher : IUIExtension
 {

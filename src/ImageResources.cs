@@ -1,12 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Threading;
-using System.Windows.Forms;
-using System.Security.Cryptography;
-using Microsoft.Win32;
-using System.Web;
-
 [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
 [System.Diagnostics.DebuggerNonUserCodeAttribute()]
 internal sealed class ImageResources

@@ -1,10 +1,4 @@
 using System;
-using System.ComponentModel;
-using System.Diagnostics;
-using System.Drawing;
-using System.Reflection;
-using System.Runtime.InteropServices;
-using System.Windows.Forms;
 
 /// <summary>
 /// The reversible encoding in which SettingsStore keeps its registry value names and values: the

@@ -1,12 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Threading;
-using System.Windows.Forms;
-using System.Security.Cryptography;
-using Microsoft.Win32;
-using System.Web;
-
 public abstract class ObservableNode : System.ComponentModel.INotifyPropertyChanged
 {
     private ObservableNode _parent;

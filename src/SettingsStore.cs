@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Threading;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using Microsoft.Win32;

@@ -1,16 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Text;
 using System.Diagnostics;
-using System.Windows.Forms;
 using System.IO;
 using System.Threading;
-using System.Drawing;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.ComponentModel;
-using MyDownloader.Core;
-using ResourceLocation = MyDownloader.Core.ResourceLocation;
 
 #pragma warning disable 1591              
 

@@ -1,7 +1,3 @@
-using System;
-using System.Windows.Forms;
-using MyDownloader.Extension.Video;
-
 public sealed class VideoExtension : MyDownloader.Core.Extensions.IExtension
 {
     public VideoExtension()
